@@ -1,7 +1,3 @@
-using PureMVC.Patterns ;
-using PureMVC.Interfaces ;
-using Mogo.Util ;
-
 /// <summary>
 /// Command and state codes. CMD_None (-1) means no command. The 3xx codes are attacks and hit
 /// reactions, 400 is a skill and 500 is death.

@@ -1,6 +1,3 @@
-using PureMVC.Patterns ;
-using PureMVC.Interfaces ;
-using Mogo.Util ;
 using UnityEngine;
 
 /// <summary>

@@ -73,6 +73,14 @@ public class GameConfig {
         return mServerList;
     }
 
+    /// <summary>
+    /// Values of the ChargeType setting: 1 and 2 pick the two kinds of shop the game opens.
+    /// </summary>
+    public class ChargeType {
+        public const int TY = 1;
+        public const int DX = 2;
+    }
+
     private static int mChargeType = 1;
 
     public static void SetChargeType(int type) {

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the player does, in a fresh scene with its own save folder, and keeps what
+/// it logs.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+    private readonly StringWriter mLog = new StringWriter();
+    private readonly TextWriter mConsole = Console.Out;
+    public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+    public GameRun(string wwwRoot = null)
+    {
+        EngineLoop.Reset();
+        Environment.SetEnvironmentVariable("WWW_ROOT", wwwRoot);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
+        Console.SetOut(mLog);
+    }
+
+    public string Log
+    {
+        get { return mLog.ToString(); }
+    }
+
+    public GameRun Start(float seconds = 1f)
+    {
+        GamePlayer.Start();
+        return Wait(seconds);
+    }
+
+    public GameRun Wait(float seconds)
+    {
+        EngineLoop.Run(seconds);
+        return this;
+    }
+
+    /// <summary>Runs a player command line and returns what it printed.</summary>
+    public string Do(string line)
+    {
+        StringWriter output = new StringWriter();
+        GamePlayer.Execute(line, output);
+        return output.ToString();
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(mConsole);
+        EngineLoop.Reset();
+    }
+}
