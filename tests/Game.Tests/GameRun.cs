@@ -6,14 +6,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game as the player does, in a fresh scene with its own save folder, and keeps what
-/// it logs.
+/// Starts the game as the player does, in a fresh scene, and keeps what it logs. The save folder
+/// is one for the whole test run, as GameConfig fixes the save's path once.
 /// </summary>
 public sealed class GameRun : IDisposable
 {
     private readonly StringWriter mLog = new StringWriter();
     private readonly TextWriter mConsole = Console.Out;
-    public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    public static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
     public GameRun(string wwwRoot = null)
     {
