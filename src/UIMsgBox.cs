@@ -1,12 +1,5 @@
 using System;
 using System.Security.Cryptography;
-using Telnefen.Plugin.Logic;
-using Telnefen.Core.Base;
-using Telnefen.Core.Logic;
-using Telnefen.Code.Logic;
-using Telnefen.Code.ConstDefine;
-using Oath;
-using proto_old;
 using UnityEngine;
 
 /// <summary>

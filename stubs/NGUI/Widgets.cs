@@ -1,4 +1,5 @@
-// Stand-ins for NGUI's widgets (UIRect, UIWidget, UILabel, UIBasicSprite, UISprite): they keep their state; nothing is drawn.
+// Stand-ins for NGUI's widgets (UIRect, UIWidget, UILabel, UIBasicSprite, UISprite, UIPanel,
+// AnimatedAlpha, UIPlaySound): they keep their state; nothing is drawn or heard.
 using UnityEngine;
 
 public class UIRect : MonoBehaviour
@@ -12,6 +13,7 @@ public class UIWidget : UIRect
     public int depth;
     public int width = 100;
     public int height = 100;
+    public int minWidth = 2;
 }
 
 public class UILabel : UIWidget
@@ -29,4 +31,21 @@ public class UIBasicSprite : UIWidget
 public class UISprite : UIBasicSprite
 {
     public string spriteName = string.Empty;
+}
+
+public class UIPanel : UIRect
+{
+    public int depth;
+    public int sortingOrder;
+}
+
+public class AnimatedAlpha : MonoBehaviour
+{
+    public float alpha = 1f;
+}
+
+/// <summary>Plays its clip on click while enabled; no sound is heard here.</summary>
+public class UIPlaySound : MonoBehaviour
+{
+    public string audioClip = string.Empty;
 }

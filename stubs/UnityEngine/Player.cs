@@ -125,6 +125,24 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value)
         {
+            Dictionary<string, string> prefs = Read();
+            prefs[key] = value.ToString();
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, string> kv in prefs)
+            {
+                lines.Add(kv.Key + "\t" + kv.Value);
+            }
+            File.WriteAllLines(FilePath, lines);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            string value;
+            return Read().TryGetValue(key, out value) && int.TryParse(value, out int parsed) ? parsed : defaultValue;
+        }
+
+        private static Dictionary<string, string> Read()
+        {
             Dictionary<string, string> prefs = new Dictionary<string, string>();
             if (File.Exists(FilePath))
             {
@@ -134,13 +152,7 @@ namespace UnityEngine
                     prefs[kv[0]] = kv.Length > 1 ? kv[1] : string.Empty;
                 }
             }
-            prefs[key] = value.ToString();
-            List<string> lines = new List<string>();
-            foreach (KeyValuePair<string, string> kv in prefs)
-            {
-                lines.Add(kv.Key + "\t" + kv.Value);
-            }
-            File.WriteAllLines(FilePath, lines);
+            return prefs;
         }
     }
 
