@@ -71,6 +71,7 @@ public static class GamePlayer
                     break;
                 }
                 target.SendMessage("OnPress", true);
+                Input.mousePosition += (Vector3)delta;
                 target.SendMessage("OnDrag", delta);
                 target.SendMessage("OnPress", false);
                 EngineLoop.Frame();

@@ -1,16 +1,14 @@
-// Stand-in for NGUI's UIEventListener: receives the OnClick, OnPress and OnDrag messages that the
-// host sends and calls the delegates the game hooked.
+// Stand-in for NGUI's UIEventListener: receives the OnClick and OnPress messages that the host
+// sends and calls the delegates the game hooks.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
-    public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
     public VoidDelegate onClick;
     public BoolDelegate onPress;
-    public VectorDelegate onDrag;
 
     void OnClick()
     {
@@ -20,11 +18,6 @@ public class UIEventListener : MonoBehaviour
     void OnPress(bool isPressed)
     {
         if (onPress != null) onPress(gameObject, isPressed);
-    }
-
-    void OnDrag(Vector2 delta)
-    {
-        if (onDrag != null) onDrag(gameObject, delta);
     }
 
     public static UIEventListener Get(GameObject go)
