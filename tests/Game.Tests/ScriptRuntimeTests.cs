@@ -64,4 +64,29 @@ public class ScriptRuntimeTests
             Assert.True(mono.destroyed);
         }
     }
+
+    [Fact]
+    public void SceneChangeClosesScreensAndDropsTheSceneScripts()
+    {
+        using (GameRun run = new GameRun().Start())
+        {
+            CountingMono sceneMono = new CountingMono();
+            CountingMono keptMono = new CountingMono();
+            keptMono.DontDestroyOnLoad = true;
+            SceneScriptManager.Reg(sceneMono);
+            SceneScriptManager.Reg(keptMono);
+            MsgBoxController.getInstance().SetContent("leaving", null, null);
+            MsgBoxController.getInstance().InitUI();
+
+            SwitchLevel.LoadLevel("LoadRes");
+            run.Wait(0.5f);
+            Assert.True(sceneMono.destroyed);
+            Assert.False(keptMono.destroyed);
+            Assert.True(keptMono.updates > sceneMono.updates);
+            Assert.False(MsgBoxController.getInstance().GetUIInited);
+            Assert.Null(GameObject.Find("UI Root/msgboxui(Clone)"));
+            Assert.NotNull(GameObject.Find("CSharpRoot"));
+            SceneScriptManager.UnReg(keptMono);
+        }
+    }
 }
