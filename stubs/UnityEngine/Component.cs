@@ -106,11 +106,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; }
-        }
-
         internal override void CopiedTo(GameObject go)
         {
             base.CopiedTo(go);
@@ -138,11 +133,6 @@ namespace UnityEngine
                 EngineLoop.coroutines.Add(co);
             }
             return co;
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.coroutines.RemoveAll(c => c.owner == this);
         }
     }
 }

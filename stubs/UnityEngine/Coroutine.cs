@@ -92,7 +92,6 @@ namespace UnityEngine
 
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
-        public bool isDone { get { return true; } }
 
         public WWW(string url)
         {

@@ -34,7 +34,6 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate = -1;
-        public static string loadedLevelName { get; private set; } = string.Empty;
         public static bool isQuitting { get; private set; }
 
         public static string persistentDataPath
@@ -58,7 +57,6 @@ namespace UnityEngine
                     root.DestroyTree();
                 }
             }
-            loadedLevelName = name;
             GameObject scene = Resources.Load("scenes/" + name) as GameObject;
             if (scene != null)
             {
@@ -77,7 +75,6 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            loadedLevelName = string.Empty;
             isQuitting = false;
         }
     }

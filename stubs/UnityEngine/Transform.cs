@@ -126,18 +126,6 @@ namespace UnityEngine
             set { localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
