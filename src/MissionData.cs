@@ -1,0 +1,7 @@
+/// <summary>
+/// A chapter (config/mission.txt).
+/// </summary>
+public class MissionData
+{
+    public string name;
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// ConfigManager.MoneyConfigClass: the gold shop's entries, config/money.txt.
+/// </summary>
+public class MoneyTable : ConfigTable<object>
+{
+    public MoneyTable() : base("money")
+    {
+    }
+
+    public List<int> GetAllGoldShopId()
+    {
+        return GetIds();
+    }
+}
