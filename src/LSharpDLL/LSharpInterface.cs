@@ -10,6 +10,7 @@ namespace LSharpDLL
     {
         public static void Init()
         {
+            DBVersionManager.OpenLocalDB();
             ConfigManager.Instance = new ConfigManager();
             Debug.Log("LSharpInterface.Init, assets at " + GameConfig.GetAssetUrl() + ", charge type " + GameConfig.GetChargeType());
         }
