@@ -140,7 +140,7 @@ public class RoleObject
         int power = 0;
         foreach (NpcObject npc in GetFormationNpc())
         {
-            power += GetHeroAttack(npc) + GetHeroHp(npc);
+            power += LHelp.GetHeroPower(GetHeroAttack(npc), GetHeroHp(npc));
         }
         return power;
     }

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Sprite names and colours by quality (1 white to 6 red), hero power, and digit sprite rows.
+/// Sprite names and colours by quality (1 white to 6 red), hero power, digit sprite rows, and the
+/// order of hero and equipment cards.
 /// </summary>
 public class LHelp
 {
@@ -71,5 +73,39 @@ public class LHelp
             sprites[i].gameObject.SetActive(!leading);
             sprites[i].spriteName = head + digit;
         }
+    }
+
+    /// <summary>A new list of the heroes, best quality first, then highest level.</summary>
+    public static List<NpcObject> mFastHeroCountSort(List<NpcObject> npcs)
+    {
+        List<NpcObject> sorted = new List<NpcObject>(npcs);
+        sorted.Sort((a, b) =>
+        {
+            int quality = HeroQuality(b).CompareTo(HeroQuality(a));
+            return quality != 0 ? quality : b.level.CompareTo(a.level);
+        });
+        return sorted;
+    }
+
+    /// <summary>A new list of the equipment, best quality first, then highest level.</summary>
+    public static List<ItemObject> mFastEquipCountSort(List<ItemObject> items)
+    {
+        List<ItemObject> sorted = new List<ItemObject>(items);
+        sorted.Sort((a, b) =>
+        {
+            int quality = ItemQuality(b).CompareTo(ItemQuality(a));
+            return quality != 0 ? quality : b.addlevel.CompareTo(a.addlevel);
+        });
+        return sorted;
+    }
+
+    private static int HeroQuality(NpcObject npc)
+    {
+        return ConfigManager.Instance.HeroConfigClass.GetHeroData(npc.npcId).quality;
+    }
+
+    private static int ItemQuality(ItemObject item)
+    {
+        return ConfigManager.Instance.ItemsConfigClass.GetItemData(item.itemid).quality;
     }
 }

@@ -197,7 +197,7 @@ public class SaveTests
         Assert.Same(blade, Role.GetWeaponByEquitHeroId(team[0].id));
         EquitmentData bladeData = ConfigManager.Instance.ItemsConfigClass.GetEquitmentData(4102);
         Assert.Equal(attack + bladeData.baseprops[0].PropValue, Role.GetHeroAttack(team[0]));
-        Assert.Equal(power + bladeData.baseprops[0].PropValue, Role.GetUserPower());
+        Assert.Equal(power + LHelp.GetHeroPower(bladeData.baseprops[0].PropValue, 0), Role.GetUserPower());
         Assert.Equal(otherAttack, Role.GetHeroAttack(team[2]));
         // The tutorial's baby has no instance id: the free sword is not its own.
         NpcObject tutorialBaby = new NpcObject { npcId = 3100001, level = 1 };

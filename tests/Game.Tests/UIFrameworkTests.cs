@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -112,6 +113,48 @@ public class UIFrameworkTests
             Assert.Contains("text=\"later\"", shown);
             run.Wait(2f);
             Assert.DoesNotContain("msghintui", run.Do("show UI Root"));
+        }
+    }
+}
+
+public class HelperRuleTests
+{
+    [Fact]
+    public void PowerDigitsHideTheZerosInFrontOnly()
+    {
+        using (GameRun run = new GameRun().Start())
+        {
+            GameObject row = new GameObject("row");
+            UISprite[] sprites = new UISprite[6];
+            for (int i = 0; i < sprites.Length; i++)
+            {
+                GameObject digit = new GameObject(i.ToString());
+                digit.transform.parent = row.transform;
+                sprites[i] = digit.AddComponent<UISprite>();
+            }
+            LHelp.SetFightPowerNum("gj", LabelHelp.ParseNum(1005), sprites);
+            Assert.Equal(new[] { "gj5", "gj0", "gj0", "gj1" }, System.Array.ConvertAll(sprites, s => s.spriteName)[0..4]);
+            Assert.Equal(new[] { true, true, true, true, false, false }, System.Array.ConvertAll(sprites, s => s.gameObject.activeSelf));
+            LHelp.SetFightPowerNum("gj", LabelHelp.ParseNum(0), sprites);
+            Assert.Equal(new[] { true, false, false, false, false, false }, System.Array.ConvertAll(sprites, s => s.gameObject.activeSelf));
+        }
+    }
+
+    [Fact]
+    public void CardsSortBestQualityThenLevelFirstIntoANewList()
+    {
+        using (GameRun run = new GameRun().Start())
+        {
+            HeroTable heroes = ConfigManager.Instance.HeroConfigClass;
+            List<int> ids = heroes.GetAllHeroId();
+            ids.Sort((a, b) => heroes.GetHeroData(a).quality.CompareTo(heroes.GetHeroData(b).quality));
+            NpcObject weak = new NpcObject { npcId = ids[0], level = 9 };
+            NpcObject strongLow = new NpcObject { npcId = ids[ids.Count - 1], level = 1 };
+            NpcObject strongHigh = new NpcObject { npcId = ids[ids.Count - 1], level = 5 };
+            List<NpcObject> npcs = new List<NpcObject> { weak, strongLow, strongHigh };
+            List<NpcObject> sorted = LHelp.mFastHeroCountSort(npcs);
+            Assert.Equal(new[] { strongHigh, strongLow, weak }, sorted);
+            Assert.Same(weak, npcs[0]);
         }
     }
 }
