@@ -66,23 +66,22 @@ public class MsgBoxController : IController
 
     public void ClickOK()
     {
-        VoidDelegate ok = mOK;
-        mOK = null;
-        mCancel = null;
-        if (ok != null)
-        {
-            ok();
-        }
+        Answer(mOK);
     }
 
     public void ClickClose()
     {
-        VoidDelegate cancel = mCancel;
+        Answer(mCancel);
+    }
+
+    /// <summary>Forgets both callbacks before running one, so that it may set up the next box.</summary>
+    private void Answer(VoidDelegate callBack)
+    {
         mOK = null;
         mCancel = null;
-        if (cancel != null)
+        if (callBack != null)
         {
-            cancel();
+            callBack();
         }
     }
 }
