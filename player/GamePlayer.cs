@@ -119,20 +119,7 @@ public static class GamePlayer
     /// <summary>The active object at a path from the scene root ("UI Root/a/b").</summary>
     public static GameObject Find(string path)
     {
-        string[] parts = path.Split(new[] { '/' }, 2);
-        foreach (GameObject root in EngineLoop.Roots)
-        {
-            if (root.name != parts[0] || !root.activeSelf)
-            {
-                continue;
-            }
-            Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
-            if (t != null && t.gameObject.activeInHierarchy)
-            {
-                return t.gameObject;
-            }
-        }
-        return null;
+        return GameObject.Find("/" + path);
     }
 
     public static void Show(string path, TextWriter output)

@@ -323,7 +323,11 @@ public class RoleObject
     /// <summary>The equipment of a subtype, 1 weapons, 2 armour.</summary>
     public List<ItemObject> GetEquipsByType(int subtype)
     {
-        return mItems.FindAll(item => GetItemData(item.itemid).type == 2 && GetItemData(item.itemid).subtype == subtype);
+        return mItems.FindAll(item =>
+        {
+            ItemsData data = GetItemData(item.itemid);
+            return data.type == 2 && data.subtype == subtype;
+        });
     }
 
     public List<ItemObject> GetWeapons()

@@ -234,9 +234,16 @@ namespace UnityEngine
             string[] path = name.TrimStart('/').Split('/');
             foreach (GameObject root in EngineLoop.roots.ToArray())
             {
-                GameObject found = path.Length > 1 || name.StartsWith("/")
-                    ? (root.name == path[0] ? root.transform.Find(string.Join("/", path, 1, path.Length - 1))?.gameObject : null)
-                    : FindByName(root, name);
+                GameObject found;
+                if (path.Length == 1 && !name.StartsWith("/"))
+                {
+                    found = FindByName(root, name);
+                }
+                else
+                {
+                    Transform t = root.name != path[0] ? null : path.Length == 1 ? root.transform : root.transform.Find(string.Join("/", path, 1, path.Length - 1));
+                    found = t == null ? null : t.gameObject;
+                }
                 if (found != null && found.activeInHierarchy)
                 {
                     return found;
