@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// ConfigManager.MoneyConfigClass: the gold shop's entries, config/money.txt.
 /// </summary>
-public class MoneyTable : ConfigTable<object>
+public class MoneyTable : ConfigTable<MoneyData>
 {
     public MoneyTable() : base("money")
     {
@@ -12,5 +12,10 @@ public class MoneyTable : ConfigTable<object>
     public List<int> GetAllGoldShopId()
     {
         return GetIds();
+    }
+
+    public MoneyData GetMoneyData(int id)
+    {
+        return Get(id);
     }
 }

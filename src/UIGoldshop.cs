@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ClientServiceDLL;
 using UnityEngine;
 
 public class UIGoldshop : UIBase

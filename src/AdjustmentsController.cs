@@ -1,0 +1,49 @@
+/// <summary>
+/// The settings popup; its own screen is not in this code, so it opens as a popup that closes on its mask.
+/// </summary>
+public class AdjustmentsController : IController
+{
+    private static AdjustmentsController _self = null;
+
+    private AdjustmentsController()
+    {
+    }
+
+    public static AdjustmentsController getInstance()
+    {
+        if (_self == null)
+        {
+            _self = new AdjustmentsController();
+        }
+        return _self;
+    }
+
+    public override int GetAnchor()
+    {
+        return 4;
+    }
+
+    public override bool GetPop()
+    {
+        return true;
+    }
+
+    public override int GetPopEffect()
+    {
+        return 1;
+    }
+
+    public override string GetUIPath()
+    {
+        return "force/ui/adjustmentsui/adjustmentsui";
+    }
+
+    public void InitUi()
+    {
+        if (GetUIInited)
+        {
+            return;
+        }
+        base.InitUI(new UIBaseTips());
+    }
+}
