@@ -13,6 +13,7 @@ namespace LSharpDLL
             DBVersionManager.OpenLocalDB();
             ConfigManager.Instance = new ConfigManager();
             Debug.Log("LSharpInterface.Init, assets at " + GameConfig.GetAssetUrl() + ", charge type " + GameConfig.GetChargeType());
+            SwitchLevel.LoadLevel("Main");
         }
 
         public static void Update()

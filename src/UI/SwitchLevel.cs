@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Changes the scene: the open screens close, the scene loads, and the scripts of the old scene stop.
+/// Changes the scene: the open screens close, the scene loads, and the scripts of the old scene stop;
+/// entering "Main" opens the main city hub.
 /// </summary>
 public class SwitchLevel
 {
@@ -10,5 +11,9 @@ public class SwitchLevel
         UIManager.CloseAll();
         Application.LoadLevel(scene);
         SceneScriptManager.OnLevelLoaded();
+        if (scene == "Main")
+        {
+            MainCityController.getInstance().InitUI();
+        }
     }
 }

@@ -28,4 +28,15 @@ namespace UnityEngine
             isPlaying = true;
         }
     }
+
+    /// <summary>Keeps whether it was told to play; nothing is drawn.</summary>
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying;
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+    }
 }

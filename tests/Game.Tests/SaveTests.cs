@@ -4,13 +4,19 @@ using Xunit;
 
 public class SaveTests
 {
-    /// <summary>Starts the game for a new player: the save file is gone before the start.</summary>
+    /// <summary>Starts the game for a new player: the save file is gone before the start, and again
+    /// after it, as the start enters the hub, which stands a default hero in slot 1 (the hub closes).</summary>
     private static GameRun NewPlayer()
     {
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
-        return run.Start();
+        run.Start();
+        UIManager.CloseAll();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        DBVersionManager.OpenLocalDB();
+        return run;
     }
 
     /// <summary>Quits as the player does and starts again on the same save.</summary>
@@ -71,7 +77,8 @@ public class SaveTests
         NpcObject hero = Assert.Single(Role.GetUnFormationNpc());
         Assert.Equal(3000016, hero.npcId);
         Assert.Equal(1, hero.level);
-        Assert.Null(Role.GetMainHeroNpc());
+        // The tutorial's hero is not kept: the hub stood its default hero in slot 1.
+        Assert.Equal(3000015, Role.GetMainHeroNpc().npcId);
         Assert.Equal(2, Role.GetItemNum(4005));
         Assert.Equal(4101, Assert.Single(Role.GetWeapons()).itemid);
         Assert.True(ServiceManager.ServiceScene.GetRandomNpcId() > hero.id);

@@ -41,22 +41,23 @@ public class UIFrameworkTests
     {
         using (GameRun run = new GameRun().Start())
         {
+            Transform uiRoot = GameObject.Find("UI Root").transform;
+            int before = uiRoot.childCount;
             TipsController.getInstance().InitUI(TipsType.Type_Hero, 3000015);
             MsgBoxController.getInstance().SetContent("a", null, null);
             MsgBoxController.getInstance().InitUI();
             MsgBoxController.getInstance().InitUI();
             run.Wait(0.1f);
-            Transform uiRoot = GameObject.Find("UI Root").transform;
-            Assert.Equal(4, uiRoot.childCount);
+            Assert.Equal(before + 2, uiRoot.childCount);
             Assert.True(uiRoot.Find("msgboxui(Clone)").GetComponent<UIPanel>().depth > uiRoot.Find("herotipsui(Clone)").GetComponent<UIPanel>().depth);
 
             UIManager.CloseUI("force/ui/storyui/storyui");
             run.Wait(0.1f);
-            Assert.Equal(4, uiRoot.childCount);
+            Assert.Equal(before + 2, uiRoot.childCount);
             UIManager.CloseUI("force/ui/msgboxui/msgboxui");
             UIManager.CloseUI("force/ui/msgboxui/msgboxui");
             run.Wait(0.1f);
-            Assert.Equal(3, uiRoot.childCount);
+            Assert.Equal(before + 1, uiRoot.childCount);
             Assert.True(TipsController.getInstance().GetUIInited);
             TipsController.getInstance().DestroyUI();
         }
