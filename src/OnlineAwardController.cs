@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The online award: it is ready once the player has been in the game OnlineTime seconds of game
 /// time, counted from the first call; the countdown calls the timer callback each second. Its own
@@ -9,9 +11,11 @@ public class OnlineAwardController : IController
     private static OnlineAwardController _self = null;
     private int mTime = OnlineTime;
     private VoidDelegate mTimerCallBack;
+    private float mNextTick;
 
     private OnlineAwardController()
     {
+        mNextTick = Time.time + 1f;
         SceneScriptManager.DelayCall(1f, Tick);
     }
 
@@ -75,6 +79,8 @@ public class OnlineAwardController : IController
         {
             mTimerCallBack();
         }
-        SceneScriptManager.DelayCall(1f, Tick);
+        // Each second is counted from the last one's due time, not from the frame that ran it.
+        mNextTick += 1f;
+        SceneScriptManager.DelayCall(mNextTick - Time.time, Tick);
     }
 }
