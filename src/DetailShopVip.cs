@@ -191,7 +191,7 @@ public class DetailShopVip
             {
                 var occ = ConfigManager.Instance.OccConfigClass.GetOccData(vipdata.item1);
                 mRewardicon.SetData(occ.icon, Vector3.one);
-                int quality1 = itemdata.quality;
+                int quality1 = occ.quality;
                 mFrame.spriteName = LHelp.GetFrameSpriteNameByQuality(quality1);
                 mFramebg.spriteName = LHelp.GetFrameBackSpriteNameByQuality(quality1);
             }

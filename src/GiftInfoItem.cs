@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ClientServiceDLL;
 using UnityEngine;
 
 public class GiftInfoItem 

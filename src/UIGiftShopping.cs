@@ -1,4 +1,3 @@
-using Uc;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Config;
 public class UISuitgiftbag : UIBase
 {
     private int centerID = 1;
@@ -187,11 +186,14 @@ public class UISuitgiftbag : UIBase
             mXPos += 500;
             iTween.MoveTo(mGrid1.gameObject, iTween.Hash("x",mXPos, "time",1, "islocal", true));
 
-            int _leftID = centerID - 1;
+            // centerID is the bag after the centred one; the bag before the centred one comes in
+            // from the left and becomes the centre.
+            int _rightID = centerID - 1;
+            if (_rightID < 0) { _rightID = mGos.Count - 1; }
+            int _leftID = _rightID - 1;
             if (_leftID < 0) { _leftID = mGos.Count - 1; }
-            int _rightID = centerID;
-            if (_rightID > mGos.Count - 1) { _rightID = 0; }
-            mGos[_rightID].transform.localPosition = mGos[_leftID].transform.localPosition - new Vector3(500, 0, 0);
+            mGos[_leftID].transform.localPosition = mGos[_rightID].transform.localPosition - new Vector3(500, 0, 0);
+            centerID = _leftID;
 
             if (centerID == 0)
             {

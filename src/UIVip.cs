@@ -197,9 +197,9 @@ public class UIVip : UITop
 		}
 		int quality = heroData.quality;
 		// Stars are indexed 0 to 5, so quality is expected to lie between 0 and 6.
-		for (int j = 0; j < quality; j++)
+		for (int j = 0; j < list.Count; j++)
 		{
-			list[j].gameObject.SetActive(true);
+			list[j].gameObject.SetActive(j < quality);
 		}
 		CSharpEnumerator.Instance.YieldReturn(3.5f, new IMonoBase.VoidDelegate(this.closeHintTime));
 	}
@@ -282,23 +282,21 @@ public class UIVip : UITop
 					{
 						if (!sign.Contains(i + "-" + j))
 						{
-							// The reward icon lives under the player's current tier item, not
-							// under tier j.
-							AsynTexture component = this.mVipItem.transform.FindChild(vip + "/info/d/" + i + "/icon").GetComponent<AsynTexture>();
+							AsynTexture component = this.mVipItem.transform.FindChild(j + "/info/d/" + i + "/icon").GetComponent<AsynTexture>();
 							ServiceManager.ServiceScene.GetMainRole().MarkSign(i + "-" + j);
 							// The config key swaps the order to "tier-day".
 							string name = j + "-" + i;
 							VipData vipData = ConfigManager.Instance.VipConfigClass.GetVipData(name);
 							if (vipData.item1 == 1)
 							{
-								ServiceManager.ServiceScene.GetMainRole().AddCoin(vipData.num);
-								string text2 = TextItemManager.getInstance().GetText("gold");
+								ServiceManager.ServiceScene.GetMainRole().AddGold(vipData.num);
+								string text2 = TextItemManager.getInstance().GetText("diamond");
 								VipController.getInstance().ShowVipEffect(component, text2);
 							}
 							else if (vipData.item1 == 2)
 							{
 								ServiceManager.ServiceScene.GetMainRole().AddCoin(vipData.num);
-								string text3 = TextItemManager.getInstance().GetText("diamond");
+								string text3 = TextItemManager.getInstance().GetText("gold");
 								VipController.getInstance().ShowVipEffect(component, text3);
 							}
 							else if (vipData.item1 == 4000007)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LYTable;
 //每日签到
 public class signin : UIDragItem
 {
@@ -70,7 +69,7 @@ public class signin : UIDragItem
             }else if(signdata.item == 4000007){//奖励雇员
                 OccData _occdata = ConfigManager.Instance.OccConfigClass.GetOccData(signdata.item);
                 mIcon.SetData(_occdata.icon, Vector3.one);
-                int _quality = itemdata.quality;
+                int _quality = _occdata.quality;
                 mFrame.spriteName = LHelp.GetFrameSpriteNameByQuality(_quality);
                 mFramebg.spriteName = LHelp.GetFrameBackSpriteNameByQuality(_quality);
             }

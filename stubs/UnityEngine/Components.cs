@@ -18,3 +18,66 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Keeps whether it is playing; no particle is simulated or drawn.</summary>
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+    }
+
+    /// <summary>Keeps the textures set on it by name.</summary>
+    public class Material : Object
+    {
+        private readonly System.Collections.Generic.Dictionary<string, Texture> mTextures = new System.Collections.Generic.Dictionary<string, Texture>();
+
+        public void SetTexture(string propertyName, Texture texture)
+        {
+            mTextures[propertyName] = texture;
+        }
+
+        public Texture GetTexture(string propertyName)
+        {
+            Texture texture;
+            mTextures.TryGetValue(propertyName, out texture);
+            return texture;
+        }
+    }
+
+    /// <summary>Holds its own material; nothing is drawn.</summary>
+    public class Renderer : Component
+    {
+        private Material mMaterial;
+
+        public Material material
+        {
+            get { return mMaterial ?? (mMaterial = new Material()); }
+            set { mMaterial = value; }
+        }
+    }
+
+    /// <summary>Keeps whether it was played; nothing is heard.</summary>
+    public class AudioSource : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+
+        public void PlayDelayed(float delay)
+        {
+            isPlaying = true;
+        }
+    }
+
+    public class Collider : Behaviour
+    {
+    }
+
+    public class BoxCollider : Collider
+    {
+    }
+}
