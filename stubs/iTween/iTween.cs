@@ -99,7 +99,7 @@ public class iTween : MonoBehaviour
     {
         mElapsed += Time.deltaTime;
         float factor = mTime > 0 ? Mathf.Clamp(mElapsed / mTime, 0f, 1f) : 1f;
-        Apply(mFrom + (mTo - mFrom) * factor);
+        Apply(factor >= 1f ? mTo : mFrom + (mTo - mFrom) * factor);
         if (factor >= 1f)
         {
             enabled = false;
