@@ -17,6 +17,17 @@ namespace UnityEngine
             return new Vector3(Screen.width / 2f + local.x * focal / z, Screen.height / 2f + local.y * focal / z, local.z);
         }
     }
+
+    /// <summary>Keeps whether it was told to play; nothing is heard.</summary>
+    public class AudioSource : Behaviour
+    {
+        public bool isPlaying;
+
+        public void PlayDelayed(float delay)
+        {
+            isPlaying = true;
+        }
+    }
 }
 
 namespace UnityEngine
@@ -59,17 +70,6 @@ namespace UnityEngine
         {
             get { return mMaterial ?? (mMaterial = new Material()); }
             set { mMaterial = value; }
-        }
-    }
-
-    /// <summary>Keeps whether it was played; nothing is heard.</summary>
-    public class AudioSource : Behaviour
-    {
-        public bool isPlaying { get; private set; }
-
-        public void PlayDelayed(float delay)
-        {
-            isPlaying = true;
         }
     }
 
