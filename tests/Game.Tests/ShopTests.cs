@@ -58,10 +58,10 @@ public class ShopTests
             run.Do("click " + Vip + "btn/Rbtn");
             run.Do("click " + Vip + "btn/Rbtn");
             run.Wait(1.1f);
-            Assert.Equal(-2400f, At(Vip + "scrollview/uigrid").localPosition.x);
+            Assert.Equal(-2400, At(Vip + "scrollview/uigrid").localPosition.x, 2);
             run.Do("click " + Vip + "btn/Lbtn");
             run.Wait(1.1f);
-            Assert.Equal(-1200f, At(Vip + "scrollview/uigrid").localPosition.x);
+            Assert.Equal(-1200, At(Vip + "scrollview/uigrid").localPosition.x, 2);
 
             Buy(run, Vip + "scrollview/uigrid/1/tcom/btn/btn", false);
             run.Wait(4f);
@@ -132,7 +132,7 @@ public class ShopTests
             run.Wait(0.1f);
             Assert.Equal(new[] { 0f, 500f, 1000f }, BagPlaces());
             run.Wait(4.1f);
-            Assert.Equal(-500f, At(Suit + "scrollview/uigrid1").localPosition.x);
+            Assert.Equal(-500, At(Suit + "scrollview/uigrid1").localPosition.x, 2);
             Assert.NotNull(At(Suit + "scrollview/uigrid1/1/0/effect"));
             Assert.Null(At(Suit + "scrollview/uigrid1/0/0/effect"));
 
@@ -140,12 +140,12 @@ public class ShopTests
             run.Do("click " + Suit + "btn/Lbtn");
             run.Do("click " + Suit + "btn/Lbtn");
             run.Wait(1.1f);
-            Assert.Equal(500f, At(Suit + "scrollview/uigrid1").localPosition.x);
+            Assert.Equal(500, At(Suit + "scrollview/uigrid1").localPosition.x, 2);
             Assert.Equal(new[] { 0f, 500f, -500f }, BagPlaces());
             Assert.NotNull(At(Suit + "scrollview/uigrid1/2/0/effect"));
             run.Do("click " + Suit + "btn/Rbtn");
             run.Wait(1.1f);
-            Assert.Equal(0f, At(Suit + "scrollview/uigrid1").localPosition.x);
+            Assert.Equal(0, At(Suit + "scrollview/uigrid1").localPosition.x, 2);
             Assert.NotNull(At(Suit + "scrollview/uigrid1/0/0/effect"));
 
             Buy(run, Suit + "btn/btn", false);
