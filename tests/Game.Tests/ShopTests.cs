@@ -169,10 +169,13 @@ public class ShopTests
         using (GameRun run = NewPlayer())
         {
             Role.SetVip(1);
+            VipController.getInstance().InitUI();
             SigninController.getInstance().InitUI();
             run.Wait(0.1f);
             Assert.Equal(1000, Role.GetCoin());
             Assert.Equal(10, Role.GetGold());
+            Assert.Contains("text=\"1000\"", run.Do("show UI Root/vipui(Clone)/content/RT/coin/Label"));
+            Assert.Contains("text=\"10\"", run.Do("show UI Root/vipui(Clone)/content/RT/gold/Label"));
             Assert.Equal(new[] { "1-0", "1-1" }, Role.GetSign());
             Assert.NotNull(At(Sign + "content/CC/content/scrollview/uigrid/1/content/1/off"));
             Assert.Null(At(Sign + "content/CC/content/scrollview/uigrid/1/content/2/off"));
@@ -185,6 +188,7 @@ public class ShopTests
             Assert.Equal(10, Role.GetGold());
             Assert.NotNull(At(Sign + "content/CC/content/scrollview/uigrid/1/content/0/off"));
             run.Do("click " + Sign + "mask");
+            UIManager.CloseUI("force/ui/vipui/vipui");
         }
     }
 }
