@@ -79,7 +79,8 @@ public class ShopTests
             Assert.Equal(2000, Role.GetCoin());
             Assert.Equal(20, Role.GetGold());
             Assert.Contains("2-1", Role.GetSign());
-            UIManager.CloseUI("force/ui/vipui/vipui");
+            run.Do("click UI Root/vipui(Clone)/content/LT/topcommes/close/returnbtn");
+            Assert.False(VipController.getInstance().GetUIInited);
         }
     }
 
