@@ -1,11 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Opens the daily sign-in popup (UISignin), whose rows claim today's rewards as they are built;
-/// ShowSignEffect shows each reward claimed.
+/// The daily sign-in popup: its screen is not in this code, so it opens as a popup that closes on
+/// its mask, with one signin row a day of the week copied from the "item" template; the row of
+/// today claims itself. ShowSignEffect plays each reward claimed with a hint, as on the VIP page.
 /// </summary>
 public class SigninController : IController
 {
+    private const int Days = 7;
+    private const float RowHeight = 110f;
+
     private static SigninController _self = null;
     public static SigninController getInstance()
     {
@@ -15,7 +19,7 @@ public class SigninController : IController
         }
         return _self;
     }
-    private UISignin mUI;
+    private VipMono mVipMono;
     public override int GetAnchor()
     {
         return 4;
@@ -45,15 +49,38 @@ public class SigninController : IController
         {
             return;
         }
-        mUI = new UISignin();
-        base.InitUI(mUI);
+        UIBaseTips ui = new UIBaseTips();
+        base.InitUI(ui);
+        mVipMono = new VipMono();
+        mVipMono.ClassName = "VipMono";
+        SceneScriptManager.Reg(mVipMono);
+        mVipMono.Init(ui.transform.FindChild("content/CC/content/Effect").GetComponent<ParticleSystem>());
+        Transform grid = ui.transform.FindChild("content/CC/content/scrollview/uigrid");
+        GameObject item = grid.FindChild("item").gameObject;
+        for (int day = 1; day <= Days; day++)
+        {
+            GameObject go = GameObjectTool.Instantiate(item);
+            go.SetActive(true);
+            go.name = day.ToString();
+            go.transform.parent = grid;
+            go.transform.localPosition = new Vector3(0f, -RowHeight * (day - 1), 0f);
+            go.transform.localScale = Vector3.one;
+            signin.CreateSigin(day, go);
+        }
     }
 
     public void ShowSignEffect(AsynTexture texture, string name)
     {
-        if (mUI != null)
+        if (mVipMono != null)
         {
-            mUI.ShowEffect(texture, name);
+            mVipMono.Add(texture, name);
         }
+    }
+
+    public override void DestroyUI()
+    {
+        SceneScriptManager.UnReg(mVipMono);
+        mVipMono = null;
+        base.DestroyUI();
     }
 }
