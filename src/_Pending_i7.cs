@@ -13,25 +13,6 @@ public class CarbonController : IController
     public void InitUI() { }
 }
 
-public class VipController : IController
-{
-    public static VipController getInstance() { return new VipController(); }
-    public void InitUI() { }
-}
-
-public class GiftShoppingController : IController
-{
-    public static GiftShoppingController getInstance() { return new GiftShoppingController(); }
-    public void SetGiftShopTab(int id) { }
-    public void InitUI() { }
-}
-
-public class SigninController : IController
-{
-    public static SigninController getInstance() { return new SigninController(); }
-    public void InitUI() { }
-}
-
 public class TeamFormationController : IController
 {
     public static TeamFormationController getInstance() { return new TeamFormationController(); }
