@@ -24,4 +24,5 @@ public class ConfigManager
     public readonly GameTable GameConfigClass = new GameTable();
     public readonly AITable AIConfigClass = new AITable();
     public readonly BabyShopTable BabyShopConfigClass = new BabyShopTable();
+    public readonly UpGradeRewardTable UpGradeRewardConfigClass = new UpGradeRewardTable();
 }

@@ -75,7 +75,7 @@ public class ParnterFormationItem : FormationItem {
         if (IsShow)
             return;
 
-        if (data != null)
+        if (data != null && (int)data > 0)
         {
             TeamFormationController.getInstance().DispatchEvent("ChangeHeroData", Position);
         }

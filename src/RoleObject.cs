@@ -259,6 +259,31 @@ public class RoleObject
         SaveNpc(npc);
     }
 
+    /// <summary>Puts the hero (slots 1-3) or baby (slot 4) in the slot; the one there leaves it.</summary>
+    public void SetHeroFormation(NpcObject npc, int position)
+    {
+        foreach (NpcObject other in mNpcs.FindAll(n => n.isFormation == position && n != npc))
+        {
+            SetHeroFormationOff(other);
+        }
+        npc.isFormation = position;
+        SaveNpc(npc);
+    }
+
+    /// <summary>The baby of this hero id the player owns, or null.</summary>
+    public NpcObject GetBabyNpc(int npcId)
+    {
+        return mNpcs.Find(npc => npc.isBaby == 1 && npc.npcId == npcId);
+    }
+
+    /// <summary>Takes an owned partner class into use.</summary>
+    public void SetOcc(int occ)
+    {
+        mOcc = occ;
+        SaveRole("occ", mOcc);
+        Dispatch("Event_OccChange");
+    }
+
     /// <summary>The highest hero level whose level gift was opened.</summary>
     public int GetHeroAwardLevel()
     {
@@ -388,6 +413,13 @@ public class RoleObject
     {
         item.addlevel += levels;
         Save("item", item);
+    }
+
+    /// <summary>Sets the gem in the equipment.</summary>
+    public void InlayGem(ItemObject equipment, ItemObject gem)
+    {
+        gem.equipitemid = equipment.id;
+        Save("item", gem);
     }
 
     public void UnLoadGem(ItemObject gem)

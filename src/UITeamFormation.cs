@@ -1513,7 +1513,7 @@ public class UITeamFormation : UITop
 			{
 				num1 = 0;
 			}
-			this.mPartnerTrans.FindChild("btm").localPosition = new Vector3((float)(num1 * 320), 0f, 0f);
+			this.mWeaponTrans.FindChild("btm").localPosition = new Vector3((float)(num1 * 320), 0f, 0f);
 		}
 		return;
 	}
@@ -1555,7 +1555,7 @@ public class UITeamFormation : UITop
 			{
 				num1 = 0;
 			}
-			this.mPartnerTrans.FindChild("btm").localPosition = new Vector3((float)(num1 * 320), 0f, 0f);
+			this.mEquitmentTrans.FindChild("btm").localPosition = new Vector3((float)(num1 * 320), 0f, 0f);
 		}
 		return;
 	}

@@ -17,4 +17,15 @@ namespace UnityEngine
             return new Vector3(Screen.width / 2f + local.x * focal / z, Screen.height / 2f + local.y * focal / z, local.z);
         }
     }
+
+    /// <summary>Keeps whether it was told to play; nothing is heard.</summary>
+    public class AudioSource : Behaviour
+    {
+        public bool isPlaying;
+
+        public void PlayDelayed(float delay)
+        {
+            isPlaying = true;
+        }
+    }
 }
