@@ -1,0 +1,147 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The team formation and equipment info pages, opened through their controllers as the main
+/// city does, driven by clicks on their nodes.
+/// </summary>
+public class FormationTests
+{
+    private const string Page = "UI Root/teamformationui(Clone)/content";
+    private const string Card = Page + "/LC/leftcontent/heroitem";
+    private const string Info = Page + "/RC/rightcibtetb/heroInfo";
+    private const string Lists = Page + "/CC/content/scroll/scrollview";
+
+    private static RoleObject Role
+    {
+        get { return ServiceManager.ServiceScene.GetMainRole(); }
+    }
+
+    /// <summary>A new player with Kael in slot 1, Lyra in slot 2, Borin out of the team and an Iron Sword.</summary>
+    private static GameRun Player()
+    {
+        GameRun run = new GameRun();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        run.Start();
+        UIManager.CloseAll();
+        ServiceManager.AddNPC(3000015);
+        ServiceManager.AddNPC(3000016);
+        ServiceManager.AddNPC(3000017);
+        Role.SetHeroFormation(Role.GetUnFormationNpc()[0], 1);
+        Role.SetHeroFormation(Role.GetUnFormationNpc()[0], 2);
+        ServiceManager.AddItem(4101, 1);
+        return run;
+    }
+
+    private static GameRun OpenFormation()
+    {
+        GameRun run = Player();
+        TeamFormationController.getInstance().InitUI();
+        run.Wait(0.1f);
+        return run;
+    }
+
+    /// <summary>A column of the save's row for the hero of this hero id.</summary>
+    private static long Saved(string column, int npcId)
+    {
+        return (long)DBVersionManager.Command("SELECT " + column + " FROM npc WHERE npcId = $id", "$id", npcId).ExecuteScalar();
+    }
+
+    [Fact]
+    public void HeroIsPickedIntoAnEmptySlotAndUnloadedAgain()
+    {
+        using (GameRun run = OpenFormation())
+        {
+            Assert.Contains("add [UISprite]", run.Do("show " + Page + "/LC/leftcontent/heros/3"));
+            run.Do("click " + Page + "/LC/leftcontent/heros/3");
+            run.Wait(1.2f);
+            Assert.DoesNotContain("pos=", run.Do("show " + Page + "/CC/content").Split('\n')[0]);
+            Assert.Contains("text=\"Borin\"", run.Do("show " + Lists + "/herolist/0"));
+
+            run.Do("click " + Lists + "/herolist/0/btn");
+            Assert.DoesNotContain("add [UISprite]", run.Do("show " + Page + "/LC/leftcontent/heros/3"));
+            Assert.Contains("text=\"Borin\"", run.Do("show " + Card + "/name"));
+            Assert.Equal(3L, Saved("isFormation", 3000017));
+
+            run.Do("click " + Card + "/btn2");
+            Assert.Contains("add [UISprite]", run.Do("show " + Page + "/LC/leftcontent/heros/3"));
+            Assert.Contains("text=\"Kael\"", run.Do("show " + Card + "/name"));
+            Assert.Equal(0L, Saved("isFormation", 3000017));
+            Assert.Single(Role.GetUnFormationNpc());
+
+            // The leading hero cannot leave the team.
+            run.Do("click " + Card + "/btn2");
+            Assert.Equal(1L, Saved("isFormation", 3000015));
+        }
+    }
+
+    [Fact]
+    public void LevelUpTakesCoinAndRaisesTheLevelOrChargesNothingWhenShort()
+    {
+        using (GameRun run = OpenFormation())
+        {
+            // The first press offers the max level-up; closing the dialog charges nothing.
+            run.Do("click " + Info + "/btn");
+            run.Do("click UI Root/maxupgradeui(Clone)/content/CC/btnclose");
+            Assert.False(MaxUpgradeController.getInstance().GetUIInited);
+
+            run.Do("click " + Info + "/btn");
+            run.Wait(1f);
+            Assert.Equal(1L, Saved("level", 3000015));
+            Assert.Contains("text=\"Lv.1/60\"", run.Do("show " + Info + "/level/num"));
+
+            ServiceManager.AddCoin(300);
+            run.Do("click " + Info + "/btn");
+            run.Wait(1f);
+            Assert.Equal(100, Role.GetCoin());
+            Assert.Equal(2L, Saved("level", 3000015));
+            Assert.Contains("text=\"Lv.2/60\"", run.Do("show " + Info + "/level/num"));
+            Assert.Contains("text=\"400\"", run.Do("show " + Info + "/cost/money/num"));
+        }
+    }
+
+    [Fact]
+    public void WeaponIsPutOnFromTheList()
+    {
+        using (GameRun run = OpenFormation())
+        {
+            run.Do("click " + Card + "/weapon");
+            run.Wait(1.2f);
+            Assert.Contains("text=\"Iron Sword\"", run.Do("show " + Lists + "/weaponlist/0"));
+
+            run.Do("click " + Lists + "/weaponlist/0/btn");
+            Assert.Contains("text=\"1\"", run.Do("show " + Card + "/weapon/level/num"));
+            Assert.Equal(Role.GetMainHeroNpc().id, Role.GetWeapons()[0].equipheroid);
+            Assert.Equal((long)Role.GetMainHeroNpc().id, (long)DBVersionManager.Command("SELECT equipheroid FROM item").ExecuteScalar());
+            Assert.Contains("text=\"220\"", run.Do("show " + Info + "/prop/attack/num"));
+        }
+    }
+
+    [Fact]
+    public void GemIsInlaidAndRemovedOnTheEquipmentInfoPage()
+    {
+        using (GameRun run = Player())
+        {
+            const string inlay = "UI Root/equipmentinfoui(Clone)/content/CC/content/inlay";
+            ServiceManager.AddItem(4301, 1);
+            ItemObject sword = Role.GetWeapons()[0];
+            ItemObject ruby = Role.GetItemsByType(5)[0];
+            EquipmentInfoController.getInstance().SetEquipmentdata(sword, 2);
+            EquipmentInfoController.getInstance().InitUI();
+            Assert.StartsWith("not found", run.Do("show " + inlay + "/gems/0"));
+
+            run.Do("click " + inlay + "/icon/0/btn");
+            Assert.Contains("text=\"Ruby\"", run.Do("show UI Root/choosegemui(Clone)/content/CC/list/0"));
+            run.Do("click UI Root/choosegemui(Clone)/content/CC/list/0/btn");
+            Assert.False(ChooseGemController.getInstance().GetUIInited);
+            Assert.Contains("text=\"200\"", run.Do("show " + inlay + "/gems/0/prop/hp/num"));
+            Assert.Equal((long)sword.id, (long)DBVersionManager.Command("SELECT equipitemid FROM item WHERE id = $id", "$id", ruby.id).ExecuteScalar());
+
+            run.Do("click " + inlay + "/gems/0/0");
+            Assert.StartsWith("not found", run.Do("show " + inlay + "/gems/0"));
+            Assert.Equal(0L, (long)DBVersionManager.Command("SELECT equipitemid FROM item WHERE id = $id", "$id", ruby.id).ExecuteScalar());
+        }
+    }
+}
