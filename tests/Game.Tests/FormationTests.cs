@@ -87,10 +87,13 @@ public class FormationTests
             run.Do("click UI Root/maxupgradeui(Clone)/content/CC/btnclose");
             Assert.False(MaxUpgradeController.getInstance().GetUIInited);
 
+            // Without the 200 coin the coin shop opens instead.
             run.Do("click " + Info + "/btn");
             run.Wait(1f);
+            Assert.True(GoldShopController.getInstance().GetUIInited);
             Assert.Equal(1L, Saved("level", 3000015));
             Assert.Contains("text=\"Lv.1/60\"", run.Do("show " + Info + "/level/num"));
+            GoldShopController.getInstance().DestroyUI();
 
             ServiceManager.AddCoin(300);
             run.Do("click " + Info + "/btn");
