@@ -316,9 +316,9 @@ public class UIEquipmentinfo  : UITop {
 			}
 			ItemObject item = data.itemdata;
 			// addlevel is zero-based and the shown level is addlevel + 1, so this refuses further
-			// levels once the shown level reaches levelmax - 1. SetUpgradeInfo hides the buttons
+			// levels once the shown level reaches levelmax. SetUpgradeInfo hides the buttons
 			// at that point.
-			if(item.addlevel < mLevelMax) {
+			if(item.addlevel + 1 < mLevelMax) {
 				if(CheckUpgradCost()) {
 					isLevelUp = true;
 					// The level is captured before SetEquipLevelUp changes item.addlevel, so
@@ -351,8 +351,8 @@ public class UIEquipmentinfo  : UITop {
 	}
 
 	/// <summary>
-	/// Callback from the max-upgrade dialog. It raises the item by mLevelMax - addlevel levels in
-	/// one step, for example addlevel 3 with levelmax 10 gives 7 levels.
+	/// Callback from the max-upgrade dialog. It raises the item by mLevelMax - addlevel - 1 levels to
+	/// the shown level levelmax in one step, for example addlevel 3 with levelmax 10 gives 6 levels.
 	/// </summary>
 	private void SuperLevelMax() {
 		if(isLevelUp) {
@@ -360,8 +360,8 @@ public class UIEquipmentinfo  : UITop {
 		}
 		ItemObject item = data.itemdata;
 		Debug.LogError(item.addlevel);
-		if(item.addlevel < mLevelMax) {
-			int levelnum= mLevelMax - item.addlevel;
+		if(item.addlevel + 1 < mLevelMax) {
+			int levelnum= mLevelMax - item.addlevel - 1;
 			Debug.LogError(levelnum);
 			// The charge made here does not depend on levelnum; see CheckSuperUpgradCost.
 			if(CheckSuperUpgradCost(levelnum)) {
