@@ -54,6 +54,8 @@ public class FormationTests
     {
         using (GameRun run = OpenFormation())
         {
+            Assert.Contains("pic [AsynTexture]", run.Do("show " + Page + "/LC/leftcontent/heros/2"));
+            Assert.Contains("pic [AsynTexture]", run.Do("show " + Page + "/LC/leftcontent/heros/5"));
             Assert.Contains("add [UISprite]", run.Do("show " + Page + "/LC/leftcontent/heros/3"));
             run.Do("click " + Page + "/LC/leftcontent/heros/3");
             run.Wait(1.2f);
@@ -145,6 +147,39 @@ public class FormationTests
             run.Do("click " + inlay + "/gems/0/0");
             Assert.StartsWith("not found", run.Do("show " + inlay + "/gems/0"));
             Assert.Equal(0L, (long)DBVersionManager.Command("SELECT equipitemid FROM item WHERE id = $id", "$id", ruby.id).ExecuteScalar());
+        }
+    }
+
+    [Fact]
+    public void LevelRewardIsGivenFreeOrOnlyWhenItsPaymentGoesThrough()
+    {
+        using (GameRun run = Player())
+        {
+            const string popup = "UI Root/upgradereward(Clone)/content/CC";
+            UpGradeRewardController.getInstance().SetOpentype(1, 10, 1);
+            UpGradeRewardController.getInstance().SetOpentype(2, 20, 2);
+            UpGradeRewardController.getInstance().InitUI();
+            Assert.Contains("text=\"5000\"", run.Do("show " + popup + "/items/0/num"));
+            run.Do("click " + popup + "/btnget");
+            Assert.Equal(5000, Role.GetCoin());
+            Assert.Equal(10, Role.GetGold());
+
+            // The queued paid offer shows next; an unpaid answer closes it with nothing given.
+            run.Wait(0.5f);
+            Assert.StartsWith("not found", run.Do("show " + popup + "/btnget"));
+            run.Do("click " + popup + "/btnbuy");
+            run.Wait(0.1f);
+            Assert.False(UpGradeRewardController.getInstance().GetUIInited);
+            Assert.Equal(5000, Role.GetCoin());
+            Assert.Equal(0, Role.GetItemNum(4005));
+
+            UpGradeRewardController.getInstance().SetOpentype(2, 20, 2);
+            UpGradeRewardController.getInstance().InitUI();
+            DXIGame.answerPaidOnce = true;
+            run.Do("click " + popup + "/btnbuy");
+            run.Wait(0.1f);
+            Assert.Equal(15000, Role.GetCoin());
+            Assert.Equal(1, Role.GetItemNum(4005));
         }
     }
 }
