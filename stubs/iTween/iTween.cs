@@ -1,54 +1,79 @@
-// Stand-in for the iTween plugin's MoveTo and Hash: the move runs in the frame loop over scaled
-// time ("time", after "delay") to the axes given ("x", "y", "z"), locally when "islocal" is true.
+// Stand-in for iTween (the tween library). RotateTo turns the target to the given euler angles
+// over "time" seconds of game time in the frame loop, each axis the shortest way round, as
+// iTween's own clerp does. MoveTo moves it over "time", after "delay", to the axes given ("x",
+// "y", "z"), locally when "islocal" is true; a new move replaces the one the target is making.
+// The easing is linear.
+using System;
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    private Hashtable mArgs;
-    private float mElapsed;
-    private bool mStarted;
     private Vector3 mFrom;
     private Vector3 mTo;
+    private float mTime;
+    private float mElapsed;
+    private Hashtable mMove;
+    private bool mStarted;
 
     public static Hashtable Hash(params object[] args)
     {
-        Hashtable table = new Hashtable();
+        Hashtable hash = new Hashtable();
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
-            table[args[i]] = args[i + 1];
+            hash[args[i]] = args[i + 1];
         }
-        return table;
+        return hash;
     }
 
-    /// <summary>A new move on an object replaces the one it is making.</summary>
+    public static void RotateTo(GameObject target, Hashtable args)
+    {
+        iTween tween = target.AddComponent<iTween>();
+        tween.mFrom = target.transform.rotation.eulerAngles;
+        tween.mTo = (Vector3)args["rotation"];
+        tween.mTime = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;
+    }
+
     public static void MoveTo(GameObject target, Hashtable args)
     {
-        iTween tween = target.GetComponent<iTween>();
-        if (tween == null)
+        foreach (iTween old in target.GetComponents<iTween>())
         {
-            tween = target.AddComponent<iTween>();
+            if (old.mMove != null)
+            {
+                old.mMove = null;
+                old.mTime = -1f;
+                Destroy(old);
+            }
         }
-        tween.mArgs = args;
-        tween.mElapsed = 0f;
-        tween.mStarted = false;
-        tween.enabled = true;
+        iTween tween = target.AddComponent<iTween>();
+        tween.mMove = args;
+        tween.mTime = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;
     }
 
-    private bool IsLocal
-    {
-        get { return mArgs.ContainsKey("islocal") && (bool)mArgs["islocal"]; }
-    }
-
-    private float Number(string key)
-    {
-        return mArgs.ContainsKey(key) ? System.Convert.ToSingle(mArgs[key]) : 0f;
-    }
-
-    void Update()
+    private void Update()
     {
         mElapsed += Time.deltaTime;
-        float delay = Number("delay");
+        if (mMove != null)
+        {
+            UpdateMove();
+            return;
+        }
+        if (mTime < 0)
+        {
+            return; // a move that ended or was replaced, waiting for its destruction
+        }
+        float t = mTime <= 0 ? 1f : Mathf.Clamp(mElapsed / mTime, 0f, 1f);
+        transform.rotation = Quaternion.Euler(Clerp(mFrom.x, mTo.x, t), Clerp(mFrom.y, mTo.y, t), Clerp(mFrom.z, mTo.z, t));
+        if (t >= 1f)
+        {
+            Destroy(this);
+        }
+    }
+
+    private void UpdateMove()
+    {
+        bool local = mMove.Contains("islocal") && (bool)mMove["islocal"];
+        float delay = mMove.Contains("delay") ? Convert.ToSingle(mMove["delay"]) : 0f;
         if (mElapsed < delay)
         {
             return;
@@ -56,16 +81,15 @@ public class iTween : MonoBehaviour
         if (!mStarted)
         {
             mStarted = true;
-            mFrom = IsLocal ? transform.localPosition : transform.position;
+            mFrom = local ? transform.localPosition : transform.position;
             mTo = mFrom;
-            if (mArgs.ContainsKey("x")) mTo.x = Number("x");
-            if (mArgs.ContainsKey("y")) mTo.y = Number("y");
-            if (mArgs.ContainsKey("z")) mTo.z = Number("z");
+            if (mMove.Contains("x")) mTo.x = Convert.ToSingle(mMove["x"]);
+            if (mMove.Contains("y")) mTo.y = Convert.ToSingle(mMove["y"]);
+            if (mMove.Contains("z")) mTo.z = Convert.ToSingle(mMove["z"]);
         }
-        float time = Number("time");
-        float factor = time > 0f ? Mathf.Clamp((mElapsed - delay) / time, 0f, 1f) : 1f;
-        Vector3 position = mFrom + (mTo - mFrom) * factor;
-        if (IsLocal)
+        float t = mTime <= 0 ? 1f : Mathf.Clamp((mElapsed - delay) / mTime, 0f, 1f);
+        Vector3 position = mFrom + (mTo - mFrom) * t;
+        if (local)
         {
             transform.localPosition = position;
         }
@@ -73,9 +97,17 @@ public class iTween : MonoBehaviour
         {
             transform.position = position;
         }
-        if (factor >= 1f)
+        if (t >= 1f)
         {
-            enabled = false;
+            mMove = null;
+            mTime = -1f;
+            Destroy(this);
         }
+    }
+
+    private static float Clerp(float from, float to, float t)
+    {
+        float diff = ((to - from) % 360f + 540f) % 360f - 180f;
+        return from + diff * t;
     }
 }

@@ -25,7 +25,11 @@ public class FormationTests
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
         run.Start();
+        // The start enters the hub, which stands a default hero in slot 1: the save goes again.
         UIManager.CloseAll();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        DBVersionManager.OpenLocalDB();
         ServiceManager.AddNPC(3000015);
         ServiceManager.AddNPC(3000016);
         ServiceManager.AddNPC(3000017);
