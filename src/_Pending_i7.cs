@@ -12,16 +12,3 @@ public class CarbonController : IController
     public static CarbonController getInstance() { return new CarbonController(); }
     public void InitUI() { }
 }
-
-public class TeamFormationController : IController
-{
-    public static TeamFormationController getInstance() { return new TeamFormationController(); }
-    public void InitUI() { }
-}
-
-public class HeroInfoController : IController
-{
-    public static HeroInfoController getInstance() { return new HeroInfoController(); }
-    public void SetGetInType(int type) { }
-    public void InitUI() { }
-}
