@@ -91,11 +91,18 @@ public class CityTests
     }
 
     [Fact]
-    public void FirstEntryOnlyClearsTheGiftShopFlagAndAllChargeSwitchesOffHideTheGiftButton()
+    public void FirstEntryOpensTheGiftShopOnceAndAllChargeSwitchesOffHideTheGiftButton()
     {
         using (GameRun run = new GameRun().Start())
         {
-            Assert.False(MainCityController.isfirstToMain);
+            MainCityController.isfirstToMain = true;
+            SwitchLevel.LoadLevel("Main");
+            run.Wait(1f);
+            Assert.Equal(1024, GiftShoppingController.getInstance().GetGiftShopTab());
+            Assert.Contains("giftshoppingui(Clone)", run.Do("show UI Root"));
+            SwitchLevel.LoadLevel("Main");
+            run.Wait(1f);
+            Assert.DoesNotContain("giftshoppingui(Clone)", run.Do("show UI Root"));
             Assert.Contains("items08", run.Do("show " + City + "/LB"));
 
             GameConfig.SetChargeNewUser(0);
