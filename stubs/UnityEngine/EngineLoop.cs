@@ -1,5 +1,6 @@
 // Stand-in for the Unity player's frame loop (Unity engine, not available here). One call of
-// Frame() runs a frame: time, Start, FixedUpdate, Update, coroutines, LateUpdate, destroys.
+// Frame() runs a frame: time, Start, FixedUpdate, triggers, Update, coroutines, the engine's own
+// parts (agents, animations), LateUpdate, destroys.
 // The host (player/) and the tests drive it; nothing reads the wall clock.
 using System;
 using System.Collections.Generic;
@@ -7,6 +8,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    /// <summary>An engine part that the frame loop steps after Update and the coroutines.</summary>
+    internal interface IFrameStep
+    {
+        void FrameStep();
+    }
+
     public static class EngineLoop
     {
         public const float FrameStep = 1f / 45f;
@@ -55,6 +62,7 @@ namespace UnityEngine
                 }
             }
             Send(live, "FixedUpdate");
+            Collider.CheckTriggers();
             Send(live, "Update");
             foreach (Coroutine co in coroutines.ToArray())
             {
@@ -69,6 +77,13 @@ namespace UnityEngine
                     {
                         coroutines.Remove(co);
                     }
+                }
+            }
+            foreach (Behaviour b in live)
+            {
+                if (b is IFrameStep part && b.started && Alive(b))
+                {
+                    part.FrameStep();
                 }
             }
             Send(live, "LateUpdate");
@@ -112,6 +127,7 @@ namespace UnityEngine
             keys.Clear();
             frameCount = 0;
             Time.Reset();
+            Collider.Reset();
             Random.Reset();
             Application.Reset();
         }

@@ -160,6 +160,18 @@ namespace UnityEngine
                     {
                         f.SetValue(c, mapped);
                     }
+                    else if (f.FieldType.IsArray && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()) && f.GetValue(c) is Array items)
+                    {
+                        Array copy = (Array)items.Clone();
+                        for (int i = 0; i < copy.Length; i++)
+                        {
+                            if (copy.GetValue(i) is Object item && map.TryGetValue(item, out Object mappedItem))
+                            {
+                                copy.SetValue(mappedItem, i);
+                            }
+                        }
+                        f.SetValue(c, copy);
+                    }
                 }
             }
         }
