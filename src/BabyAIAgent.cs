@@ -1,7 +1,4 @@
 using System ;
-using PureMVC.Patterns ;
-using PureMVC.Interfaces ;
-using Mogo.Util ;
 using System.Collections.Generic ;
 using UnityEngine ;
 /// <summary>

@@ -1,7 +1,4 @@
 using System ;
-using PureMVC.Patterns ;
-using PureMVC.Interfaces ;
-using Mogo.Util ;
 using UnityEngine ;
 /// <summary>
 /// Enemy AI: chases the target, attacks in range, and backs away after attacks. With no target set,

@@ -154,7 +154,7 @@ public class IFightModel {
 			mController.SetCommandStop();
             mController.SetNaveMeshDisable();
 		}else{
-            if (mController.GetState() == RoleState.STAND)
+            if (mController.GetState() == Command.CMD_Stop)
             {
                 mController.SetCommandNone();
             }
@@ -221,6 +221,7 @@ public class IFightModel {
 	}
 
 	public void SetState(int state){
+		this.state=state;
 		if(mController!=null){
 			mController.SetState(state);
 		}
@@ -367,7 +368,7 @@ public class IFightModel {
 	}
 
 	public virtual void PlaySkill(){
-		mController.SendCommand(RoleCommand.SKILL,1);
+		mController.SendCommand(Command.CMD_Skill,1);
 	}
 
 	public virtual void OnFixedUpdate(){
@@ -494,7 +495,7 @@ public class IFightModel {
 
 		if(type==0){
 			if(mController!=null){
-				if(mController.GetState()==RoleState.AK){
+				if(mController.GetState()==Command.CMD_Attack){
 					return;
 				}
 			}
@@ -552,12 +553,12 @@ public class IFightModel {
 			// below 1 health.
 			if(UserGuideController.getInstance().StartCheckFirstFight()){
 				
-				if (type == 0 && currentHp < 0)
+				if (type == 0 && currentHp < 1)
 				{
 					currentHp = 1;
 				}
 				
-				if(UserGuideController.getInstance().GetStep()==0&&UserGuideController.getInstance().FirstBoss()&&boss==1&&currentHp<0){
+				if(UserGuideController.getInstance().GetStep()==0&&UserGuideController.getInstance().FirstBoss()&&boss==1&&currentHp<1){
 					currentHp=1;
 				}
 			}
@@ -585,7 +586,7 @@ public class IFightModel {
 				
 				currentHp=0;
 				if(mController!=null){
-					mController.SetState(RoleState.DEAD);
+					mController.SetState(Command.CMD_Die);
 					
 					// Death from attack types 1 or 2 plays the die command and skips the hit
 					// reaction; other types still get it below.
@@ -611,7 +612,7 @@ public class IFightModel {
 	/// </summary>
 	public void AddHp(int hp){
 
-		if(mController.GetState()==RoleState.DEAD){
+		if(mController.GetState()==Command.CMD_Die){
 			return;
 		}
 
@@ -637,7 +638,7 @@ public class IFightModel {
     public void AddHp(int hp,bool flag)
     {
 
-        if (mController.GetState() == RoleState.DEAD)
+        if (mController.GetState() == Command.CMD_Die)
         {
             return;
         }

@@ -19,6 +19,7 @@ public class ModelStateInstance : IMonoBase
 
     public void Add(IFightModel model)
     {
+        if(!mList.Contains(model))
         mList.Add(model);
     }
 

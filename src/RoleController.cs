@@ -8,8 +8,8 @@ using PigeonCoopToolkit.Effects.Trails;
 /// frame events (the Attack*ToStand, *Complete and *DamageCheck methods) advance or end each state.
 /// </summary>
 public class RoleController : MonoBehaviour {
-    private int mState = (int)State.NONE;
-    private int mRoleType = (int)RoleType.ENEMY;
+    private int mState = Command.CMD_None;
+    private int mRoleType = FightModelType.TypeNpc;
 
     //指令属性
     private List<int> mCommands;    //指令
@@ -17,7 +17,7 @@ public class RoleController : MonoBehaviour {
     /// mCommand holds State values as well as Command values, so both enums must keep distinct
     /// numbers for the comparisons below to work.
     /// </summary>
-    private int mCommand = (int)Command.COMMAND_INVALID;      //指令
+    private int mCommand = Command.CMD_None;      //指令
     private float mSpeed = 0.0f;
 
     private Animation mAnim;
@@ -136,7 +136,7 @@ public class RoleController : MonoBehaviour {
         if (mSuperSpeed)
         {
             // Only PEER roles speed up their clips, but turning it off sets 0.9 for any role type.
-            if (mRoleType == (int)RoleType.PEER)
+            if (mRoleType == FightModelType.TypeBoss)
             {
                 SetClipSpeed(1.2f, mRoleType);
             }
@@ -174,7 +174,7 @@ public class RoleController : MonoBehaviour {
         // Once HP has been set, zero or less reports death even before the die animation has
         // started.
         if (mHpInited && mCurrentHp <= 0) {
-            return (int)State.COMMAND_DIE;
+            return Command.CMD_Die;
         }
         return mState;
     }
@@ -207,7 +207,7 @@ public class RoleController : MonoBehaviour {
 
         // Only these types get weapon trails, and every entry in mWuqi must have a child named
         // "tail". These types also start the queued-attack coroutine.
-        if (mRoleType == (int)RoleType.PLAYER || mRoleType == (int)RoleType.ENEMY_ONLY_STAND_ATTACK || mRoleType == (int)RoleType.PEER) {
+        if (mRoleType == FightModelType.TypeRole || mRoleType == FightModelType.TypeBaby || mRoleType == FightModelType.TypeBoss) {
             mTrail = new List<GameObject>();
             for (int i = 0; i < mWuqi.Length; ++i) {
                 mTrail.Add(mWuqi[i].FindChild("tail").gameObject);
@@ -215,9 +215,9 @@ public class RoleController : MonoBehaviour {
             StartCoroutine(IAttackCommand());
         }
 
-        if (mRoleType == (int)RoleType.PLAYER || mRoleType == (int)RoleType.ENEMY|| mRoleType == (int)RoleType.ENEMY_ONLY_STAND_ATTACK) {
+        if (mRoleType == FightModelType.TypeRole || mRoleType == FightModelType.TypeNpc|| mRoleType == FightModelType.TypeBaby) {
             SetClipSpeed(1.25f, mRoleType);
-        } else if(mRoleType == (int)RoleType.PEER) {
+        } else if(mRoleType == FightModelType.TypeBoss) {
             SetClipSpeed(0.9f, mRoleType);
         }
     }
@@ -229,7 +229,7 @@ public class RoleController : MonoBehaviour {
     IEnumerator IAttackCommand() {
         while (true) {
             if (mPressedIndex > 0) {
-                CommandManager.GetInstance().SendCommand((int)Command.COMMAND_ATTACK);
+                CommandManager.GetInstance().SendCommand(Command.CMD_Attack);
                 mPressedIndex--;
 
                 yield return new WaitForSeconds(0.25f);
@@ -268,28 +268,28 @@ public class RoleController : MonoBehaviour {
     /// <param name="cmd"></param>
     public void SendCommand(int cmd) {
         switch (cmd) {
-            case (int)Command.COMMAND_INVALID:
-                mCommand = (int)Command.COMMAND_INVALID;
+            case Command.CMD_None:
+                mCommand = Command.CMD_None;
                 mCommands.Clear();
                 SetCommandNone();
                 break;
-            case (int)Command.COMMAND_ATTACK:
+            case Command.CMD_Attack:
                 SetCommandAttack();
                 break;
-            case (int)Command.COMMAND_STOP_MOVE:
+            case Command.CMD_StopMove:
                 SetCommandStopMove();
                 break;
-            case (int)Command.COMMAND_BE_ATTACK:
+            case Command.CMD_BeAttack:
                 SetCommandBeAttack();
                 break;
-            case (int)Command.COMMAND_BE_ATTACK_BACK:
+            case Command.CMD_BeAttackBack:
                 SetCommandBeAttackBack();
                 break;
-            case (int)Command.COMMAND_BE_ATTACK_FLY:
+            case Command.CMD_BeAttackFly:
                 SetCommandBeAttackFly();
                 break;
             // Accepted but ignored here; SetCommandStop sets this state directly.
-            case (int)Command.COMMAND_STOP_UNLOOP://冲锋特殊设置
+            case Command.CMD_Stop://冲锋特殊设置
                 break;
             default:
                 break;
@@ -303,7 +303,7 @@ public class RoleController : MonoBehaviour {
     /// <param name="param"></param>
     public void SendCommand(int cmd, int param) {
         switch (cmd) {
-            case (int)Command.COMMAND_SKILL:
+            case Command.CMD_Skill:
                 SetCommandSkill(param);
                 break;
             default:
@@ -318,7 +318,7 @@ public class RoleController : MonoBehaviour {
     /// <param name="vec"></param>
     public void SendCommand(int cmd, Vector3 vec) {
         switch (cmd) {
-            case (int)Command.COMMAND_MOVE:
+            case Command.CMD_Move:
                 SetCommandMove(vec);
                 break;
             default:
@@ -335,9 +335,9 @@ public class RoleController : MonoBehaviour {
     public void SetCommandNone() {
         mCommands.Clear();
         mDiePlayed = false;
-        mState = (int)State.NONE;
+        mState = Command.CMD_None;
         //指令设置为-1
-        mCommand = (int)Command.COMMAND_INVALID;
+        mCommand = Command.CMD_None;
 
         if (mAnim.GetClip("stand") != null) {
             mAnim.Play("stand");
@@ -358,8 +358,8 @@ public class RoleController : MonoBehaviour {
     /// </summary>
     public void SetCommandStop() {
         mCommands.Clear();
-        mState = (int)State.COMMAND_STOP_UNLOOP;
-        mCommand = (int)Command.COMMAND_INVALID;
+        mState = Command.CMD_Stop;
+        mCommand = Command.CMD_None;
 
         if (mAnim.GetClip("stand") != null) {
             mAnim.Play("stand");
@@ -376,8 +376,8 @@ public class RoleController : MonoBehaviour {
     public void SetCommandPause(){
         mCommands.Clear();
         mDiePlayed = false;
-        mState = (int)State.NONE;
-        mCommand = (int)Command.COMMAND_INVALID;
+        mState = Command.CMD_None;
+        mCommand = Command.CMD_None;
 
         if(mAnim.GetClip("stand") != null) {
             mAnim.Play("stand");
@@ -398,7 +398,7 @@ public class RoleController : MonoBehaviour {
     /// 关闭NavMesh
     /// </summary>
     public void SetNaveMeshDisable() {
-        if (mRoleType == (int)RoleType.ENEMY || mRoleType == (int)RoleType.PEER)
+        if (mRoleType == FightModelType.TypeNpc || mRoleType == FightModelType.TypeBoss)
         {
             GetComponent<NavMeshAgent>().Stop();
         }
@@ -410,8 +410,8 @@ public class RoleController : MonoBehaviour {
     public void SetCommandResume() {
         mCommands.Clear();
         mDiePlayed = false;
-        mState = (int)State.NONE;
-        mCommand = (int)Command.COMMAND_INVALID;
+        mState = Command.CMD_None;
+        mCommand = Command.CMD_None;
 
         if (mAnim.GetClip("stand") != null) {
             mAnim.Play("stand");
@@ -431,9 +431,9 @@ public class RoleController : MonoBehaviour {
     /// </summary>
     private void SetCommandStandUp() {
         mCommands.Clear();
-        mState = (int)State.COMMAND_STANDUP;
+        mState = Command.CMD_StandUp;
         // Stores a State value in mCommand, like the other state setters.
-        mCommand = (int)State.COMMAND_STANDUP;
+        mCommand = Command.CMD_StandUp;
 
         mAnim.Play("standup");
         mClip = mAnim.GetClip("standup");
@@ -457,7 +457,7 @@ public class RoleController : MonoBehaviour {
         bool isBlock = false;
         // Death waits while the knock-up plays; BeAttackFlyToStandUp calls it again when the
         // knock-up ends.
-        if (mState == (int)State.COMMAND_BE_ATTACK_FLY) {
+        if (mState == Command.CMD_BeAttackFly) {
             isBlock = true;
         }
 
@@ -465,7 +465,7 @@ public class RoleController : MonoBehaviour {
             return;
         }
 
-        if (mRoleType == (int)RoleType.ENEMY) {
+        if (mRoleType == FightModelType.TypeNpc) {
             Destroy(GetComponent<NavMeshAgent>());
         }
         StopTrail();
@@ -484,8 +484,8 @@ public class RoleController : MonoBehaviour {
             DieComplete();
         }
 
-        mState = (int)State.COMMAND_DIE;
-        mCommand = (int)State.COMMAND_DIE;
+        mState = Command.CMD_Die;
+        mCommand = Command.CMD_Die;
         mSpeed = 0.0f;
     }
 
@@ -498,20 +498,20 @@ public class RoleController : MonoBehaviour {
         // The combo ends on attack 4 when that clip exists, otherwise on attack 3. Pressing while
         // the final step plays is ignored.
         if (mHasAttack4) {
-            if (mState == (int)State.COMMAND_ATTACK_4){
+            if (mState == Command.CMD_Attack4){
                 isChecked = true;
             }
         }else{
-            if (mState == (int)State.COMMAND_ATTACK_3) {
+            if (mState == Command.CMD_Attack3) {
                 isChecked = true;
             }
         }
-        if (mState == (int)State.COMMAND_SKILL ||
-            mState == (int)State.COMMAND_STOP_UNLOOP ||
-            mState == (int)State.COMMAND_BE_ATTACK_FLY ||
-            mState == (int)State.COMMAND_STANDUP||
+        if (mState == Command.CMD_Skill ||
+            mState == Command.CMD_Stop ||
+            mState == Command.CMD_BeAttackFly ||
+            mState == Command.CMD_StandUp||
             isChecked||
-            mState == (int)State.COMMAND_DIE) 
+            mState == Command.CMD_Die) 
         {
             isBlock = true;
         }
@@ -523,19 +523,19 @@ public class RoleController : MonoBehaviour {
         // duplicates.
         if (!mHasAttack4)
         {
-            if (mCommands.Contains(((int)State.COMMAND_ATTACK_3)))
+            if (mCommands.Contains((Command.CMD_Attack3)))
             {
                 return;
             }
         }
         else {
-            if (mCommands.Contains(((int)State.COMMAND_ATTACK_4))) {
+            if (mCommands.Contains((Command.CMD_Attack4))) {
                 return;
             }
         }
         // Enemies never chain: while attack 1 is queued, more presses are ignored.
-        if (mRoleType == (int)RoleType.ENEMY) {
-            if (mCommands.Contains(((int)State.COMMAND_ATTACK_1)))
+        if (mRoleType == FightModelType.TypeNpc) {
+            if (mCommands.Contains((Command.CMD_Attack1)))
             {
                 return;
             }
@@ -558,15 +558,15 @@ public class RoleController : MonoBehaviour {
                 }
             }
 
-            if (mCommands.Contains((int)State.COMMAND_MOVE)) {
-                mCommands.Remove((int)State.COMMAND_MOVE);
+            if (mCommands.Contains(Command.CMD_Move)) {
+                mCommands.Remove(Command.CMD_Move);
             }
 
             // Only the first press plays at once, with a 0.4 unit lunge over 0.2 seconds. Later
             // presses just queue attack 2, 3 and 4, which the frame events play in order.
-            if (!mCommands.Contains((int)State.COMMAND_ATTACK_1))
+            if (!mCommands.Contains(Command.CMD_Attack1))
             {
-                mCommands.Add((int)State.COMMAND_ATTACK_1);
+                mCommands.Add(Command.CMD_Attack1);
                 mAnim.Play("attack1");
                 mClip = mAnim.GetClip("attack1");
 
@@ -577,23 +577,23 @@ public class RoleController : MonoBehaviour {
                 }
 
                 StartTrail();
-                mCommand = (int)State.COMMAND_ATTACK_1;
-                mState = (int)State.COMMAND_ATTACK_1;
+                mCommand = Command.CMD_Attack1;
+                mState = Command.CMD_Attack1;
 
                 Vector3 _endPos = transform.position + 0.4f * transform.forward;
                 iTween.MoveTo(gameObject, iTween.Hash("time", 0.2, "position", _endPos, "oncompletetarget", gameObject, "easeType", iTween.EaseType.easeInSine));
             }
-            else if (!mCommands.Contains((int)State.COMMAND_ATTACK_2))
+            else if (!mCommands.Contains(Command.CMD_Attack2))
             {
-                mCommands.Add((int)State.COMMAND_ATTACK_2);
+                mCommands.Add(Command.CMD_Attack2);
             }
-            else if (!mCommands.Contains((int)State.COMMAND_ATTACK_3))
+            else if (!mCommands.Contains(Command.CMD_Attack3))
             {
-                mCommands.Add((int)State.COMMAND_ATTACK_3);
+                mCommands.Add(Command.CMD_Attack3);
             }
             else if (mHasAttack4) {
-                if (!mCommands.Contains((int)State.COMMAND_ATTACK_4)) {
-                    mCommands.Add((int)State.COMMAND_ATTACK_4);
+                if (!mCommands.Contains(Command.CMD_Attack4)) {
+                    mCommands.Add(Command.CMD_Attack4);
                 }
             }
         }
@@ -626,8 +626,8 @@ public class RoleController : MonoBehaviour {
 
         GetComponent<DamageController>().Clear();
         StartTrail();
-        mCommand = (int)State.COMMAND_ATTACK_2;
-        mState = (int)State.COMMAND_ATTACK_2;
+        mCommand = Command.CMD_Attack2;
+        mState = Command.CMD_Attack2;
 
         Vector3 _endPos = transform.position + 0.8f * transform.forward;
         iTween.MoveTo(gameObject, iTween.Hash("time", 0.2, "position", _endPos, "oncompletetarget", gameObject, "easeType", iTween.EaseType.easeInSine));
@@ -643,8 +643,8 @@ public class RoleController : MonoBehaviour {
         }
 
         StartTrail();
-        mCommand = (int)State.COMMAND_ATTACK_3;
-        mState = (int)State.COMMAND_ATTACK_3;
+        mCommand = Command.CMD_Attack3;
+        mState = Command.CMD_Attack3;
 
         // Attack 3 lunges 2.4 units, or 1.5 when an attack 4 follows.
         Vector3 _endPos = transform.position + 2.4f * transform.forward;
@@ -671,8 +671,8 @@ public class RoleController : MonoBehaviour {
         }
 
         StartTrail();
-        mCommand = (int)State.COMMAND_ATTACK_4;
-        mState = (int)State.COMMAND_ATTACK_4;
+        mCommand = Command.CMD_Attack4;
+        mState = Command.CMD_Attack4;
 
         Vector3 _endPos = transform.position + 2.4f * transform.forward;
 
@@ -688,17 +688,17 @@ public class RoleController : MonoBehaviour {
     /// </summary>
     public void SetCommandMove() {
         bool isBlock = false;
-        if (mState == (int)State.COMMAND_DIE ||
-            mState == (int)State.COMMAND_SKILL ||
-            mState == (int)State.COMMAND_STOP_UNLOOP ||
-            mState == (int)State.COMMAND_ATTACK_1 ||
-            mState == (int)State.COMMAND_ATTACK_2 ||
-            mState == (int)State.COMMAND_ATTACK_3 ||
-            mState == (int)State.COMMAND_ATTACK_4 ||
-            mState == (int)State.COMMAND_BE_ATTACK ||
-            mState == (int)State.COMMAND_BE_ATTACK_BACK ||
-            mState == (int)State.COMMAND_BE_ATTACK_FLY||
-            mState == (int)State.COMMAND_STANDUP
+        if (mState == Command.CMD_Die ||
+            mState == Command.CMD_Skill ||
+            mState == Command.CMD_Stop ||
+            mState == Command.CMD_Attack1 ||
+            mState == Command.CMD_Attack2 ||
+            mState == Command.CMD_Attack3 ||
+            mState == Command.CMD_Attack4 ||
+            mState == Command.CMD_BeAttack ||
+            mState == Command.CMD_BeAttackBack ||
+            mState == Command.CMD_BeAttackFly||
+            mState == Command.CMD_StandUp
             ) {
             isBlock = true;
         }
@@ -709,14 +709,14 @@ public class RoleController : MonoBehaviour {
 
         StopTrail();
 
-        if (!mCommands.Contains((int)State.COMMAND_MOVE)) {
-            mCommands.Add((int)State.COMMAND_MOVE);
+        if (!mCommands.Contains(Command.CMD_Move)) {
+            mCommands.Add(Command.CMD_Move);
         }
 
         mAnim.Play("run");
         mClip = mAnim.GetClip("run");
-        mState = (int)State.COMMAND_MOVE;
-        mCommand = (int)State.COMMAND_MOVE;
+        mState = Command.CMD_Move;
+        mCommand = Command.CMD_Move;
     }
 
     /// <summary>
@@ -725,17 +725,17 @@ public class RoleController : MonoBehaviour {
     /// <param name="vec"></param>
     private void SetCommandMove(Vector3 vec) {
         bool isBlock = false;
-        if (mState == (int)State.COMMAND_DIE ||
-            mState == (int)State.COMMAND_SKILL ||
-            mState == (int)State.COMMAND_STOP_UNLOOP ||
-            mState == (int)State.COMMAND_ATTACK_1 ||
-            mState == (int)State.COMMAND_ATTACK_2 ||
-            mState == (int)State.COMMAND_ATTACK_3 ||
-            mState == (int)State.COMMAND_ATTACK_4 ||
-            mState == (int)State.COMMAND_BE_ATTACK ||
-            mState == (int)State.COMMAND_BE_ATTACK_BACK ||
-            mState == (int)State.COMMAND_BE_ATTACK_FLY||
-            mState == (int)State.COMMAND_STANDUP
+        if (mState == Command.CMD_Die ||
+            mState == Command.CMD_Skill ||
+            mState == Command.CMD_Stop ||
+            mState == Command.CMD_Attack1 ||
+            mState == Command.CMD_Attack2 ||
+            mState == Command.CMD_Attack3 ||
+            mState == Command.CMD_Attack4 ||
+            mState == Command.CMD_BeAttack ||
+            mState == Command.CMD_BeAttackBack ||
+            mState == Command.CMD_BeAttackFly||
+            mState == Command.CMD_StandUp
             ) {
             isBlock = true;
         }
@@ -752,13 +752,13 @@ public class RoleController : MonoBehaviour {
         }
         // Only the first call in a run adds MOVE to the queue and starts the clip; later calls
         // just update the direction.
-        if (mCommand != (int)State.COMMAND_MOVE)
+        if (mCommand != Command.CMD_Move)
         {
-            mCommands.Add((int)State.COMMAND_MOVE);
+            mCommands.Add(Command.CMD_Move);
             mAnim.Play("run");
             mClip = mAnim.GetClip("run");
-            mState = (int)State.COMMAND_MOVE;
-            mCommand = (int)State.COMMAND_MOVE;
+            mState = Command.CMD_Move;
+            mCommand = Command.CMD_Move;
         }
     }
 
@@ -767,17 +767,17 @@ public class RoleController : MonoBehaviour {
     /// </summary>
     private void SetCommandStopMove() {
         bool isBlock = false;
-        if (mState == (int)State.COMMAND_DIE ||
-            mState == (int)State.COMMAND_SKILL ||
-            mState == (int)State.COMMAND_STOP_UNLOOP ||
-            mState == (int)State.COMMAND_ATTACK_1 ||
-            mState == (int)State.COMMAND_ATTACK_2 ||
-            mState == (int)State.COMMAND_ATTACK_3 ||
-            mState == (int)State.COMMAND_ATTACK_4 ||
-            mState == (int)State.COMMAND_BE_ATTACK ||
-            mState == (int)State.COMMAND_BE_ATTACK_BACK ||
-            mState == (int)State.COMMAND_BE_ATTACK_FLY||
-            mState == (int)State.COMMAND_STANDUP
+        if (mState == Command.CMD_Die ||
+            mState == Command.CMD_Skill ||
+            mState == Command.CMD_Stop ||
+            mState == Command.CMD_Attack1 ||
+            mState == Command.CMD_Attack2 ||
+            mState == Command.CMD_Attack3 ||
+            mState == Command.CMD_Attack4 ||
+            mState == Command.CMD_BeAttack ||
+            mState == Command.CMD_BeAttackBack ||
+            mState == Command.CMD_BeAttackFly||
+            mState == Command.CMD_StandUp
             )
         {
             isBlock = true;
@@ -790,9 +790,9 @@ public class RoleController : MonoBehaviour {
 
         StopTrail();
 
-        mState = (int)State.NONE;
+        mState = Command.CMD_None;
         mCommands.Clear();
-        mCommand = (int)Command.COMMAND_INVALID;
+        mCommand = Command.CMD_None;
 
         if (mAnim.GetClip("stand") != null) {
             mAnim.Play("stand");
@@ -811,11 +811,11 @@ public class RoleController : MonoBehaviour {
         bool isBlock = false;
         // Skills can interrupt normal attacks and light hit reactions, but not knock-back,
         // knock-up, stand-up, death or the stop state.
-        if (mState == (int)State.COMMAND_STOP_UNLOOP ||
-            mState == (int)State.COMMAND_BE_ATTACK_BACK ||
-            mState == (int)State.COMMAND_BE_ATTACK_FLY||
-            mState == (int)State.COMMAND_DIE ||
-            mState == (int)State.COMMAND_STANDUP
+        if (mState == Command.CMD_Stop ||
+            mState == Command.CMD_BeAttackBack ||
+            mState == Command.CMD_BeAttackFly||
+            mState == Command.CMD_Die ||
+            mState == Command.CMD_StandUp
             )
         {
             isBlock = true;
@@ -828,12 +828,12 @@ public class RoleController : MonoBehaviour {
 
         StopTrail();
         mCommands.Clear();
-        mCommands.Add((int)State.COMMAND_SKILL);
+        mCommands.Add(Command.CMD_Skill);
 
         PlaySkill(skillIndex);
 
-        mState = (int)State.COMMAND_SKILL;
-        mCommand = (int)State.COMMAND_SKILL;
+        mState = Command.CMD_Skill;
+        mCommand = Command.CMD_Skill;
     }
 
     /// <summary>
@@ -842,11 +842,11 @@ public class RoleController : MonoBehaviour {
     /// </summary>
     public void ForcePlaySkill() {
         mCommands.Clear();
-        mCommands.Add((int)State.COMMAND_SKILL);
+        mCommands.Add(Command.CMD_Skill);
 
         PlaySkill(0);
-        mState = (int)State.COMMAND_SKILL;
-        mCommand = (int)State.COMMAND_SKILL;
+        mState = Command.CMD_Skill;
+        mCommand = Command.CMD_Skill;
 
         if (PlaySkillCallBack != null) {
             PlaySkillCallBack.Invoke();
@@ -866,18 +866,18 @@ public class RoleController : MonoBehaviour {
 
         // These types shrug off a light hit during attacks, skills and other reactions. Other
         // types are always interrupted.
-        if (mRoleType == (int)RoleType.PLAYER || mRoleType == (int)RoleType.PEER || mRoleType == (int)RoleType.ENEMY_ONLY_STAND_ATTACK) {
-            if (mState == (int)State.COMMAND_SKILL ||
-                mState == (int)State.COMMAND_STOP_UNLOOP ||
-                mState == (int)State.COMMAND_ATTACK_1 ||
-                mState == (int)State.COMMAND_ATTACK_2 ||
-                mState == (int)State.COMMAND_ATTACK_3 ||
-                mState == (int)State.COMMAND_ATTACK_4 ||
-                mState == (int)State.COMMAND_BE_ATTACK ||
-                mState == (int)State.COMMAND_BE_ATTACK_BACK ||
-                mState == (int)State.COMMAND_BE_ATTACK_FLY||
-                mState == (int)State.COMMAND_STANDUP||
-                mState == (int)State.COMMAND_DIE
+        if (mRoleType == FightModelType.TypeRole || mRoleType == FightModelType.TypeBoss || mRoleType == FightModelType.TypeBaby) {
+            if (mState == Command.CMD_Skill ||
+                mState == Command.CMD_Stop ||
+                mState == Command.CMD_Attack1 ||
+                mState == Command.CMD_Attack2 ||
+                mState == Command.CMD_Attack3 ||
+                mState == Command.CMD_Attack4 ||
+                mState == Command.CMD_BeAttack ||
+                mState == Command.CMD_BeAttackBack ||
+                mState == Command.CMD_BeAttackFly||
+                mState == Command.CMD_StandUp||
+                mState == Command.CMD_Die
                 ) {
                 isBlock = true;
             }
@@ -897,32 +897,32 @@ public class RoleController : MonoBehaviour {
         StopTrail();
 
         mCommands.Clear();
-        mCommands.Add((int)State.COMMAND_BE_ATTACK);
-        mCommand = (int)State.COMMAND_BE_ATTACK;
+        mCommands.Add(Command.CMD_BeAttack);
+        mCommand = Command.CMD_BeAttack;
 
         if(mAnim.GetClip("damage1") != null) {
             mAnim.Play("damage1");
             mClip = mAnim.GetClip("damage1"); 
         }
 
-        mState = (int)State.COMMAND_BE_ATTACK;
+        mState = Command.CMD_BeAttack;
     }
 
     
     private void SetCommandBeAttackBack() {
         bool isBlock = false;
 
-        if (mRoleType == (int)RoleType.PLAYER || mRoleType == (int)RoleType.PEER || mRoleType == (int)RoleType.ENEMY_ONLY_STAND_ATTACK) {
+        if (mRoleType == FightModelType.TypeRole || mRoleType == FightModelType.TypeBoss || mRoleType == FightModelType.TypeBaby) {
             // Unlike the light hit, knock-back can interrupt attack 1 and a light hit reaction.
-            if (mState == (int)State.COMMAND_SKILL ||
-                mState == (int)State.COMMAND_STOP_UNLOOP ||
-                mState == (int)State.COMMAND_ATTACK_2 ||
-                mState == (int)State.COMMAND_ATTACK_3 ||
-                mState == (int)State.COMMAND_ATTACK_4 ||
-                mState == (int)State.COMMAND_BE_ATTACK_BACK ||
-                mState == (int)State.COMMAND_BE_ATTACK_FLY||
-                mState == (int)State.COMMAND_STANDUP||
-                mState == (int)State.COMMAND_DIE
+            if (mState == Command.CMD_Skill ||
+                mState == Command.CMD_Stop ||
+                mState == Command.CMD_Attack2 ||
+                mState == Command.CMD_Attack3 ||
+                mState == Command.CMD_Attack4 ||
+                mState == Command.CMD_BeAttackBack ||
+                mState == Command.CMD_BeAttackFly||
+                mState == Command.CMD_StandUp||
+                mState == Command.CMD_Die
                 ) {
                 isBlock = true;
             }
@@ -940,15 +940,15 @@ public class RoleController : MonoBehaviour {
 
         StopTrail();
         mCommands.Clear();
-        mCommands.Add((int)State.COMMAND_BE_ATTACK_BACK);
+        mCommands.Add(Command.CMD_BeAttackBack);
 
         if(mAnim.GetClip("damage2") != null) {
             mAnim.Play("damage2");
             mClip = mAnim.GetClip("damage2"); 
         }
 
-        mState = (int)State.COMMAND_BE_ATTACK_BACK;
-        mCommand = (int)State.COMMAND_BE_ATTACK_BACK;
+        mState = Command.CMD_BeAttackBack;
+        mCommand = Command.CMD_BeAttackBack;
     }
 
     /// <summary>
@@ -959,9 +959,9 @@ public class RoleController : MonoBehaviour {
 
         // A knock-up interrupts everything except skills, the stop state and death, for every role
         // type.
-        if (mState == (int)State.COMMAND_SKILL ||
-            mState == (int)State.COMMAND_STOP_UNLOOP ||
-            mState == (int)State.COMMAND_DIE
+        if (mState == Command.CMD_Skill ||
+            mState == Command.CMD_Stop ||
+            mState == Command.CMD_Die
             ) {
             isBlock = true;
         } else {
@@ -978,15 +978,15 @@ public class RoleController : MonoBehaviour {
 
         StopTrail();
         mCommands.Clear();
-        mCommands.Add((int)State.COMMAND_BE_ATTACK_FLY);
+        mCommands.Add(Command.CMD_BeAttackFly);
 
         if (mAnim.GetClip("damage3") != null) {
             mAnim.Play("damage3");
             mClip = mAnim.GetClip("damage3");
         }
 
-        mState = (int)State.COMMAND_BE_ATTACK_FLY;
-        mCommand = (int)State.COMMAND_BE_ATTACK_FLY;
+        mState = Command.CMD_BeAttackFly;
+        mCommand = Command.CMD_BeAttackFly;
     }
     #endregion
 
@@ -1011,14 +1011,14 @@ public class RoleController : MonoBehaviour {
     /// 第一段动画结束，下一段或回到无指令状态
     /// </summary>
     public void Attack1ToStand() {
-        if (mCommands.Contains((int)State.COMMAND_ATTACK_1)) {
-            mCommands.Remove((int)State.COMMAND_ATTACK_1);
+        if (mCommands.Contains(Command.CMD_Attack1)) {
+            mCommands.Remove(Command.CMD_Attack1);
         }
         // Only the matching next step plays. If the queue's head is anything else, mCommand
         // changes but nothing plays until another event.
         if (mCommands.Count > 0) {
             mCommand = mCommands[0];
-            if (mCommand == (int)State.COMMAND_ATTACK_2) {
+            if (mCommand == Command.CMD_Attack2) {
                 PlayAttack2();
             }
         }else{
@@ -1057,12 +1057,12 @@ public class RoleController : MonoBehaviour {
     /// 第二段动画结束，下一段或回到无指令状态
     /// </summary>
     public void Attack2ToStand() {
-        if (mCommands.Contains((int)State.COMMAND_ATTACK_2)) {
-            mCommands.Remove((int)State.COMMAND_ATTACK_2);
+        if (mCommands.Contains(Command.CMD_Attack2)) {
+            mCommands.Remove(Command.CMD_Attack2);
         }
         if (mCommands.Count > 0) {
             mCommand = mCommands[0];
-            if (mCommand==(int)State.COMMAND_ATTACK_3) {
+            if (mCommand==Command.CMD_Attack3) {
                 PlayAttack3();
             }
         }else{
@@ -1089,12 +1089,12 @@ public class RoleController : MonoBehaviour {
     /// 第三段动画结束，下一段或回到无指令状态
     /// </summary>
     public void Attack3ToStand() {
-        if (mCommands.Contains((int)State.COMMAND_ATTACK_3)) {
-            mCommands.Remove((int)State.COMMAND_ATTACK_3);
+        if (mCommands.Contains(Command.CMD_Attack3)) {
+            mCommands.Remove(Command.CMD_Attack3);
         }
         if (mCommands.Count > 0) {
             mCommand = mCommands[0];
-            if (mCommand == (int)State.COMMAND_ATTACK_4) {
+            if (mCommand == Command.CMD_Attack4) {
                 PlayAttack4();
             }
         } else {
@@ -1122,8 +1122,8 @@ public class RoleController : MonoBehaviour {
     /// 第四段动画结束，下一段或回到无指令状态
     /// </summary>
     public void Attack4ToStand() {
-        if (mCommands.Contains((int)State.COMMAND_ATTACK_4)) {
-            mCommands.Remove((int)State.COMMAND_ATTACK_4);
+        if (mCommands.Contains(Command.CMD_Attack4)) {
+            mCommands.Remove(Command.CMD_Attack4);
         }
         // The combo ends here. If anything is still queued, the state stays on attack 4 until
         // Attack4Complete.
@@ -1144,7 +1144,7 @@ public class RoleController : MonoBehaviour {
     /// </summary>
     public void DieComplete() {
         // Marks a finished PEER death so that SetCommandDie ignores later calls.
-        if (mRoleType == (int)RoleType.PEER) {
+        if (mRoleType == FightModelType.TypeBoss) {
             mBossDieComplete = true;
         }
 
@@ -1204,7 +1204,7 @@ public class RoleController : MonoBehaviour {
     /// 脚步音效
     /// </summary>
     public void WalkSound() {
-        if (mRoleType == (int)RoleType.PLAYER) {
+        if (mRoleType == FightModelType.TypeRole) {
             FightSoundManager.Instance.PlayStaticSound();
 
             WalkEffect();
@@ -1296,11 +1296,11 @@ public class RoleController : MonoBehaviour {
             SetCommandDie();
         }
 
-        if (mCommand == (int)State.COMMAND_INVALID || mCommands.Count == 0) {
+        if (mCommand == Command.CMD_None || mCommands.Count == 0) {
             return;
         }
 
-        if (mCommand == (int)State.COMMAND_MOVE) {
+        if (mCommand == Command.CMD_Move) {
             if (mSpeed > 0) {
                 // Scales the step to the frame rate so the distance matches 60 fps: at 30 fps each
                 // frame moves twice as far. A targetFrameRate of 0 or below gives a zero or

@@ -1,14 +1,31 @@
 using UnityEngine;
 
 /// <summary>
-/// Changes the scene: the open screens close, the scene loads, and the scripts of the old scene stop.
+/// Changes the scene: a fight left behind is unloaded, the open screens close, the scene loads, the
+/// scripts of the old scene stop, and a stage map starts its fight.
 /// </summary>
 public class SwitchLevel
 {
     public static void LoadLevel(string scene)
     {
+        if (FightManager.GetInstance().ResLoaded())
+        {
+            FightManager.GetInstance().UnLoad();
+        }
         UIManager.CloseAll();
         Application.LoadLevel(scene);
         SceneScriptManager.OnLevelLoaded();
+        // A stage map: the fight loads what the stage needs, then builds itself once that is in.
+        if (GameObject.Find("FightContainer") != null)
+        {
+            IClientEventManager.ClientDispatcher.AddEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
+            FightManager.GetInstance().PreLoadRes();
+        }
+    }
+
+    private static void OnFightPreLoadComplete(object args)
+    {
+        IClientEventManager.ClientDispatcher.RemoveEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
+        FightManager.GetInstance().Init();
     }
 }
