@@ -1,0 +1,282 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class FightTests : System.IDisposable
+{
+    private const float Frame = 1f / 45f;
+
+    private static RoleObject Role
+    {
+        get { return ServiceManager.ServiceScene.GetMainRole(); }
+    }
+
+    private static FightManager Fight
+    {
+        get { return FightManager.GetInstance(); }
+    }
+
+    /// <summary>Leaves the stage as the game does once a fight is over, so the next test starts clean.</summary>
+    public void Dispose()
+    {
+        IHelp.SetFightOver(true);
+        if (Fight.ResLoaded())
+        {
+            Fight.UnLoad();
+        }
+    }
+
+    /// <summary>A new player with Kael (controlled), Lyra and the companion Pip in the formation.</summary>
+    private static GameRun NewPlayerWithTeam()
+    {
+        GameRun run = new GameRun();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        run.Start();
+        int[] heroes = { 3000015, 3000016, 3100001 };
+        int[] slots = { 1, 2, 4 };
+        for (int i = 0; i < heroes.Length; i++)
+        {
+            NpcObject npc = new NpcObject();
+            npc.id = ServiceManager.ServiceScene.GetRandomNpcId();
+            npc.npcId = heroes[i];
+            npc.level = 1;
+            npc.isFormation = slots[i];
+            npc.isBaby = slots[i] == 4 ? 1 : 0;
+            Role.AddNpcs(npc);
+            ServiceManager.InsertNpcInfo(npc);
+        }
+        return run;
+    }
+
+    /// <summary>Starts stage 1-1 as the game does: the stage is chosen, then its map is entered.</summary>
+    private static void StartStage(GameRun run)
+    {
+        Fight.SetCarbon(0, 1, 1);
+        SwitchLevel.LoadLevel(ConfigManager.Instance.MissionConfigClass.GetSubMissionData(1, 1).map);
+    }
+
+    /// <summary>Kills every enemy on the field (the game's own test hook) and lets the dying play out.</summary>
+    private static void ClearWave(GameRun run)
+    {
+        run.Wait(1.5f);
+        Fight.TestSetAllEnemyDie();
+        run.Wait(1.5f);
+    }
+
+    [Fact]
+    public void StageStartsWithHeroesCompanionAndFirstWaveAtTheirCreaters()
+    {
+        using (GameRun run = NewPlayerWithTeam())
+        {
+            StartStage(run);
+            string start = run.Do("show FightContainer");
+            Assert.Contains("role_1 [Animation]", start);
+            Assert.Contains("role_2 [Animation]", start);
+            Assert.Contains("[RoleController] [BabyAIAgent] pos=(0.0, 0.0, 1.5)", start);
+            run.Wait(0.3f);
+            Assert.Equal(new Vector3(0f, 0f, -1f), Fight.GetMainHero().GetPosition());
+            Assert.Equal(new Vector3(0.0001f, 0.0001f, 0.0001f), Fight.GetOtherFightModels()[0].GetModel().transform.localScale);
+
+            run.Wait(0.95f);
+            string wave = run.Do("show FightContainer");
+            Assert.Contains("chusheng(Clone) [ParticleSystem] pos=(-3.0, 0.0, 6.0)", wave);
+            Assert.Contains("npc_4 [Animation]", wave);
+            Assert.True(Vector3.Distance(new Vector3(-3f, 0f, 6f), Fight.GetEnemyModels()[0].GetPosition()) < 0.5f);
+            run.Wait(0.5f);
+            Assert.Equal(2, Fight.GetEnemyCount());
+            Assert.Contains("hint", run.Do("show UI Root/Camera/hints"));
+        }
+    }
+
+    [Fact]
+    public void MoveCommandMovesTheHeroAndStopStandsIt()
+    {
+        using (GameRun run = NewPlayerWithTeam())
+        {
+            StartStage(run);
+            run.Wait(0.5f);
+            RoleController hero = CommandManager.GetInstance().GetMainRoleController();
+            for (int i = 0; i < 45; i++)
+            {
+                CommandManager.GetInstance().SendCommand(Command.CMD_Move, new Vector3(1f, 0f, 0f));
+                run.Wait(Frame);
+            }
+            Assert.Equal(Command.CMD_Move, hero.GetState());
+            Assert.True(hero.transform.position.x > 0.2f);
+            Assert.Equal(new Vector3(1f, 0f, 0f), hero.transform.forward);
+
+            CommandManager.GetInstance().SendCommand(Command.CMD_StopMove);
+            float x = hero.transform.position.x;
+            run.Wait(0.5f);
+            Assert.Equal(Command.CMD_None, hero.GetState());
+            Assert.Equal(x, hero.transform.position.x);
+        }
+    }
+
+    [Fact]
+    public void AttacksChainTheComboThroughTheClipEventsAndHitTheEnemyInFront()
+    {
+        using (GameRun run = NewPlayerWithTeam())
+        {
+            StartStage(run);
+            run.Wait(1.25f);
+            Fight.GetBaby().HideModel();
+            IFightModel enemy = Fight.GetEnemyModels()[0];
+            enemy.SetPosition(new Vector3(0f, 0f, 2f));
+            enemy.GetModel().GetComponent<EnemyAIAgent>().enabled = false;
+            enemy.GetModel().GetComponent<NavMeshAgent>().enabled = false;
+            int hp = enemy.currentHp;
+            RoleController hero = CommandManager.GetInstance().GetMainRoleController();
+            for (int i = 0; i < 3; i++)
+            {
+                CommandManager.GetInstance().SendCommand(Command.CMD_Attack);
+            }
+            List<int> states = new List<int>();
+            List<int> hps = new List<int>();
+            for (int i = 0; i < 90 && (states.Count == 0 || states[states.Count - 1] != Command.CMD_None); i++)
+            {
+                if (states.Count == 0 || states[states.Count - 1] != hero.GetState())
+                {
+                    states.Add(hero.GetState());
+                }
+                if (enemy.currentHp != hp && (hps.Count == 0 || hps[hps.Count - 1] != enemy.currentHp))
+                {
+                    hps.Add(enemy.currentHp);
+                }
+                run.Wait(Frame);
+            }
+            Assert.Equal(new[] { Command.CMD_Attack1, Command.CMD_Attack2, Command.CMD_Attack3, Command.CMD_None }, states);
+            Assert.Equal(3, hps.Count);
+        }
+    }
+
+    [Fact]
+    public void DamageRuleDoublesOnACritDodgesOnAMissAndTakesOffTheDefence()
+    {
+        using (GameRun run = NewPlayerWithTeam())
+        {
+            StartStage(run);
+            run.Wait(1.25f);
+            IFightModel hero = Fight.GetMainHero();
+            IFightModel enemy = Fight.GetEnemyModels()[0];
+            enemy.SetPosition(new Vector3(0f, 0f, 1.5f));
+            hero.GetModel().transform.forward = Vector3.forward;
+            int attack = Mathf.FloorToInt(hero.attack * 0.9f);
+            enemy.hurtmiss = 0;
+            enemy.def = 30;
+
+            hero.crit = 0;
+            int hp = enemy.currentHp;
+            hero.GetController().Attack1DamageCheck();
+            int hit = hp - enemy.currentHp;
+            Assert.InRange(hit, Mathf.FloorToInt(attack * 0.95f) - 30, Mathf.FloorToInt(attack * 1.05f) - 30);
+
+            hero.crit = 100;
+            hp = enemy.currentHp;
+            hero.GetController().Attack1DamageCheck();
+            int crit = hp - enemy.currentHp;
+            Assert.InRange(crit, 2 * Mathf.FloorToInt(attack * 0.95f) - 30, 2 * Mathf.FloorToInt(attack * 1.05f) - 30);
+
+            enemy.def = 100000;
+            hp = enemy.currentHp;
+            hero.GetController().Attack1DamageCheck();
+            Assert.Equal(1, hp - enemy.currentHp);
+
+            enemy.hurtmiss = 100;
+            hp = enemy.currentHp;
+            hero.GetController().Attack1DamageCheck();
+            Assert.Equal(hp, enemy.currentHp);
+        }
+    }
+
+    [Fact]
+    public void EnemiesChaseAndHitTheHeroBack()
+    {
+        using (GameRun run = NewPlayerWithTeam())
+        {
+            StartStage(run);
+            IFightModel hero = Fight.GetMainHero();
+            run.Wait(1.25f);
+            IFightModel enemy = Fight.GetEnemyModels()[0];
+            float start = Vector3.Distance(enemy.GetPosition(), hero.GetPosition());
+            run.Wait(1f);
+            Assert.True(Vector3.Distance(enemy.GetPosition(), hero.GetPosition()) < start - 1f);
+            run.Wait(3f);
+            Assert.True(hero.currentHp < hero.maxHp);
+        }
+    }
+
+    [Fact]
+    public void ClearedWaveRemovesTheDeadAndCallsTheNext()
+    {
+        using (GameRun run = NewPlayerWithTeam())
+        {
+            StartStage(run);
+            ClearWave(run);
+            Assert.Equal(2, EnemyWaveManager.GetInstance().GetCurrentWave());
+            Assert.DoesNotContain("npc_4", run.Do("show FightContainer"));
+            Assert.Contains("baozha(Clone)", run.Do("show FightContainer"));
+            run.Wait(1f);
+            Assert.Equal(2, Fight.GetEnemyCount());
+            Assert.Contains("npc_6", run.Do("show FightContainer"));
+        }
+    }
+
+    [Fact]
+    public void DeadHeroIsSwitchedForTheNextOneWhoseTimersRunOnce()
+    {
+        using (GameRun run = NewPlayerWithTeam())
+        {
+            StartStage(run);
+            run.Wait(1f);
+            IFightModel first = Fight.GetMainHero();
+            IFightModel next = Fight.GetOtherFightModels()[0];
+            first.SetPosition(new Vector3(2f, 0f, 0f));
+            // Switched over and back while alive, as the HUD's hero buttons do.
+            Fight.ChangeMainRole(first.id, next.id);
+            Fight.ChangeMainRole(next.id, first.id);
+
+            first.SetDamageAction(Vector3.forward, -100000, 3, false, true);
+            Assert.True(first.IsDie());
+            run.Wait(2f);
+            // The HUD's SelectHeroDie answers a dead hero with ChangeMainRole(-1, next).
+            Fight.ChangeMainRole(-1, next.id);
+            Assert.Same(next, Fight.GetMainHero());
+            Assert.False(first.GetModel().activeSelf);
+            Assert.Equal(Vector3.one, next.GetModel().transform.localScale);
+            Assert.Equal(2f, next.GetPosition().x, 3);
+            Assert.Same(next.GetController(), CommandManager.GetInstance().GetMainRoleController());
+            Assert.Same(next.GetController(), RoleManager.Instance.GetCurrentMainRole());
+
+            // Its invulnerability counts once a frame: 0.3 s into 0.5 s it still holds.
+            next.SetWDTime(0.5f);
+            run.Wait(0.3f);
+            int hp = next.currentHp;
+            next.SetDamageAction(Vector3.forward, -10, 1, false, false);
+            Assert.Equal(hp, next.currentHp);
+        }
+    }
+
+    [Fact]
+    public void LastWaveEndsInAWinThatAddsTheCoinsAndTheStars()
+    {
+        using (GameRun run = NewPlayerWithTeam())
+        {
+            int coin = Role.GetCoin();
+            StartStage(run);
+            ClearWave(run);
+            ClearWave(run);
+            Assert.Equal(3, EnemyWaveManager.GetInstance().GetCurrentWave());
+            Assert.False(IHelp.GetFightOver());
+            run.Wait(2.5f);
+            Assert.True(IHelp.GetFightOver());
+            Assert.Equal(coin + 100, Role.GetCoin());
+            using (var command = DBVersionManager.Command("SELECT star FROM mission WHERE type = 0 AND chapter = 1 AND section = 1"))
+            {
+                Assert.Equal((long)FightHeroController.getInstance().GetFightStar(), (long)command.ExecuteScalar());
+            }
+        }
+    }
+}
