@@ -14,8 +14,8 @@ public class RoleController : MonoBehaviour {
     //指令属性
     private List<int> mCommands;    //指令
     /// <summary>
-    /// mCommand holds State values as well as Command values, so both enums must keep distinct
-    /// numbers for the comparisons below to work.
+    /// mCommand holds state codes as well as command codes, all of them Command's CMD_* values,
+    /// which keep distinct numbers for the comparisons below to work.
     /// </summary>
     private int mCommand = Command.CMD_None;      //指令
     private float mSpeed = 0.0f;
