@@ -1,12 +1,5 @@
 // Temporary: declarations owned by branch i8, i9, i10, i11; deleted when that branch is merged.
 
-public class FightManager
-{
-    public static FightManager GetInstance() { return new FightManager(); }
-    public bool GetPve() { return false; }
-    public void SetPve(bool pve) { }
-}
-
 public class CarbonController : IController
 {
     public static CarbonController getInstance() { return new CarbonController(); }

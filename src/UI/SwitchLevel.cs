@@ -1,13 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// Changes the scene: the open screens close, the scene loads, and the scripts of the old scene stop;
-/// entering "Main" opens the main city hub.
+/// Changes the scene: a fight left behind is unloaded, the open screens close, the scene loads, the
+/// scripts of the old scene stop; entering "Main" opens the main city hub, and a stage map starts its fight.
 /// </summary>
 public class SwitchLevel
 {
     public static void LoadLevel(string scene)
     {
+        if (FightManager.GetInstance().ResLoaded())
+        {
+            FightManager.GetInstance().UnLoad();
+        }
         UIManager.CloseAll();
         Application.LoadLevel(scene);
         SceneScriptManager.OnLevelLoaded();
@@ -15,5 +19,17 @@ public class SwitchLevel
         {
             MainCityController.getInstance().InitUI();
         }
+        // A stage map: the fight loads what the stage needs, then builds itself once that is in.
+        if (GameObject.Find("FightContainer") != null)
+        {
+            IClientEventManager.ClientDispatcher.AddEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
+            FightManager.GetInstance().PreLoadRes();
+        }
+    }
+
+    private static void OnFightPreLoadComplete(object args)
+    {
+        IClientEventManager.ClientDispatcher.RemoveEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
+        FightManager.GetInstance().Init();
     }
 }
