@@ -464,6 +464,17 @@ public class RoleObject
             "$type", type, "$chapter", chapter, "$section", section, "$star", star);
     }
 
+    /// <summary>The best stars a stage was won with, or -1 when it was never won.</summary>
+    public int GetMissionStar(int type, int chapter, int section)
+    {
+        using (SqliteCommand command = DBVersionManager.Command("SELECT star FROM mission WHERE type = $type AND chapter = $chapter AND section = $section",
+            "$type", type, "$chapter", chapter, "$section", section))
+        {
+            object star = command.ExecuteScalar();
+            return star == null ? -1 : Convert.ToInt32(star);
+        }
+    }
+
     /// <summary>Keeps the best combo.</summary>
     public void SetCombo(int combo)
     {

@@ -804,7 +804,7 @@ public class UIFightHero : UIBase
 			return;
 		}
 		
-		CSharpRoot.Instance.UseItem("doulongjinhua", 1);
+		CSharpRoot.Instance.UseItem("doulongjinhua", 1, 1d);
 		
 		isCd1 = true;
 		FightSoundManager.Instance.PlaySound("force/sound/jiasu");
@@ -947,7 +947,7 @@ public class UIFightHero : UIBase
 			return;
 		}
 		
-		CSharpRoot.Instance.UseItem("doulongchuji", 1);
+		CSharpRoot.Instance.UseItem("doulongchuji", 1, 1d);
 		
 		if(!isCd3){
 			mAttack3_1.fillAmount = 1;
@@ -992,9 +992,10 @@ public class UIFightHero : UIBase
 	private void CdAll()
 	{
 		if(isCdAll){
-			cdAll -= 1/Time.deltaTime;
+			cdAll -= Time.deltaTime;
 			if(cdAll <= 0.01){
 				isCdAll = false;
+				cdAll = 1;
 			}
 		}
 	}
@@ -1078,7 +1079,7 @@ public class UIFightHero : UIBase
 			itemCd0 = true;
 		}
 		
-		CSharpRoot.Instance.UseItem("xueping", 1);
+		CSharpRoot.Instance.UseItem("xueping", 1, 1d);
 		// Switching the sound object on and off in the same frame replays its sound; the health
 		// and mana potions share it.
 		mSound.SetActive(true);
@@ -1165,7 +1166,7 @@ public class UIFightHero : UIBase
 			itemCd1 = true;
 		}
 		
-		CSharpRoot.Instance.UseItem("lanping", 1);
+		CSharpRoot.Instance.UseItem("lanping", 1, 1d);
 		// A potion gives a flat 45 mana, clamped to mMaxMp, which is 60.
 		int magic = 45;
 		mCurrentMp += magic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UI;
 
 public class UIRelive : UIBase
 {
