@@ -109,6 +109,21 @@ public class HudTests : IDisposable
     }
 
     [Fact]
+    public void HeldStickMovesTheHeroAndReleaseStopsIt()
+    {
+        GameRun run = StartFight(0, 0);
+        float x = Hero.GetModel().transform.position.x;
+        run.Do("press UI Root/InputManager");
+        Input.mousePosition += new Vector3(100, 0, 0);
+        GameObject.Find("UI Root/InputManager").SendMessage("OnDrag", new Vector2(100, 0));
+        run.Wait(1f);
+        Assert.Equal(Command.CMD_Move, Hero.GetController().GetState());
+        Assert.True(Hero.GetModel().transform.position.x > x + 0.2f);
+        run.Do("release UI Root/InputManager");
+        Assert.NotEqual(Command.CMD_Move, Hero.GetController().GetState());
+    }
+
+    [Fact]
     public void StageListEndsAtTheFirstStageNotWon()
     {
         mRun = new GameRun().Start();
