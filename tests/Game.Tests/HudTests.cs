@@ -223,9 +223,9 @@ public class HudTests : IDisposable
         typeof(RoleObject).GetField("mBabyNum", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Role, 1);
         KillHero();
         KillHero();
-        Assert.Contains("ReliveTips_3", run.Do("show " + MsgBox));
+        Assert.Contains("Retry the stage with a companion", run.Do("show " + MsgBox));
         run.Do("click " + MsgBox + "/content/CC/btnclose");
-        Assert.Contains(TextItemManager.getInstance().GetText("ReliveTips_1").Replace("{0}", "1"), run.Do("show " + MsgBox));
+        Assert.Contains("You have 1.", run.Do("show " + MsgBox));
         run.Do("click " + MsgBox + "/content/CC/btncontinue");
         Assert.Equal(0, Role.GetItemNum(4005));
         Assert.Equal(Hero.maxHp, Hero.currentHp);
