@@ -48,8 +48,10 @@ public sealed class GameRun : IDisposable
         return output.ToString();
     }
 
+    /// <summary>The screens still open are closed while their objects are there, then the run ends.</summary>
     public void Dispose()
     {
+        UIManager.CloseAll();
         Console.SetOut(mConsole);
         EngineLoop.Reset();
     }

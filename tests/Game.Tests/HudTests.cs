@@ -112,11 +112,12 @@ public class HudTests : IDisposable
     public void HeldStickMovesTheHeroAndReleaseStopsIt()
     {
         GameRun run = StartFight(0, 0);
-        float x = Hero.GetModel().transform.position.x;
         run.Do("press UI Root/InputManager");
         Input.mousePosition += new Vector3(100, 0, 0);
         GameObject.Find("UI Root/InputManager").SendMessage("OnDrag", new Vector2(100, 0));
-        run.Wait(1f);
+        run.Wait(0.4f);
+        float x = Hero.GetModel().transform.position.x;
+        run.Wait(0.6f);
         Assert.Equal(Command.CMD_Move, Hero.GetController().GetState());
         Assert.True(Hero.GetModel().transform.position.x > x + 0.2f);
         run.Do("release UI Root/InputManager");
