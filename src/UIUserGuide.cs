@@ -62,10 +62,12 @@ public class UIUserGuide : UIBase
 	private void RisEventListener()
 	{
 		UIEventListener.Get(this.mBtnNext).onClick += new UIEventListener.VoidDelegate(this.OnClickNextText);
+		UIEventListener.Get(this.mBtnPre).onClick += new UIEventListener.VoidDelegate(this.OnClickPreText);
 	}
 	private void RemoveListener()
 	{
 		UIEventListener.Get(this.mBtnNext).onClick -= new UIEventListener.VoidDelegate(this.OnClickNextText);
+		UIEventListener.Get(this.mBtnPre).onClick -= new UIEventListener.VoidDelegate(this.OnClickPreText);
 	}
 	/// <summary>
 	/// Steps back one page of text; the back button hides on the first page.
@@ -197,6 +199,7 @@ public class UIUserGuide : UIBase
 			else
 			{
 				gameObject.AddComponent<UIWidget>().depth = this.UIDepth + 1;
+				this.haveUIWidget = false;
 			}
 			this.mCicle.SetActive(true);
 			this.mClick.SetActive(false);

@@ -259,7 +259,7 @@ public class UserGuideController : IController
 	void CheckReward()
 	{
 		CarbonReward reward = mData.reward;
-		// Reward type -1 means none. Types 1 and 2 both add coins, 3 adds an item (id, num) and 4
+		// Reward type -1 means none. Type 1 adds gold, 2 adds coins, 3 adds an item (id, num) and 4
 		// adds an NPC by id.
 		if (reward.type == -1) {
 			Debug.Log("this step : " + mStep +" index :" + mIndex + "have no reward");
@@ -269,7 +269,7 @@ public class UserGuideController : IController
 			ServiceManager.ServiceScene.GetMainRole().AddCoin(reward.num);
 		}
 		else if (reward.type == 1) {
-			ServiceManager.ServiceScene.GetMainRole().AddCoin(reward.num);
+			ServiceManager.ServiceScene.GetMainRole().AddGold(reward.num);
 		} else if (reward.type == 4) {
 			ServiceManager.AddNPC(reward.id);
 		} else if (reward.type == 3) {

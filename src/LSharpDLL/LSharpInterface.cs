@@ -13,6 +13,12 @@ namespace LSharpDLL
             DBVersionManager.OpenLocalDB();
             ConfigManager.Instance = new ConfigManager();
             Debug.Log("LSharpInterface.Init, assets at " + GameConfig.GetAssetUrl() + ", charge type " + GameConfig.GetChargeType());
+            if (ServiceManager.ServiceScene.GetMainRole().GetUserGuideStep() == 0)
+            {
+                UserGuideController.getInstance().InitFirstFightData();
+                SwitchLevel.LoadLevel(ConfigManager.Instance.MissionConfigClass.GetSubMissionData(0, 1).map);
+                return;
+            }
         }
 
         public static void Update()

@@ -20,7 +20,23 @@ public sealed class GameRun : IDisposable
         EngineLoop.Reset();
         Environment.SetEnvironmentVariable("WWW_ROOT", wwwRoot);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
+        PastTutorial();
         Console.SetOut(mLog);
+    }
+
+    /// <summary>
+    /// Marks the save's player past the two tutorial fights, so that the start goes to the main
+    /// city; a test of a new player deletes the save after this.
+    /// </summary>
+    public static void PastTutorial()
+    {
+        DBVersionManager.CloseLocalDB();
+        DBVersionManager.OpenLocalDB();
+        if (ServiceManager.ServiceScene.GetMainRole().GetUserGuideStep() == 0)
+        {
+            ServiceManager.ServiceScene.GetMainRole().UpdateGuideStepInfo(1, 3);
+        }
+        DBVersionManager.CloseLocalDB();
     }
 
     public string Log

@@ -10,6 +10,7 @@ public class SaveTests
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
         return run.Start();
     }
 
@@ -43,7 +44,7 @@ public class SaveTests
         Assert.True(File.Exists(GameConfig.DBUserInfoLocalPath));
         Assert.Equal(0, Role.GetCoin());
         Assert.Equal(4000001, Role.GetOcc());
-        Assert.Equal(0, Role.GetUserGuideStep());
+        Assert.Equal(2, Role.GetUserGuideStep());
         Assert.Null(Role.GetMainHeroNpc());
 
         ServiceManager.AddCoin(500);
@@ -54,7 +55,7 @@ public class SaveTests
         ServiceManager.AddOcc(4000007);
         Role.MarkSign("1-0");
         Role.SetVip(2);
-        Role.UpdateGuideStepInfo(1, 3);
+        Role.UpdateGuideStepInfo(2, 1);
         NpcObject tutorialHero = new NpcObject();
         tutorialHero.id = ServiceManager.ServiceScene.GetRandomNpcId();
         tutorialHero.npcId = 3000017;
@@ -65,7 +66,7 @@ public class SaveTests
         Assert.Equal(500, Role.GetCoin());
         Assert.Equal(20, Role.GetGold());
         Assert.Equal(2, Role.GetVip());
-        Assert.Equal(2, Role.GetUserGuideStep());
+        Assert.Equal(3, Role.GetUserGuideStep());
         Assert.Equal(new List<int> { 4000001, 4000007 }, Role.GetOccs());
         Assert.Equal(new List<string> { "1-0" }, Role.GetSign());
         NpcObject hero = Assert.Single(Role.GetUnFormationNpc());

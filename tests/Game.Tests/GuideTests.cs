@@ -1,0 +1,96 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class GuideTests
+{
+    private const string Story = "UI Root/storyui(Clone)/content/CB/content";
+    private const string Guide = "UI Root/userguideui(Clone)";
+
+    private static RoleObject Role
+    {
+        get { return ServiceManager.ServiceScene.GetMainRole(); }
+    }
+
+    [Fact]
+    public void StoryNextCompletesTheLineThenAdvancesAndTheCallBackRunsOnceTheStoryCloses()
+    {
+        using (GameRun run = new GameRun().Start())
+        {
+            int calls = 0;
+            StoryController.getInstance().SetStoryId(20, () => calls++);
+            StoryController.getInstance().InitUI();
+            run.Wait(1f);
+            string shown = run.Do("show " + Story);
+            Assert.Contains("Name [UILabel] text=\"Ogre King\"", shown);
+            Assert.DoesNotContain("text=\"This den is mine!\"", shown);
+
+            run.Do("click " + Story + "/Next");
+            Assert.Contains("Label [UILabel] text=\"This den is mine!\"", run.Do("show " + Story));
+            run.Do("click " + Story + "/Next");
+            Assert.Contains("Name [UILabel] text=\"Kael\"", run.Do("show " + Story));
+            run.Wait(2f);
+            Assert.Contains("Label [UILabel] text=\"Not for long.\"", run.Do("show " + Story));
+
+            run.Do("click " + Story + "/Next");
+            run.Wait(0.5f);
+            Assert.Equal(0, calls);
+            run.Wait(0.5f);
+            Assert.Equal(1, calls);
+            Assert.False(StoryController.getInstance().GetUIInited);
+            Assert.StartsWith("not found", run.Do("show UI Root/storyui(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void AGuideStepHighlightsItsControlAndItsClickSavesTheStepAndGrantsItsReward()
+    {
+        using (GameRun run = new GameRun().Start())
+        {
+            UserGuideController guide = UserGuideController.getInstance();
+            guide.Clear();
+            guide.SetStep(1);
+            int closed = 0;
+            guide.CloseDelegate = () => closed++;
+            int swords = Role.GetWeapons().Count;
+            FightEquipController.getInstance().SetData(4101);
+            FightEquipController.getInstance().InitUI();
+            Assert.Contains("name [UILabel] text=\"Iron Sword\"", run.Do("show UI Root/fightequipui(Clone)"));
+
+            guide.CheckStep(1, 1);
+            run.Wait(0.3f);
+            Assert.Contains("Label [UILabel] text=\"A new weapon! Take it.\"", run.Do("show " + Guide));
+            run.Do("click " + Guide + "/content/CC/btn");
+            Assert.Equal(swords + 1, Role.GetWeapons().Count);
+            Assert.Equal(2, Role.GetUserGuideStep());
+            Assert.False(FightEquipController.getInstance().GetUIInited);
+
+            run.Wait(0.3f);
+            Assert.Equal(1, closed);
+            Assert.Equal(2, guide.GetCurIndex());
+            Assert.StartsWith("not found", run.Do("show " + Guide));
+            guide.CloseDelegate = null;
+            UIManager.CloseAll();
+        }
+    }
+
+    [Fact]
+    public void ANewPlayerStartsInTheFirstTutorialFightAndAPlayerPastItDoesNot()
+    {
+        GameRun run = new GameRun();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        run.Start();
+        Assert.Equal(0, Role.GetUserGuideStep());
+        Assert.Equal(3000016, Role.GetMainHeroNpc().npcId);
+
+        Role.UpdateGuideStepInfo(1, 3);
+        run.Do("quit");
+        run.Dispose();
+        using (run = new GameRun().Start())
+        {
+            Assert.Equal(2, Role.GetUserGuideStep());
+            Assert.Null(Role.GetMainHeroNpc());
+        }
+    }
+}
