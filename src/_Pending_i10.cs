@@ -23,6 +23,14 @@ public class FightHeroController
 	public void SetWave(int current, int max) { }
 	public void ChangeWave() { }
 	public void ShowKO() { }
+	public void ShowFirstAttack() { }
+	public void ShowFirstSkill() { }
+	public void ShowFirstChange() { }
+	public void ShowFirstChangeHide() { }
+	public void ShowFirstKill() { }
+	public void ShowFirstMagic() { }
+	public void ShowFirstHp() { }
+	public void ShowFirstBaby() { }
 }
 
 public class FightBossController
@@ -63,24 +71,7 @@ public class SettleFightController
 	public void InitUI() { }
 }
 
-public class StoryController
-{
-	static StoryController _self;
-	public static StoryController getInstance() { if (_self == null) { _self = new StoryController(); } return _self; }
-	public void SetStoryId(int id, VoidDelegate callBack) { }
-	public void InitUI() { }
-}
 
-public class UserGuideController
-{
-	static UserGuideController _self;
-	public static UserGuideController getInstance() { if (_self == null) { _self = new UserGuideController(); } return _self; }
-	public void FirstFightStart() { }
-	public void SecondFightStart() { }
-	public bool StartCheckFirstFight() { return false; }
-	public int GetStep() { return 0; }
-	public bool FirstBoss() { return false; }
-}
 
 public class GiftShoppingController
 {

@@ -26,6 +26,19 @@ public class SwitchLevel
     private static void OnFightPreLoadComplete(object args)
     {
         IClientEventManager.ClientDispatcher.RemoveEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
-        FightManager.GetInstance().Init();
+        // The two tutorial fights (guide steps 0 and 1) run the guide's script instead.
+        int step = UserGuideController.getInstance().GetStep();
+        if (step == 0)
+        {
+            FightManager.GetInstance().FirstFightInit();
+        }
+        else if (step == 1)
+        {
+            FightManager.GetInstance().SecondFightInit();
+        }
+        else
+        {
+            FightManager.GetInstance().Init();
+        }
     }
 }
