@@ -12,9 +12,3 @@ public class FightSkillController
 	public static FightSkillController getInstance() { return null; }
 	public void SetPause(bool pause) { }
 }
-
-public class NovicePackageController
-{
-	public static NovicePackageController getInstance() { return null; }
-	public void InitUI() { }
-}
