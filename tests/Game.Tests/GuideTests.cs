@@ -12,6 +12,13 @@ public class GuideTests
         get { return ServiceManager.ServiceScene.GetMainRole(); }
     }
 
+    /// <summary>The guide as a new start of the program finds it: at the saved step.</summary>
+    private static void FreshGuide()
+    {
+        UserGuideController.getInstance().Clear();
+        UserGuideController.getInstance().SetStep(Role.GetUserGuideStep());
+    }
+
     [Fact]
     public void StoryNextCompletesTheLineThenAdvancesAndTheCallBackRunsOnceTheStoryCloses()
     {
@@ -71,6 +78,7 @@ public class GuideTests
             Assert.StartsWith("not found", run.Do("show " + Guide));
             guide.CloseDelegate = null;
             UIManager.CloseAll();
+            FreshGuide();
         }
     }
 
@@ -80,6 +88,7 @@ public class GuideTests
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        UserGuideController.getInstance().Clear();
         run.Start();
         Assert.Equal(0, Role.GetUserGuideStep());
         Assert.Equal(3000016, Role.GetMainHeroNpc().npcId);
@@ -91,6 +100,7 @@ public class GuideTests
         {
             Assert.Equal(2, Role.GetUserGuideStep());
             Assert.Null(Role.GetMainHeroNpc());
+            FreshGuide();
         }
     }
 }
