@@ -33,6 +33,7 @@ public class FightTests : System.IDisposable
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
         run.Start();
         int[] heroes = { 3000015, 3000016, 3100001 };
         int[] slots = { 1, 2, 4 };

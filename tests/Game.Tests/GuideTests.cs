@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,11 +13,18 @@ public class GuideTests
         get { return ServiceManager.ServiceScene.GetMainRole(); }
     }
 
-    /// <summary>The guide as a new start of the program finds it: at the saved step.</summary>
+    /// <summary>
+    /// Ends the guide left by an earlier start, as the end of the program would: the next
+    /// getInstance builds it anew from the saved step.
+    /// </summary>
     private static void FreshGuide()
     {
-        UserGuideController.getInstance().Clear();
-        UserGuideController.getInstance().SetStep(Role.GetUserGuideStep());
+        FieldInfo self = typeof(UserGuideController).GetField("_self", BindingFlags.NonPublic | BindingFlags.Static);
+        if (self.GetValue(null) != null)
+        {
+            UserGuideController.getInstance().UserGuideOver();
+            self.SetValue(null, null);
+        }
     }
 
     [Fact]
@@ -54,6 +62,7 @@ public class GuideTests
     {
         using (GameRun run = new GameRun().Start())
         {
+            FreshGuide();
             UserGuideController guide = UserGuideController.getInstance();
             guide.Clear();
             guide.SetStep(1);
@@ -88,10 +97,18 @@ public class GuideTests
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
-        UserGuideController.getInstance().Clear();
-        run.Start();
+        FreshGuide();
+        run.Start(2f);
         Assert.Equal(0, Role.GetUserGuideStep());
-        Assert.Equal(3000016, Role.GetMainHeroNpc().npcId);
+        Assert.Equal(3000016, FightManager.GetInstance().GetMainHero().heroId);
+        run.Do("click " + Story + "/Next");
+        Assert.Contains("Label [UILabel] text=\"Goblins on the road! Stay behind me.\"", run.Do("show " + Story));
+        run.Do("click " + Story + "/Next");
+        run.Wait(1.5f);
+        Assert.Contains("Label [UILabel] text=\"Drag here to move.\"", run.Do("show " + Guide));
+        IHelp.SetFightOver(true);
+        SwitchLevel.LoadLevel("Main");
+        FreshGuide();
 
         Role.UpdateGuideStepInfo(1, 3);
         run.Do("quit");
@@ -100,7 +117,7 @@ public class GuideTests
         {
             Assert.Equal(2, Role.GetUserGuideStep());
             Assert.Null(Role.GetMainHeroNpc());
-            FreshGuide();
+            Assert.Null(GameObject.Find("FightContainer"));
         }
     }
 }

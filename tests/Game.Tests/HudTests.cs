@@ -45,6 +45,7 @@ public class HudTests : IDisposable
         mRun = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
         mRun.Start();
         int[] heroes = { 3000015, 3000016, 3100001 };
         int[] slots = { 1, 2, 4 };
