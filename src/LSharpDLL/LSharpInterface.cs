@@ -19,6 +19,7 @@ namespace LSharpDLL
                 SwitchLevel.LoadLevel(ConfigManager.Instance.MissionConfigClass.GetSubMissionData(0, 1).map);
                 return;
             }
+            SwitchLevel.LoadLevel("Main");
         }
 
         public static void Update()

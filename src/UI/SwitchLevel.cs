@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Changes the scene: a fight left behind is unloaded, the open screens close, the scene loads, the
-/// scripts of the old scene stop, and a stage map starts its fight.
+/// scripts of the old scene stop, a stage map starts its fight, and entering "Main" opens the main
+/// city hub.
 /// </summary>
 public class SwitchLevel
 {
@@ -20,6 +21,10 @@ public class SwitchLevel
         {
             IClientEventManager.ClientDispatcher.AddEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
             FightManager.GetInstance().PreLoadRes();
+        }
+        if (scene == "Main")
+        {
+            MainCityController.getInstance().InitUI();
         }
     }
 

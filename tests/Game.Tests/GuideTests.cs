@@ -116,8 +116,8 @@ public class GuideTests
         using (run = new GameRun().Start())
         {
             Assert.Equal(2, Role.GetUserGuideStep());
-            Assert.Null(Role.GetMainHeroNpc());
             Assert.Null(GameObject.Find("FightContainer"));
+            Assert.NotNull(GameObject.Find("UI Root/maincityui(Clone)"));
         }
     }
 }

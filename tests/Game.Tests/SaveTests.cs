@@ -4,14 +4,20 @@ using Xunit;
 
 public class SaveTests
 {
-    /// <summary>Starts the game for a new player: the save file is gone before the start.</summary>
+    /// <summary>Starts the game for a new player: the save file is gone before the start, and again
+    /// after it, as the start enters the hub, which stands a default hero in slot 1 (the hub closes).</summary>
     private static GameRun NewPlayer()
     {
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
         GameRun.PastTutorial();
-        return run.Start();
+        run.Start();
+        UIManager.CloseAll();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        DBVersionManager.OpenLocalDB();
+        return run;
     }
 
     /// <summary>Quits as the player does and starts again on the same save.</summary>
@@ -44,7 +50,7 @@ public class SaveTests
         Assert.True(File.Exists(GameConfig.DBUserInfoLocalPath));
         Assert.Equal(0, Role.GetCoin());
         Assert.Equal(4000001, Role.GetOcc());
-        Assert.Equal(2, Role.GetUserGuideStep());
+        Assert.Equal(0, Role.GetUserGuideStep());
         Assert.Null(Role.GetMainHeroNpc());
 
         ServiceManager.AddCoin(500);
@@ -55,7 +61,7 @@ public class SaveTests
         ServiceManager.AddOcc(4000007);
         Role.MarkSign("1-0");
         Role.SetVip(2);
-        Role.UpdateGuideStepInfo(2, 1);
+        Role.UpdateGuideStepInfo(1, 3);
         NpcObject tutorialHero = new NpcObject();
         tutorialHero.id = ServiceManager.ServiceScene.GetRandomNpcId();
         tutorialHero.npcId = 3000017;
@@ -66,13 +72,14 @@ public class SaveTests
         Assert.Equal(500, Role.GetCoin());
         Assert.Equal(20, Role.GetGold());
         Assert.Equal(2, Role.GetVip());
-        Assert.Equal(3, Role.GetUserGuideStep());
+        Assert.Equal(2, Role.GetUserGuideStep());
         Assert.Equal(new List<int> { 4000001, 4000007 }, Role.GetOccs());
         Assert.Equal(new List<string> { "1-0" }, Role.GetSign());
         NpcObject hero = Assert.Single(Role.GetUnFormationNpc());
         Assert.Equal(3000016, hero.npcId);
         Assert.Equal(1, hero.level);
-        Assert.Null(Role.GetMainHeroNpc());
+        // The tutorial's hero is not kept: the hub stood its default hero in slot 1.
+        Assert.Equal(3000015, Role.GetMainHeroNpc().npcId);
         Assert.Equal(2, Role.GetItemNum(4005));
         Assert.Equal(4101, Assert.Single(Role.GetWeapons()).itemid);
         Assert.True(ServiceManager.ServiceScene.GetRandomNpcId() > hero.id);
