@@ -31,13 +31,14 @@ public class SwitchLevel
     private static void OnFightPreLoadComplete(object args)
     {
         IClientEventManager.ClientDispatcher.RemoveEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
-        // The two tutorial fights (guide steps 0 and 1) run the guide's script instead.
+        // The guide's two fights (chapter 0, at guide steps 0 and 1) run the guide's script instead.
+        bool guide = FightManager.GetInstance().GetChapter() == 0;
         int step = UserGuideController.getInstance().GetStep();
-        if (step == 0)
+        if (guide && step == 0)
         {
             FightManager.GetInstance().FirstFightInit();
         }
-        else if (step == 1)
+        else if (guide && step == 1)
         {
             FightManager.GetInstance().SecondFightInit();
         }
