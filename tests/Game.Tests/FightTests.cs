@@ -35,6 +35,11 @@ public class FightTests : System.IDisposable
         File.Delete(GameConfig.DBUserInfoLocalPath);
         GameRun.PastTutorial();
         run.Start();
+        UIManager.CloseAll();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
+        DBVersionManager.OpenLocalDB();
         int[] heroes = { 3000015, 3000016, 3100001 };
         int[] slots = { 1, 2, 4 };
         for (int i = 0; i < heroes.Length; i++)
