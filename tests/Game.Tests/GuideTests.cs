@@ -62,10 +62,11 @@ public class GuideTests
     {
         using (GameRun run = new GameRun().Start())
         {
+            // As after the first tutorial fight, which saves its key entry (0, 7).
+            Role.UpdateGuideStepInfo(0, 7);
             FreshGuide();
             UserGuideController guide = UserGuideController.getInstance();
-            guide.Clear();
-            guide.SetStep(1);
+            Assert.Equal(1, guide.GetStep());
             int closed = 0;
             guide.CloseDelegate = () => closed++;
             int swords = Role.GetWeapons().Count;
