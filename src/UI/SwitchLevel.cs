@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Changes the scene: a fight left behind is unloaded, the open screens close, the scene loads, the
-/// scripts of the old scene stop; entering "Main" opens the main city hub, and a stage map starts its fight.
+/// scripts of the old scene stop, a stage map starts its fight, and entering "Main" opens the main
+/// city hub.
 /// </summary>
 public class SwitchLevel
 {
@@ -15,21 +16,35 @@ public class SwitchLevel
         UIManager.CloseAll();
         Application.LoadLevel(scene);
         SceneScriptManager.OnLevelLoaded();
-        if (scene == "Main")
-        {
-            MainCityController.getInstance().InitUI();
-        }
         // A stage map: the fight loads what the stage needs, then builds itself once that is in.
         if (GameObject.Find("FightContainer") != null)
         {
             IClientEventManager.ClientDispatcher.AddEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
             FightManager.GetInstance().PreLoadRes();
         }
+        if (scene == "Main")
+        {
+            MainCityController.getInstance().InitUI();
+        }
     }
 
     private static void OnFightPreLoadComplete(object args)
     {
         IClientEventManager.ClientDispatcher.RemoveEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
-        FightManager.GetInstance().Init();
+        // The guide's two fights (chapter 0, at guide steps 0 and 1) run the guide's script instead.
+        bool guide = FightManager.GetInstance().GetChapter() == 0;
+        int step = UserGuideController.getInstance().GetStep();
+        if (guide && step == 0)
+        {
+            FightManager.GetInstance().FirstFightInit();
+        }
+        else if (guide && step == 1)
+        {
+            FightManager.GetInstance().SecondFightInit();
+        }
+        else
+        {
+            FightManager.GetInstance().Init();
+        }
     }
 }

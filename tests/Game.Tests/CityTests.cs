@@ -20,6 +20,7 @@ public class CityTests
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
         run.Start();
         NpcObject lyra = new NpcObject { id = ServiceManager.ServiceScene.GetRandomNpcId(), npcId = 3000016, level = 60, isFormation = 2, isFight = 1 };
         Role.AddNpcs(lyra);

@@ -24,6 +24,7 @@ public class FormationTests
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
         run.Start();
         // The start enters the hub, which stands a default hero in slot 1: the save goes again.
         UIManager.CloseAll();

@@ -45,10 +45,15 @@ public class HudTests : IDisposable
         mRun = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
         mRun.Start();
-        // Kael in slot 1 is the hub's default hero of a new player.
-        int[] heroes = { 3000016, 3100001 };
-        int[] slots = { 2, 4 };
+        UIManager.CloseAll();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
+        DBVersionManager.OpenLocalDB();
+        int[] heroes = { 3000015, 3000016, 3100001 };
+        int[] slots = { 1, 2, 4 };
         for (int i = 0; i < heroes.Length; i++)
         {
             NpcObject npc = new NpcObject();

@@ -11,6 +11,7 @@ public class SaveTests
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
         run.Start();
         UIManager.CloseAll();
         DBVersionManager.CloseLocalDB();

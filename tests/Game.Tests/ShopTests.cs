@@ -19,6 +19,7 @@ public class ShopTests
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
+        GameRun.PastTutorial();
         return run.Start();
     }
 
