@@ -1,6 +1,6 @@
 // Stand-in for Unity's legacy Animation, AnimationClip and AnimationState (Unity engine, not
 // available here). Clips are declared in the plain prefab (`Animation clip.NAME=LENGTH;loop;
-// EVENT@TIME;EVENT(ARG)@TIME`); nothing is drawn: a playing clip only advances its time in the
+// EVENT@TIME;...`); nothing is drawn: a playing clip only advances its time in the
 // frame loop and sends each of its events, by name, to the object's components at its time.
 using System.Collections.Generic;
 
@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         internal string functionName;
         internal float time;
-        internal object parameter;
     }
 
     public class AnimationClip : Object
@@ -106,7 +105,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    gameObject.SendMessage(e.functionName, e.parameter);
+                    gameObject.SendMessage(e.functionName);
                     if (mCurrent != state || destroyed)
                     {
                         return;
