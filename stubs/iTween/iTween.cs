@@ -1,7 +1,7 @@
 // Stand-in for iTween (the third-party tweening script, not available here): MoveTo, ScaleTo and
 // RotateTo add an iTween component to the target that eases its position, scale or rotation over
 // scaled time in the frame loop, after an optional delay, then sends "oncomplete" by method name
-// (with "oncompleteparams") to "oncompletetarget" or the target itself and removes itself.
+// to "oncompletetarget" or the target itself and removes itself.
 // Keys are read without regard to case, as iTween does; only the keys the game passes are read;
 // without "easetype" the ease is iTween's default, easeOutExpo.
 using System;
@@ -168,7 +168,7 @@ public class iTween : MonoBehaviour
 		if (mArgs.ContainsKey("oncomplete"))
 		{
 			GameObject receiver = mArgs.ContainsKey("oncompletetarget") ? (GameObject)mArgs["oncompletetarget"] : gameObject;
-			receiver.SendMessage((string)mArgs["oncomplete"], mArgs["oncompleteparams"]);
+			receiver.SendMessage((string)mArgs["oncomplete"]);
 		}
 	}
 
