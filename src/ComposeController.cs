@@ -1,7 +1,7 @@
 /// <summary>
 /// The compose page; its own screen is not in this code, so it opens as a top-bar page.
 /// </summary>
-public class ComposeController : IController
+public class ComposeController : DefaultScreenController
 {
     private static ComposeController _self = null;
 
@@ -18,32 +18,8 @@ public class ComposeController : IController
         return _self;
     }
 
-    public override int GetAnchor()
-    {
-        return 4;
-    }
-
-    public override bool GetPop()
-    {
-        return false;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 0;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/composeui/composeui";
-    }
-
-    public void InitUI()
-    {
-        if (GetUIInited)
-        {
-            return;
-        }
-        base.InitUI(new UITop());
     }
 }

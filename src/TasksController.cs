@@ -1,7 +1,7 @@
 /// <summary>
 /// The tasks page; its own screen is not in this code, so it opens as a top-bar page.
 /// </summary>
-public class TasksController : IController
+public class TasksController : DefaultScreenController
 {
     private static TasksController _self = null;
 
@@ -18,32 +18,8 @@ public class TasksController : IController
         return _self;
     }
 
-    public override int GetAnchor()
-    {
-        return 4;
-    }
-
-    public override bool GetPop()
-    {
-        return false;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 0;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/tasksui/tasksui";
-    }
-
-    public void InitUi()
-    {
-        if (GetUIInited)
-        {
-            return;
-        }
-        base.InitUI(new UITop());
     }
 }
