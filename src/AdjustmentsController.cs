@@ -1,7 +1,7 @@
 /// <summary>
 /// The settings popup; its own screen is not in this code, so it opens as a popup that closes on its mask.
 /// </summary>
-public class AdjustmentsController : IController
+public class AdjustmentsController : DefaultPopupController
 {
     private static AdjustmentsController _self = null;
 
@@ -18,32 +18,8 @@ public class AdjustmentsController : IController
         return _self;
     }
 
-    public override int GetAnchor()
-    {
-        return 4;
-    }
-
-    public override bool GetPop()
-    {
-        return true;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 1;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/adjustmentsui/adjustmentsui";
-    }
-
-    public void InitUi()
-    {
-        if (GetUIInited)
-        {
-            return;
-        }
-        base.InitUI(new UIBaseTips());
     }
 }

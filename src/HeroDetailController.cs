@@ -1,7 +1,7 @@
 /// <summary>
 /// The hero detail popup for the type and data (SetData) set before InitUi; its own screen is not in this code, so it opens as a popup that closes on its mask.
 /// </summary>
-public class HeroDetailController : IController
+public class HeroDetailController : DefaultPopupController
 {
     private static HeroDetailController _self = null;
     private int mType;
@@ -19,21 +19,6 @@ public class HeroDetailController : IController
         return _self;
     }
 
-    public override int GetAnchor()
-    {
-        return 4;
-    }
-
-    public override bool GetPop()
-    {
-        return true;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 1;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/detailui/herodetailui";
@@ -42,14 +27,5 @@ public class HeroDetailController : IController
     public void SetType(int type)
     {
         mType = type;
-    }
-
-    public void InitUi()
-    {
-        if (GetUIInited)
-        {
-            return;
-        }
-        base.InitUI(new UIBaseTips());
     }
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// The novice gift pack popup ("UI Root/novicepackage(Clone)" while open); its own screen is not in this code, so it opens as a popup that closes on its mask.
 /// </summary>
-public class NovicePackageController : IController
+public class NovicePackageController : DefaultPopupController
 {
     private static NovicePackageController _self = null;
 
@@ -18,32 +18,8 @@ public class NovicePackageController : IController
         return _self;
     }
 
-    public override int GetAnchor()
-    {
-        return 4;
-    }
-
-    public override bool GetPop()
-    {
-        return true;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 1;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/novicepackage/novicepackage";
-    }
-
-    public void InitUI()
-    {
-        if (GetUIInited)
-        {
-            return;
-        }
-        base.InitUI(new UIBaseTips());
     }
 }

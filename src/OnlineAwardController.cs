@@ -5,7 +5,7 @@ using UnityEngine;
 /// time, counted from the first call; the countdown calls the timer callback each second. Its own
 /// screen is not in this code, so InitUI opens a popup that closes on its mask.
 /// </summary>
-public class OnlineAwardController : IController
+public class OnlineAwardController : DefaultPopupController
 {
     private const int OnlineTime = 300;
     private static OnlineAwardController _self = null;
@@ -28,21 +28,6 @@ public class OnlineAwardController : IController
         return _self;
     }
 
-    public override int GetAnchor()
-    {
-        return 4;
-    }
-
-    public override bool GetPop()
-    {
-        return true;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 1;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/onlineawardui/onlineawardui";
@@ -57,15 +42,6 @@ public class OnlineAwardController : IController
     public void SetTimerCallBack(VoidDelegate callBack)
     {
         mTimerCallBack = callBack;
-    }
-
-    public void InitUI()
-    {
-        if (GetUIInited)
-        {
-            return;
-        }
-        base.InitUI(new UIBaseTips());
     }
 
     private void Tick()

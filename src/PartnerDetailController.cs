@@ -1,7 +1,7 @@
 /// <summary>
 /// The partner detail popup for the data (SetData) set before InitUi; its own screen is not in this code, so it opens as a popup that closes on its mask.
 /// </summary>
-public class PartnerDetailController : IController
+public class PartnerDetailController : DefaultPopupController
 {
     private static PartnerDetailController _self = null;
 
@@ -18,32 +18,8 @@ public class PartnerDetailController : IController
         return _self;
     }
 
-    public override int GetAnchor()
-    {
-        return 4;
-    }
-
-    public override bool GetPop()
-    {
-        return true;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 1;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/detailui/partnerdetailui";
-    }
-
-    public void InitUi()
-    {
-        if (GetUIInited)
-        {
-            return;
-        }
-        base.InitUI(new UIBaseTips());
     }
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// The item detail popup for the type and data (SetData) set before InitUi; its own screen is not in this code, so it opens as a popup that closes on its mask.
 /// </summary>
-public class PropDetailController : IController
+public class PropDetailController : DefaultPopupController
 {
     private static PropDetailController _self = null;
     private int mType;
@@ -19,21 +19,6 @@ public class PropDetailController : IController
         return _self;
     }
 
-    public override int GetAnchor()
-    {
-        return 4;
-    }
-
-    public override bool GetPop()
-    {
-        return true;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 1;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/detailui/propdetailui";
@@ -42,14 +27,5 @@ public class PropDetailController : IController
     public void SetType(int type)
     {
         mType = type;
-    }
-
-    public void InitUi()
-    {
-        if (GetUIInited)
-        {
-            return;
-        }
-        base.InitUI(new UIBaseTips());
     }
 }
