@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -27,35 +26,6 @@ public class FightTests : System.IDisposable
         }
     }
 
-    /// <summary>A new player with Kael (controlled), Lyra and the companion Pip in the formation.</summary>
-    private static GameRun NewPlayerWithTeam()
-    {
-        GameRun run = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        run.Start();
-        UIManager.CloseAll();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        DBVersionManager.OpenLocalDB();
-        int[] heroes = { 3000015, 3000016, 3100001 };
-        int[] slots = { 1, 2, 4 };
-        for (int i = 0; i < heroes.Length; i++)
-        {
-            NpcObject npc = new NpcObject();
-            npc.id = ServiceManager.ServiceScene.GetRandomNpcId();
-            npc.npcId = heroes[i];
-            npc.level = 1;
-            npc.isFormation = slots[i];
-            npc.isBaby = slots[i] == 4 ? 1 : 0;
-            Role.AddNpcs(npc);
-            ServiceManager.InsertNpcInfo(npc);
-        }
-        return run;
-    }
-
     /// <summary>Starts stage 1-1 as the game does: the stage is chosen, then its map is entered.</summary>
     private static void StartStage(GameRun run)
     {
@@ -74,7 +44,7 @@ public class FightTests : System.IDisposable
     [Fact]
     public void StageStartsWithHeroesCompanionAndFirstWaveAtTheirCreaters()
     {
-        using (GameRun run = NewPlayerWithTeam())
+        using (GameRun run = GameRun.NewPlayerWithTeam())
         {
             StartStage(run);
             string start = run.Do("show FightContainer");
@@ -99,7 +69,7 @@ public class FightTests : System.IDisposable
     [Fact]
     public void MoveCommandMovesTheHeroAndStopStandsIt()
     {
-        using (GameRun run = NewPlayerWithTeam())
+        using (GameRun run = GameRun.NewPlayerWithTeam())
         {
             StartStage(run);
             run.Wait(0.5f);
@@ -124,7 +94,7 @@ public class FightTests : System.IDisposable
     [Fact]
     public void AttacksChainTheComboThroughTheClipEventsAndHitTheEnemyInFront()
     {
-        using (GameRun run = NewPlayerWithTeam())
+        using (GameRun run = GameRun.NewPlayerWithTeam())
         {
             StartStage(run);
             run.Wait(1.25f);
@@ -161,7 +131,7 @@ public class FightTests : System.IDisposable
     [Fact]
     public void DamageRuleDoublesOnACritDodgesOnAMissAndTakesOffTheDefence()
     {
-        using (GameRun run = NewPlayerWithTeam())
+        using (GameRun run = GameRun.NewPlayerWithTeam())
         {
             StartStage(run);
             run.Wait(1.25f);
@@ -200,7 +170,7 @@ public class FightTests : System.IDisposable
     [Fact]
     public void EnemiesChaseAndHitTheHeroBack()
     {
-        using (GameRun run = NewPlayerWithTeam())
+        using (GameRun run = GameRun.NewPlayerWithTeam())
         {
             StartStage(run);
             IFightModel hero = Fight.GetMainHero();
@@ -217,7 +187,7 @@ public class FightTests : System.IDisposable
     [Fact]
     public void ClearedWaveRemovesTheDeadAndCallsTheNext()
     {
-        using (GameRun run = NewPlayerWithTeam())
+        using (GameRun run = GameRun.NewPlayerWithTeam())
         {
             StartStage(run);
             ClearWave(run);
@@ -233,7 +203,7 @@ public class FightTests : System.IDisposable
     [Fact]
     public void DeadHeroIsSwitchedForTheNextOneWhoseTimersRunOnce()
     {
-        using (GameRun run = NewPlayerWithTeam())
+        using (GameRun run = GameRun.NewPlayerWithTeam())
         {
             StartStage(run);
             run.Wait(1f);
@@ -268,7 +238,7 @@ public class FightTests : System.IDisposable
     [Fact]
     public void LastWaveEndsInAWinThatAddsTheCoinsAndTheStars()
     {
-        using (GameRun run = NewPlayerWithTeam())
+        using (GameRun run = GameRun.NewPlayerWithTeam())
         {
             int coin = Role.GetCoin();
             StartStage(run);

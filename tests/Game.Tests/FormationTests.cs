@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -21,16 +20,7 @@ public class FormationTests
     /// <summary>A new player with Kael in slot 1, Lyra in slot 2, Borin out of the team and an Iron Sword.</summary>
     private static GameRun Player()
     {
-        GameRun run = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        run.Start();
-        // The start enters the hub, which stands a default hero in slot 1: the save goes again.
-        UIManager.CloseAll();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        DBVersionManager.OpenLocalDB();
+        GameRun run = GameRun.NewPlayer();
         ServiceManager.AddNPC(3000015);
         ServiceManager.AddNPC(3000016);
         ServiceManager.AddNPC(3000017);

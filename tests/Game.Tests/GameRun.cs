@@ -39,6 +39,46 @@ public sealed class GameRun : IDisposable
         DBVersionManager.CloseLocalDB();
     }
 
+    /// <summary>
+    /// Starts the game for a new player: the save file is gone before the start, and again after
+    /// it, as the start enters the hub, which stands a default hero in slot 1 (the hub closes).
+    /// </summary>
+    public static GameRun NewPlayer()
+    {
+        GameRun run = new GameRun();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        PastTutorial();
+        run.Start();
+        UIManager.CloseAll();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        DBVersionManager.OpenLocalDB();
+        return run;
+    }
+
+    /// <summary>A new player past the tutorial with Kael (controlled), Lyra and the companion Pip in the formation.</summary>
+    public static GameRun NewPlayerWithTeam()
+    {
+        GameRun run = NewPlayer();
+        PastTutorial();
+        DBVersionManager.OpenLocalDB();
+        int[] heroes = { 3000015, 3000016, 3100001 };
+        int[] slots = { 1, 2, 4 };
+        for (int i = 0; i < heroes.Length; i++)
+        {
+            NpcObject npc = new NpcObject();
+            npc.id = ServiceManager.ServiceScene.GetRandomNpcId();
+            npc.npcId = heroes[i];
+            npc.level = 1;
+            npc.isFormation = slots[i];
+            npc.isBaby = slots[i] == 4 ? 1 : 0;
+            ServiceManager.ServiceScene.GetMainRole().AddNpcs(npc);
+            ServiceManager.InsertNpcInfo(npc);
+        }
+        return run;
+    }
+
     public string Log
     {
         get { return mLog.ToString(); }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -42,29 +41,7 @@ public class HudTests : IDisposable
     /// </summary>
     private GameRun StartFight(int potions, int items)
     {
-        mRun = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        mRun.Start();
-        UIManager.CloseAll();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        DBVersionManager.OpenLocalDB();
-        int[] heroes = { 3000015, 3000016, 3100001 };
-        int[] slots = { 1, 2, 4 };
-        for (int i = 0; i < heroes.Length; i++)
-        {
-            NpcObject npc = new NpcObject();
-            npc.id = ServiceManager.ServiceScene.GetRandomNpcId();
-            npc.npcId = heroes[i];
-            npc.level = 1;
-            npc.isFormation = slots[i];
-            npc.isBaby = slots[i] == 4 ? 1 : 0;
-            Role.AddNpcs(npc);
-            ServiceManager.InsertNpcInfo(npc);
-        }
+        mRun = GameRun.NewPlayerWithTeam();
         foreach (int id in new int[] { 4001, 4002, 4003, 4005, 4006 })
         {
             Role.DelItem(id, Role.GetItemNum(id) - (id < 4003 ? potions : items));

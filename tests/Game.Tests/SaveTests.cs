@@ -4,22 +4,6 @@ using Xunit;
 
 public class SaveTests
 {
-    /// <summary>Starts the game for a new player: the save file is gone before the start, and again
-    /// after it, as the start enters the hub, which stands a default hero in slot 1 (the hub closes).</summary>
-    private static GameRun NewPlayer()
-    {
-        GameRun run = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        run.Start();
-        UIManager.CloseAll();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        DBVersionManager.OpenLocalDB();
-        return run;
-    }
-
     /// <summary>Quits as the player does and starts again on the same save.</summary>
     private static GameRun Restart(GameRun run)
     {
@@ -46,7 +30,7 @@ public class SaveTests
     [Fact]
     public void SecondStartFindsTheSameCoinGoldHeroesAndItems()
     {
-        GameRun run = NewPlayer();
+        GameRun run = GameRun.NewPlayer();
         Assert.True(File.Exists(GameConfig.DBUserInfoLocalPath));
         Assert.Equal(0, Role.GetCoin());
         Assert.Equal(4000001, Role.GetOcc());
@@ -89,7 +73,7 @@ public class SaveTests
     [Fact]
     public void BalancesAndItemsChangeByTheAmountsGivenAndAnnounceIt()
     {
-        using (NewPlayer())
+        using (GameRun.NewPlayer())
         {
             Assert.Equal(3, Count("Event_MainPropertyChange", () =>
             {
@@ -123,7 +107,7 @@ public class SaveTests
     [Fact]
     public void ShopListsAreLiveAndConfigListsFresh()
     {
-        using (NewPlayer())
+        using (GameRun.NewPlayer())
         {
             List<string> bought = Role.GetAstrictshops();
             Role.SetAstrictshop("1024");
@@ -138,7 +122,7 @@ public class SaveTests
     [Fact]
     public void LevelUpsChangeTheHeldObjectsAndAreKept()
     {
-        GameRun run = NewPlayer();
+        GameRun run = GameRun.NewPlayer();
         ServiceManager.AddNPC(3000015);
         ServiceManager.AddItem(4101, 1);
         NpcObject hero = Role.GetUnFormationNpc()[0];
@@ -167,7 +151,7 @@ public class SaveTests
     [Fact]
     public void FormationSlotsAndEquipmentFollowTheHeroes()
     {
-        GameRun run = NewPlayer();
+        GameRun run = GameRun.NewPlayer();
         NpcObject[] team = new NpcObject[4];
         int[] heroes = { 3000015, 3000016, 3000017, 3100001 };
         for (int i = 0; i < 4; i++)
