@@ -216,6 +216,7 @@ public class UIHeroinfo : UITop
             }
             else
             {
+                index = 0;
                 mHeroData = mHeroList[0];
             }
 
