@@ -33,6 +33,12 @@ namespace UnityEngine
             mStopped = false;
         }
 
+        /// <summary>Turning the agent on puts it on the mesh (the ground plane) at its base offset, as Unity does.</summary>
+        void OnEnable()
+        {
+            transform.position = new Vector3(transform.position.x, baseOffset, transform.position.z);
+        }
+
         /// <summary>Turning the agent off drops its path and its stop, as Unity does.</summary>
         void OnDisable()
         {
