@@ -8,6 +8,9 @@ using UnityEngine;
 
 public static class GamePlayer
 {
+    /// <summary>The object a `press` holds until its `release`; a `drag` on it moves within that hold.</summary>
+    private static GameObject held;
+
     /// <summary>Points WWW_ROOT at stubs/cdn when it is unset, and starts the game.</summary>
     public static GameObject Start()
     {
@@ -59,6 +62,7 @@ public static class GamePlayer
                 break;
             case "press":
             case "release":
+                held = words[0] == "press" ? Find(rest) : null;
                 Send(rest, output, "OnPress", words[0] == "press");
                 break;
             case "drag":
@@ -70,10 +74,16 @@ public static class GamePlayer
                     output.WriteLine("not found: " + path);
                     break;
                 }
-                target.SendMessage("OnPress", true);
+                if (target != held)
+                {
+                    target.SendMessage("OnPress", true);
+                }
                 Input.mousePosition += (Vector3)delta;
                 target.SendMessage("OnDrag", delta);
-                target.SendMessage("OnPress", false);
+                if (target != held)
+                {
+                    target.SendMessage("OnPress", false);
+                }
                 EngineLoop.Frame();
                 break;
             case "key":
