@@ -28,4 +28,13 @@ public class EquitmentDetailController : DefaultPopupController
     {
         mType = type;
     }
+
+    public new void InitUi()
+    {
+        if (GetUIInited)
+        {
+            return;
+        }
+        base.InitUI(new UIEquitmentDetail(mType == 1 ? GetData() as ItemObject : null));
+    }
 }

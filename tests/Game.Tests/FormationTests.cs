@@ -128,8 +128,12 @@ public class FormationTests
             ServiceManager.AddItem(4301, 1);
             ItemObject sword = Role.GetWeapons()[0];
             ItemObject ruby = Role.GetItemsByType(5)[0];
-            EquipmentInfoController.getInstance().SetEquipmentdata(sword, 2);
-            EquipmentInfoController.getInstance().InitUI();
+            // The detail of a hero's own equipment, as the hero page opens it, leads to its gems.
+            EquitmentDetailController.getInstance().SetType(1);
+            EquitmentDetailController.getInstance().SetData(sword);
+            EquitmentDetailController.getInstance().InitUi();
+            run.Do("click UI Root/equitmentdetailui(Clone)/inlay");
+            Assert.False(EquitmentDetailController.getInstance().GetUIInited);
             Assert.StartsWith("not found", run.Do("show " + inlay + "/gems/0"));
 
             run.Do("click " + inlay + "/icon/0/btn");
