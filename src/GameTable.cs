@@ -34,9 +34,14 @@ public class GameTable : ConfigTable<UpGradeData>
     private int SumCost(int kind, int level, int levels, bool coin)
     {
         int sum = 0;
-        for (int i = level; i < level + levels && GetHeroUpdateCost(kind, i) != null; i++)
+        for (int i = level; i < level + levels; i++)
         {
-            sum += coin ? GetHeroUpdateCost(kind, i).coin : GetHeroUpdateCost(kind, i).gold;
+            UpGradeData cost = GetHeroUpdateCost(kind, i);
+            if (cost == null)
+            {
+                break;
+            }
+            sum += coin ? cost.coin : cost.gold;
         }
         return sum;
     }
