@@ -47,21 +47,21 @@ public class ConfigTable<T> where T : new()
     /// <summary>The first row with this key, or null.</summary>
     public T Get(object key)
     {
-        List<T> rows = Find(key);
-        return rows.Count > 0 ? rows[0] : default(T);
+        int i = IndexOf(key);
+        return i < 0 ? default(T) : mRows[i];
     }
 
     /// <summary>The cell of the column in the first row with this key, or null.</summary>
     public string Cell(object key, string column)
     {
-        foreach (string[] cells in mCells)
-        {
-            if (cells[0] == key.ToString())
-            {
-                return Cell(cells, column);
-            }
-        }
-        return null;
+        int i = IndexOf(key);
+        return i < 0 ? null : Cell(mCells[i], column);
+    }
+
+    private int IndexOf(object key)
+    {
+        string id = key.ToString();
+        return mCells.FindIndex(cells => cells[0] == id);
     }
 
     protected string Cell(string[] cells, string column)
