@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Opens the gift shop (UIGiftShopping) on the tab set before InitUI; the tabs and pages talk
 /// through this controller's "GiftShopChangeTab" event.
@@ -31,10 +29,6 @@ public class GiftShoppingController : IController
         return 1;
     }
 
-    public override Vector3 GetOffset()
-    {
-        return Vector3.zero;
-    }
     public override string GetUIPath()
     {
         return "force/ui/giftshoppingui/giftshoppingui";

@@ -36,16 +36,6 @@ public class MainCityController : IController
         return 4;
     }
 
-    public override bool GetPop()
-    {
-        return false;
-    }
-
-    public override int GetPopEffect()
-    {
-        return 0;
-    }
-
     public override string GetUIPath()
     {
         return "force/ui/maincityui/maincityui";

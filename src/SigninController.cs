@@ -35,10 +35,6 @@ public class SigninController : IController
         return 1;
     }
 
-    public override Vector3 GetOffset()
-    {
-        return Vector3.zero;
-    }
     public override string GetUIPath()
     {
         return "force/ui/signinui/signinui";

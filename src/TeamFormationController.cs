@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Opens the team formation page. The slot last picked (preItem) is kept here, where the list
 /// cards read it; the page and its slots talk through this controller's own events
@@ -26,21 +24,6 @@ public class TeamFormationController : IController
 	public override int GetAnchor()
 	{
 		return 4;
-	}
-
-	public override bool GetPop()
-	{
-		return false;
-	}
-
-	public override int GetPopEffect()
-	{
-		return 0;
-	}
-
-	public override Vector3 GetOffset()
-	{
-		return Vector3.zero;
 	}
 
 	public override string GetUIPath()
