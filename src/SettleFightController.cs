@@ -52,11 +52,9 @@ public class SettleFightController : IController
 		base.InitUI(new UISettleFight());
 	}
 
-	/// <summary>The stage is unloaded and the main city loaded.</summary>
+	/// <summary>The main city is loaded: SwitchLevel unloads the stage and closes this screen.</summary>
 	public void LeaveFight()
 	{
-		DestroyUI();
-		FightManager.GetInstance().UnLoad();
 		SwitchLevel.LoadLevel("Main");
 	}
 }
