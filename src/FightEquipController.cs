@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The equipment reward of the second tutorial fight: SetData names the equipment, InitUI shows it.
-/// The guide grants the item when the screen's button is clicked.
+/// The equipment reward of the second tutorial fight: SetData (IController's) names the equipment,
+/// InitUI shows it. The guide grants the item when the screen's button is clicked.
 /// </summary>
 public class FightEquipController : IController
 {
@@ -39,11 +39,6 @@ public class FightEquipController : IController
 	public override string GetUIPath()
 	{
 		return "force/ui/fightequipui/fightequipui";
-	}
-
-	public void SetData(int equipId)
-	{
-		base.SetData(equipId);
 	}
 
 	public void InitUI()
