@@ -15,12 +15,11 @@ public class RoleManager
 
 	/// <summary>
 	/// Roles of an earlier fight are gone with its scene; they are dropped as the new fight adds
-	/// its own.
+	/// its own (the enemies as GetEnemys reads them).
 	/// </summary>
 	public void AddMainRole(RoleController role)
 	{
 		mMainRoles.RemoveAll(r => r == null);
-		mEnemys.RemoveAll(r => r == null);
 		if (!mMainRoles.Contains(role))
 		{
 			mMainRoles.Add(role);
@@ -57,7 +56,6 @@ public class RoleManager
 
 	public void AddEnemyRole(RoleController role)
 	{
-		mEnemys.RemoveAll(r => r == null);
 		if (!mEnemys.Contains(role))
 		{
 			mEnemys.Add(role);
