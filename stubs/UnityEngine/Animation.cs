@@ -98,7 +98,7 @@ namespace UnityEngine
             while (true)
             {
                 float end = clip.loop ? Mathf.Min(to, clip.length) : to;
-                foreach (ClipEvent e in clip.events.ToArray())
+                foreach (ClipEvent e in clip.events)
                 {
                     bool due = (fromStart ? e.time >= from : e.time > from) && e.time <= end;
                     if (!due)
