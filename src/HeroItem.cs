@@ -11,8 +11,6 @@ public class HeroItem
 	private UISprite mHp;
 	private GameObject mCD;
 
-	private int mId = -1;
-	private int mHeroId = -1;
 	private int mCurrentHp = 0;
 	private int mMaxHp = 1;
 
@@ -30,17 +28,14 @@ public class HeroItem
 	/// <summary>The slot is emptied and hidden.</summary>
 	public void Clear()
 	{
-		mId = -1;
-		mHeroId = -1;
 		mIcon.ClearData();
 		mCD.SetActive(false);
 		SetActive(false);
 	}
 
+	/// <summary>id and heroId are not kept: nothing asks a slot for them.</summary>
 	public void InitData(int id, int heroId, string icon, int currentHp, int maxHp)
 	{
-		mId = id;
-		mHeroId = heroId;
 		mCurrentHp = currentHp;
 		mMaxHp = maxHp;
 		mIcon.SetData(icon, Vector3.one);
