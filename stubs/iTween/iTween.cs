@@ -2,7 +2,8 @@
 // RotateTo add an iTween component to the target that eases its position, scale or rotation over
 // scaled time in the frame loop, after an optional delay, then sends "oncomplete" by method name
 // to "oncompletetarget" or the target itself and removes itself.
-// Keys are read without regard to case, as iTween does; only the keys the game passes are read;
+// Keys are read without regard to case, as iTween does (Hash, through which every call passes
+// its arguments, lowers them); only the keys the game passes are read;
 // without "easetype" the ease is iTween's default, easeOutExpo.
 using System;
 using System.Collections;
@@ -74,11 +75,6 @@ public class iTween : MonoBehaviour
 
 	private static void Launch(GameObject target, Hashtable args, Kind kind)
 	{
-		Hashtable lower = new Hashtable();
-		foreach (DictionaryEntry entry in args)
-		{
-			lower[((string)entry.Key).ToLowerInvariant()] = entry.Value;
-		}
 		// A new tween of a kind replaces the one of the same kind on the object, as iTween's
 		// conflict check does.
 		foreach (iTween old in target.GetComponents<iTween>())
@@ -91,11 +87,11 @@ public class iTween : MonoBehaviour
 		}
 		iTween tween = target.AddComponent<iTween>();
 		tween.mKind = kind;
-		tween.mArgs = lower;
-		tween.mTime = lower.ContainsKey("time") ? Convert.ToSingle(lower["time"]) : 1f;
-		tween.mDelay = lower.ContainsKey("delay") ? Convert.ToSingle(lower["delay"]) : 0f;
-		tween.mLocal = lower.ContainsKey("islocal") && (bool)lower["islocal"];
-		object ease = lower["easetype"];
+		tween.mArgs = args;
+		tween.mTime = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
+		tween.mDelay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
+		tween.mLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
+		object ease = args["easetype"];
 		tween.mEase = ease is EaseType e ? e : ease is string s ? (EaseType)Enum.Parse(typeof(EaseType), s) : EaseType.easeOutExpo;
 	}
 
