@@ -1,38 +1,25 @@
 // Stand-ins for Unity's renderers, Material, ParticleSystem and AudioSource (Unity engine, not
-// available here): they keep their state (values set on a material, playing or not); nothing is
-// drawn or heard.
-using System.Collections.Generic;
-
+// available here): nothing is drawn or heard, and nothing reads back what is set on a material or
+// whether a sound or particle system plays, so they keep no such state.
 namespace UnityEngine
 {
     public class Material : Object
     {
-        private Dictionary<string, float> mFloats = new Dictionary<string, float>();
-        private Dictionary<string, Color> mColors = new Dictionary<string, Color>();
-        private Dictionary<string, Texture> mTextures = new Dictionary<string, Texture>();
-
         public void SetFloat(string propertyName, float value)
         {
-            mFloats[propertyName] = value;
         }
 
         public void SetColor(string propertyName, Color color)
         {
-            mColors[propertyName] = color;
         }
 
         public void SetTexture(string propertyName, Texture texture)
         {
-            mTextures[propertyName] = texture;
         }
 
         internal Material Copy()
         {
-            Material copy = (Material)MemberwiseClone();
-            copy.mFloats = new Dictionary<string, float>(mFloats);
-            copy.mColors = new Dictionary<string, Color>(mColors);
-            copy.mTextures = new Dictionary<string, Texture>(mTextures);
-            return copy;
+            return (Material)MemberwiseClone();
         }
     }
 
@@ -73,11 +60,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Clear()
@@ -87,16 +71,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void PlayDelayed(float delay)
         {
-            isPlaying = true;
         }
     }
 }
