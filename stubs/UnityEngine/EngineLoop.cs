@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly List<Action> nextFrame = new List<Action>();
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<(Type, string), (MethodInfo, bool)> messages = new Dictionary<(Type, string), (MethodInfo, bool)>();
         public static int frameCount { get; private set; }
 
         /// <summary>The objects at the top of the scene.</summary>
@@ -164,14 +164,14 @@ namespace UnityEngine
         /// <summary>Calls the named method on the component if it declares one, at any access level.</summary>
         internal static void SendTo(Component c, string message, object arg = null)
         {
-            MethodInfo m = FindMessage(c.GetType(), message);
+            (MethodInfo m, bool takesArg) = FindMessage(c.GetType(), message);
             if (m == null)
             {
                 return;
             }
             try
             {
-                object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+                object result = m.Invoke(c, takesArg ? new[] { arg } : null);
                 if (result is System.Collections.IEnumerator routine && c is MonoBehaviour mb)
                 {
                     mb.StartCoroutine(routine);
@@ -183,19 +183,20 @@ namespace UnityEngine
             }
         }
 
-        private static MethodInfo FindMessage(Type type, string name)
+        /// <summary>The method that answers the message, and whether it takes the argument; found once a type.</summary>
+        private static (MethodInfo, bool) FindMessage(Type type, string name)
         {
-            if (messages.TryGetValue((type, name), out MethodInfo found))
+            if (messages.TryGetValue((type, name), out (MethodInfo, bool) found))
             {
                 return found;
             }
-            for (Type t = type; t != null && found == null; t = t.BaseType)
+            for (Type t = type; t != null && found.Item1 == null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (m.Name == name && m.GetParameters().Length <= 1)
                     {
-                        found = m;
+                        found = (m, m.GetParameters().Length == 1);
                         break;
                     }
                 }
