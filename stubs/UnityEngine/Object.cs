@@ -112,15 +112,6 @@ namespace UnityEngine
             return clone;
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object copy = Instantiate(original);
-            Transform t = copy is GameObject go ? go.transform : ((Component)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
-        }
-
         private static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(src.name, parent);
