@@ -47,5 +47,4 @@ public class AnimatedAlpha : MonoBehaviour
 /// <summary>Plays its clip on click while enabled; no sound is heard here.</summary>
 public class UIPlaySound : MonoBehaviour
 {
-    public string audioClip = string.Empty;
 }
