@@ -4,7 +4,7 @@ using Xunit;
 
 public class FightTests : System.IDisposable
 {
-    private const float Frame = 1f / 45f;
+    private const float Frame = EngineLoop.FrameStep;
 
     private static RoleObject Role
     {
