@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -17,11 +16,7 @@ public class CityTests
     /// </summary>
     private static GameRun TwoHeroSave()
     {
-        GameRun run = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        run.Start();
+        GameRun run = GameRun.NewSave();
         NpcObject lyra = new NpcObject { id = ServiceManager.ServiceScene.GetRandomNpcId(), npcId = 3000016, level = 60, isFormation = 2, isFight = 1 };
         Role.AddNpcs(lyra);
         ServiceManager.InsertNpcInfo(lyra);

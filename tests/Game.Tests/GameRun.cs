@@ -40,16 +40,25 @@ public sealed class GameRun : IDisposable
     }
 
     /// <summary>
-    /// Starts the game for a new player: the save file is gone before the start, and again after
-    /// it, as the start enters the hub, which stands a default hero in slot 1 (the hub closes).
+    /// Starts the game on a new save past the tutorial; the start enters the hub, which stands a
+    /// default hero in slot 1.
     /// </summary>
-    public static GameRun NewPlayer()
+    public static GameRun NewSave()
     {
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
         PastTutorial();
-        run.Start();
+        return run.Start();
+    }
+
+    /// <summary>
+    /// Starts the game for a new player: the save file is gone before the start, and again after
+    /// it, as the start enters the hub, which stands a default hero in slot 1 (the hub closes).
+    /// </summary>
+    public static GameRun NewPlayer()
+    {
+        GameRun run = NewSave();
         UIManager.CloseAll();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -13,15 +12,6 @@ public class ShopTests
     private const string Gift = "UI Root/giftshoppingui(Clone)/content/CC/content/";
     private const string Suit = "UI Root/suitgiftbagui(Clone)/content/CC/content/";
     private const string Sign = "UI Root/signinui(Clone)/";
-
-    private static GameRun NewPlayer()
-    {
-        GameRun run = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        return run.Start();
-    }
 
     private static RoleObject Role
     {
@@ -45,7 +35,7 @@ public class ShopTests
     [Fact]
     public void VipPageShowsTheTiersPagesThroughThemAndGrantsATierOnlyWhenPaid()
     {
-        using (GameRun run = NewPlayer())
+        using (GameRun run = GameRun.NewSave())
         {
             Role.MarkSign("1-0");
             Role.MarkSign("2-0");
@@ -88,7 +78,7 @@ public class ShopTests
     [Fact]
     public void GiftShopSwitchesTabsAndALimitedPackGreysOutOnceBought()
     {
-        using (GameRun run = NewPlayer())
+        using (GameRun run = GameRun.NewSave())
         {
             GiftShoppingController.getInstance().SetGiftShopTab(1024);
             GiftShoppingController.getInstance().InitUI();
@@ -128,7 +118,7 @@ public class ShopTests
     [Fact]
     public void SuitBagTurnsByItselfAndBothWaysAndAPaidBuyGrantsTheCentredSuit()
     {
-        using (GameRun run = NewPlayer())
+        using (GameRun run = GameRun.NewSave())
         {
             SuitgiftbagController.getInstance().InitUI();
             run.Wait(0.1f);
@@ -168,7 +158,7 @@ public class ShopTests
     [Fact]
     public void SignInClaimsTodaysSlotsOnceForTheVipTier()
     {
-        using (GameRun run = NewPlayer())
+        using (GameRun run = GameRun.NewSave())
         {
             Role.SetVip(1);
             VipController.getInstance().InitUI();
