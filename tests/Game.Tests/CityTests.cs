@@ -1,14 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class CityTests
 {
     private const string City = "UI Root/maincityui(Clone)/content";
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     /// <summary>
     /// Starts on a new save (the hub stands the default hero, Kael, in slot 1), puts a level 60

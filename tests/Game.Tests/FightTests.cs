@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class FightTests : System.IDisposable
 {
     private const float Frame = EngineLoop.FrameStep;
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     private static FightManager Fight
     {

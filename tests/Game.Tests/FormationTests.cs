@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The team formation and equipment info pages, opened through their controllers as the main
@@ -11,11 +12,6 @@ public class FormationTests
     private const string Card = Page + "/LC/leftcontent/heroitem";
     private const string Info = Page + "/RC/rightcibtetb/heroInfo";
     private const string Lists = Page + "/CC/content/scroll/scrollview";
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     /// <summary>A new player with Kael in slot 1, Lyra in slot 2, Borin out of the team and an Iron Sword.</summary>
     private static GameRun Player()

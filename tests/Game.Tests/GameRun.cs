@@ -32,9 +32,9 @@ public sealed class GameRun : IDisposable
     {
         DBVersionManager.CloseLocalDB();
         DBVersionManager.OpenLocalDB();
-        if (ServiceManager.ServiceScene.GetMainRole().GetUserGuideStep() == 0)
+        if (Role.GetUserGuideStep() == 0)
         {
-            ServiceManager.ServiceScene.GetMainRole().UpdateGuideStepInfo(1, 3);
+            Role.UpdateGuideStepInfo(1, 3);
         }
         DBVersionManager.CloseLocalDB();
     }
@@ -82,10 +82,16 @@ public sealed class GameRun : IDisposable
             npc.level = 1;
             npc.isFormation = slots[i];
             npc.isBaby = slots[i] == 4 ? 1 : 0;
-            ServiceManager.ServiceScene.GetMainRole().AddNpcs(npc);
+            Role.AddNpcs(npc);
             ServiceManager.InsertNpcInfo(npc);
         }
         return run;
+    }
+
+    /// <summary>The save's player.</summary>
+    public static RoleObject Role
+    {
+        get { return ServiceManager.ServiceScene.GetMainRole(); }
     }
 
     public string Log

@@ -2,16 +2,12 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class GuideTests
 {
     private const string Story = "UI Root/storyui(Clone)/content/CB/content";
     private const string Guide = "UI Root/userguideui(Clone)";
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     /// <summary>
     /// Ends the guide left by an earlier start, as the end of the program would: the next

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The fight button's stage list, the fight HUD (skills, items, pause), the revive offers and the
@@ -17,11 +18,6 @@ public class HudTests : IDisposable
     private const string Carbon = "UI Root/carbonui(Clone)";
 
     private GameRun mRun;
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     private static IFightModel Hero
     {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Xunit;
+using static GameRun;
 
 public class SaveTests
 {
@@ -10,11 +11,6 @@ public class SaveTests
         run.Do("quit");
         run.Dispose();
         return new GameRun().Start();
-    }
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
     }
 
     private static int Count(string eventName, System.Action action)

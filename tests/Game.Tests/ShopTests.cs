@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The VIP page, the gift shop, the suit gift bag and the daily sign-in, opened through their
@@ -12,11 +13,6 @@ public class ShopTests
     private const string Gift = "UI Root/giftshoppingui(Clone)/content/CC/content/";
     private const string Suit = "UI Root/suitgiftbagui(Clone)/content/CC/content/";
     private const string Sign = "UI Root/signinui(Clone)/";
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     private static Transform At(string path)
     {
