@@ -88,6 +88,14 @@ public sealed class GameRun : IDisposable
         return run;
     }
 
+    /// <summary>Quits as the player does and starts again on the same save.</summary>
+    public static GameRun Restart(GameRun run)
+    {
+        run.Do("quit");
+        run.Dispose();
+        return new GameRun().Start();
+    }
+
     /// <summary>The save's player.</summary>
     public static RoleObject Role
     {

@@ -108,9 +108,7 @@ public class GuideTests
         FreshGuide();
 
         Role.UpdateGuideStepInfo(1, 3);
-        run.Do("quit");
-        run.Dispose();
-        using (run = new GameRun().Start())
+        using (run = Restart(run))
         {
             Assert.Equal(2, Role.GetUserGuideStep());
             Assert.Null(GameObject.Find("FightContainer"));

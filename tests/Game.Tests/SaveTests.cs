@@ -5,14 +5,6 @@ using static GameRun;
 
 public class SaveTests
 {
-    /// <summary>Quits as the player does and starts again on the same save.</summary>
-    private static GameRun Restart(GameRun run)
-    {
-        run.Do("quit");
-        run.Dispose();
-        return new GameRun().Start();
-    }
-
     private static int Count(string eventName, System.Action action)
     {
         int count = 0;
