@@ -97,18 +97,8 @@ namespace UnityEngine
         {
             try
             {
-                bytes = File.ReadAllBytes(LocalPath(url) ?? throw new InvalidOperationException());
-            }
-            catch (InvalidOperationException)
-            {
-                try
-                {
-                    bytes = http.GetByteArrayAsync(url).GetAwaiter().GetResult();
-                }
-                catch (Exception e)
-                {
-                    error = e.Message;
-                }
+                string path = LocalPath(url);
+                bytes = path != null ? File.ReadAllBytes(path) : http.GetByteArrayAsync(url).GetAwaiter().GetResult();
             }
             catch (Exception e)
             {
