@@ -1,15 +1,10 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class CityTests
 {
     private const string City = "UI Root/maincityui(Clone)/content";
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     /// <summary>
     /// Starts on a new save (the hub stands the default hero, Kael, in slot 1), puts a level 60
@@ -17,11 +12,7 @@ public class CityTests
     /// </summary>
     private static GameRun TwoHeroSave()
     {
-        GameRun run = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        run.Start();
+        GameRun run = GameRun.NewSave();
         NpcObject lyra = new NpcObject { id = ServiceManager.ServiceScene.GetRandomNpcId(), npcId = 3000016, level = 60, isFormation = 2, isFight = 1 };
         Role.AddNpcs(lyra);
         ServiceManager.InsertNpcInfo(lyra);

@@ -32,11 +32,24 @@ public sealed class GameRun : IDisposable
     {
         DBVersionManager.CloseLocalDB();
         DBVersionManager.OpenLocalDB();
-        if (ServiceManager.ServiceScene.GetMainRole().GetUserGuideStep() == 0)
+        if (Role.GetUserGuideStep() == 0)
         {
-            ServiceManager.ServiceScene.GetMainRole().UpdateGuideStepInfo(1, 3);
+            Role.UpdateGuideStepInfo(1, 3);
         }
         DBVersionManager.CloseLocalDB();
+    }
+
+    /// <summary>
+    /// Starts the game on a new save past the tutorial; the start enters the hub, which stands a
+    /// default hero in slot 1.
+    /// </summary>
+    public static GameRun NewSave()
+    {
+        GameRun run = new GameRun();
+        DBVersionManager.CloseLocalDB();
+        File.Delete(GameConfig.DBUserInfoLocalPath);
+        PastTutorial();
+        return run.Start();
     }
 
     /// <summary>
@@ -45,11 +58,7 @@ public sealed class GameRun : IDisposable
     /// </summary>
     public static GameRun NewPlayer()
     {
-        GameRun run = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        PastTutorial();
-        run.Start();
+        GameRun run = NewSave();
         UIManager.CloseAll();
         DBVersionManager.CloseLocalDB();
         File.Delete(GameConfig.DBUserInfoLocalPath);
@@ -73,10 +82,24 @@ public sealed class GameRun : IDisposable
             npc.level = 1;
             npc.isFormation = slots[i];
             npc.isBaby = slots[i] == 4 ? 1 : 0;
-            ServiceManager.ServiceScene.GetMainRole().AddNpcs(npc);
+            Role.AddNpcs(npc);
             ServiceManager.InsertNpcInfo(npc);
         }
         return run;
+    }
+
+    /// <summary>Quits as the player does and starts again on the same save.</summary>
+    public static GameRun Restart(GameRun run)
+    {
+        run.Do("quit");
+        run.Dispose();
+        return new GameRun().Start();
+    }
+
+    /// <summary>The save's player.</summary>
+    public static RoleObject Role
+    {
+        get { return ServiceManager.ServiceScene.GetMainRole(); }
     }
 
     public string Log

@@ -2,16 +2,12 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class GuideTests
 {
     private const string Story = "UI Root/storyui(Clone)/content/CB/content";
     private const string Guide = "UI Root/userguideui(Clone)";
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     /// <summary>
     /// Ends the guide left by an earlier start, as the end of the program would: the next
@@ -112,9 +108,7 @@ public class GuideTests
         FreshGuide();
 
         Role.UpdateGuideStepInfo(1, 3);
-        run.Do("quit");
-        run.Dispose();
-        using (run = new GameRun().Start())
+        using (run = Restart(run))
         {
             Assert.Equal(2, Role.GetUserGuideStep());
             Assert.Null(GameObject.Find("FightContainer"));

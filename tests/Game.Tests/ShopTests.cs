@@ -1,6 +1,6 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The VIP page, the gift shop, the suit gift bag and the daily sign-in, opened through their
@@ -13,20 +13,6 @@ public class ShopTests
     private const string Gift = "UI Root/giftshoppingui(Clone)/content/CC/content/";
     private const string Suit = "UI Root/suitgiftbagui(Clone)/content/CC/content/";
     private const string Sign = "UI Root/signinui(Clone)/";
-
-    private static GameRun NewPlayer()
-    {
-        GameRun run = new GameRun();
-        DBVersionManager.CloseLocalDB();
-        File.Delete(GameConfig.DBUserInfoLocalPath);
-        GameRun.PastTutorial();
-        return run.Start();
-    }
-
-    private static RoleObject Role
-    {
-        get { return ServiceManager.ServiceScene.GetMainRole(); }
-    }
 
     private static Transform At(string path)
     {
@@ -45,7 +31,7 @@ public class ShopTests
     [Fact]
     public void VipPageShowsTheTiersPagesThroughThemAndGrantsATierOnlyWhenPaid()
     {
-        using (GameRun run = NewPlayer())
+        using (GameRun run = GameRun.NewSave())
         {
             Role.MarkSign("1-0");
             Role.MarkSign("2-0");
@@ -88,7 +74,7 @@ public class ShopTests
     [Fact]
     public void GiftShopSwitchesTabsAndALimitedPackGreysOutOnceBought()
     {
-        using (GameRun run = NewPlayer())
+        using (GameRun run = GameRun.NewSave())
         {
             GiftShoppingController.getInstance().SetGiftShopTab(1024);
             GiftShoppingController.getInstance().InitUI();
@@ -128,7 +114,7 @@ public class ShopTests
     [Fact]
     public void SuitBagTurnsByItselfAndBothWaysAndAPaidBuyGrantsTheCentredSuit()
     {
-        using (GameRun run = NewPlayer())
+        using (GameRun run = GameRun.NewSave())
         {
             SuitgiftbagController.getInstance().InitUI();
             run.Wait(0.1f);
@@ -168,7 +154,7 @@ public class ShopTests
     [Fact]
     public void SignInClaimsTodaysSlotsOnceForTheVipTier()
     {
-        using (GameRun run = NewPlayer())
+        using (GameRun run = GameRun.NewSave())
         {
             Role.SetVip(1);
             VipController.getInstance().InitUI();
