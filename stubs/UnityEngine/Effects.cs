@@ -1,25 +1,38 @@
 // Stand-ins for Unity's renderers, Material, ParticleSystem and AudioSource (Unity engine, not
-// available here): nothing is drawn or heard, and nothing reads back what is set on a material or
-// whether a sound or particle system plays, so they keep no such state.
+// available here): they keep their state (values set on a material, playing or not); nothing is
+// drawn or heard.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Material : Object
     {
+        private Dictionary<string, float> mFloats = new Dictionary<string, float>();
+        private Dictionary<string, Color> mColors = new Dictionary<string, Color>();
+        private Dictionary<string, Texture> mTextures = new Dictionary<string, Texture>();
+
         public void SetFloat(string propertyName, float value)
         {
+            mFloats[propertyName] = value;
         }
 
         public void SetColor(string propertyName, Color color)
         {
+            mColors[propertyName] = color;
         }
 
         public void SetTexture(string propertyName, Texture texture)
         {
+            mTextures[propertyName] = texture;
         }
 
         internal Material Copy()
         {
-            return (Material)MemberwiseClone();
+            Material copy = (Material)MemberwiseClone();
+            copy.mFloats = new Dictionary<string, float>(mFloats);
+            copy.mColors = new Dictionary<string, Color>(mColors);
+            copy.mTextures = new Dictionary<string, Texture>(mTextures);
+            return copy;
         }
     }
 
@@ -60,8 +73,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        public bool isPlaying { get; private set; }
+
         public void Play()
         {
+            isPlaying = true;
         }
 
         public void Clear()
@@ -71,12 +87,16 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        public bool isPlaying { get; private set; }
+
         public void Play()
         {
+            isPlaying = true;
         }
 
         public void PlayDelayed(float delay)
         {
+            isPlaying = true;
         }
     }
 }
