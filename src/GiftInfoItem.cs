@@ -105,6 +105,7 @@ public class GiftInfoItem
 				string iconpath2 = "force/modelicons/suit/suit2";
 				mType1Icon.SetData (iconpath2, Vector3.one);
 			}
+			UIEventListener.Get (mType1Icon.gameObject).onClick = ClickSuitEvent;
 			for (int i = 0; i < 3; i++) {
 				Transform heroitem = mType1.transform.FindChild (i.ToString());
 				AsynTexture heroicon = heroitem.transform.FindChild ("headpic").GetComponent<AsynTexture> ();
@@ -400,6 +401,14 @@ public class GiftInfoItem
 	public void Activefalse()
 	{
 		mRoot.SetActive(false);
+	}
+
+	/// <summary>
+	/// The suit picture opens the suit gift bag carousel, which nothing else opens.
+	/// </summary>
+	private void ClickSuitEvent(GameObject go)
+	{
+		SuitgiftbagController.getInstance ().InitUI ();
 	}
 
 	private void ClickIconEvent(GameObject go)

@@ -116,7 +116,10 @@ public class ShopTests
     {
         using (GameRun run = GameRun.NewSave())
         {
-            SuitgiftbagController.getInstance().InitUI();
+            // The gift shop's suit picture opens the carousel.
+            GiftShoppingController.getInstance().SetGiftShopTab(1024);
+            GiftShoppingController.getInstance().InitUI();
+            run.Do("click " + Gift + "info/itemlist/uigrid/1024/type1/head/icon");
             run.Wait(0.1f);
             Assert.Equal(new[] { 0f, 500f, 1000f }, BagPlaces());
             run.Wait(4.1f);
@@ -142,6 +145,7 @@ public class ShopTests
             Assert.Equal(3000016, Assert.Single(Role.GetUnFormationNpc()).npcId);
             Assert.Equal(3, Role.GetItemNum(4005));
             UIManager.CloseUI("force/ui/suitgiftbagui/suitgiftbagui");
+            UIManager.CloseUI("force/ui/giftshoppingui/giftshoppingui");
         }
     }
 
