@@ -22,9 +22,11 @@ public class SwitchLevel
             IClientEventManager.ClientDispatcher.AddEventListener("Event_FightPreLoadComplete", OnFightPreLoadComplete);
             FightManager.GetInstance().PreLoadRes();
         }
+        // The hub opens at the end of the frame, as the scene's own start would in Unity, so the
+        // caller's changes to the save in the same frame show in it.
         if (scene == "Main")
         {
-            MainCityController.getInstance().InitUI();
+            SceneScriptManager.DelayCall(0f, MainCityController.getInstance().InitUI);
         }
     }
 
