@@ -77,6 +77,7 @@ namespace UnityEngine
                 return;
             }
             bool was = activeInHierarchy;
+            Behaviour[] shown = GetComponentsInChildren<Behaviour>(false);
             activeSelf = value;
             if (!was && activeInHierarchy)
             {
@@ -84,7 +85,7 @@ namespace UnityEngine
             }
             else if (was && !activeInHierarchy)
             {
-                foreach (Behaviour b in GetComponentsInChildren<Behaviour>(true))
+                foreach (Behaviour b in shown)
                 {
                     if (b.enabled)
                     {
