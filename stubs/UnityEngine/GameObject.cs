@@ -77,13 +77,14 @@ namespace UnityEngine
                 return;
             }
             bool was = activeInHierarchy;
-            Behaviour[] shown = GetComponentsInChildren<Behaviour>(false);
+            // Only a hide gathers what was shown, before the flag changes what counts as active.
+            Behaviour[] shown = was && !value ? GetComponentsInChildren<Behaviour>(false) : null;
             activeSelf = value;
             if (!was && activeInHierarchy)
             {
                 Activate();
             }
-            else if (was && !activeInHierarchy)
+            else if (shown != null)
             {
                 foreach (Behaviour b in shown)
                 {
