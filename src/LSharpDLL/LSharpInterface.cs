@@ -13,10 +13,18 @@ namespace LSharpDLL
             DBVersionManager.OpenLocalDB();
             ConfigManager.Instance = new ConfigManager();
             Debug.Log("LSharpInterface.Init, assets at " + GameConfig.GetAssetUrl() + ", charge type " + GameConfig.GetChargeType());
-            if (ServiceManager.ServiceScene.GetMainRole().GetUserGuideStep() == 0)
+            int step = ServiceManager.ServiceScene.GetMainRole().GetUserGuideStep();
+            if (step == 0)
             {
                 UserGuideController.getInstance().InitFirstFightData();
                 SwitchLevel.LoadLevel(ConfigManager.Instance.MissionConfigClass.GetSubMissionData(0, 1).map);
+                return;
+            }
+            // A player who left during the second tutorial fight starts it again, as the first one's end does.
+            if (step == 1)
+            {
+                UserGuideController.getInstance().InitSecondFightData();
+                SwitchLevel.LoadLevel(ConfigManager.Instance.MissionConfigClass.GetSubMissionData(0, 2).map);
                 return;
             }
             SwitchLevel.LoadLevel("Main");

@@ -89,7 +89,7 @@ public class GuideTests
     }
 
     [Fact]
-    public void ANewPlayerStartsInTheFirstTutorialFightAndAPlayerPastItDoesNot()
+    public void ANewPlayerStartsInTheFirstTutorialFightOneWhoLeftTheSecondInItAgainAndAPlayerPastThemInTheCity()
     {
         GameRun run = new GameRun();
         DBVersionManager.CloseLocalDB();
@@ -103,6 +103,18 @@ public class GuideTests
         run.Do("click " + Story + "/Next");
         run.Wait(1.5f);
         Assert.Contains("Label [UILabel] text=\"Drag here to move.\"", run.Do("show " + Guide));
+        IHelp.SetFightOver(true);
+        SwitchLevel.LoadLevel("Main");
+        FreshGuide();
+
+        // The first fight's end saves its key entry (0, 7) before the second fight.
+        Role.UpdateGuideStepInfo(0, 7);
+        run = Restart(run).Wait(2f);
+        Assert.Equal(3000015, FightManager.GetInstance().GetMainHero().heroId);
+        run.Do("click " + Story + "/Next");
+        Assert.Contains("Label [UILabel] text=\"The gate is held by goblins.\"", run.Do("show " + Story));
+        run.Do("click " + Story + "/Next");
+        run.Wait(1f);
         IHelp.SetFightOver(true);
         SwitchLevel.LoadLevel("Main");
         FreshGuide();
