@@ -207,6 +207,13 @@ public class FightHeroController : IController
 		}
 	}
 
+	public void ChangeHero(int id)
+	{
+		if (mUI != null) {
+			mUI.ChangeHero(id);
+		}
+	}
+
 	public void SelectHeroDie(int id)
 	{
 		if (mUI != null) {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A hero slot of the fight HUD: the hero's icon, an hp bar kept from the changes the fight reports,
-/// and the overlay shown while a hero switch cools down.
+/// and the overlay shown while a hero switch cools down. A click on it switches to its hero.
 /// </summary>
 public class HeroItem
 {
@@ -11,6 +11,7 @@ public class HeroItem
 	private UISprite mHp;
 	private GameObject mCD;
 
+	private int mId = -1;
 	private int mCurrentHp = 0;
 	private int mMaxHp = 1;
 
@@ -21,6 +22,7 @@ public class HeroItem
 		item.mIcon = go.transform.FindChild("icon").GetComponent<AsynTexture>();
 		item.mHp = go.transform.FindChild("hp").GetComponent<UISprite>();
 		item.mCD = go.transform.FindChild("cd").gameObject;
+		UIEventListener.Get(go).onClick = item.OnClick;
 		item.Clear();
 		return item;
 	}
@@ -28,18 +30,26 @@ public class HeroItem
 	/// <summary>The slot is emptied and hidden.</summary>
 	public void Clear()
 	{
+		mId = -1;
 		mIcon.ClearData();
 		mCD.SetActive(false);
 		SetActive(false);
 	}
 
-	/// <summary>id and heroId are not kept: nothing asks a slot for them.</summary>
+	/// <summary>heroId is not kept: nothing asks a slot for it.</summary>
 	public void InitData(int id, int heroId, string icon, int currentHp, int maxHp)
 	{
+		mId = id;
 		mCurrentHp = currentHp;
 		mMaxHp = maxHp;
 		mIcon.SetData(icon, Vector3.one);
 		OnUpdate();
+	}
+
+	/// <summary>The HUD ignores the hero in control, a dead one and the companion.</summary>
+	private void OnClick(GameObject go)
+	{
+		FightHeroController.getInstance().ChangeHero(mId);
 	}
 
 	public void SetActive(bool active)

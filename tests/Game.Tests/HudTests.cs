@@ -104,6 +104,19 @@ public class HudTests : IDisposable
     }
 
     [Fact]
+    public void AClickOnTheOtherHerosSlotHandsHerTheControlsAndAgainSwitchesBack()
+    {
+        GameRun run = StartFight(0, 0);
+        IFightModel kael = Hero;
+        run.Do("click " + Hud + "/content/CB/hero1");
+        Assert.Equal(3000016, Hero.heroId);
+        Assert.Same(Hero.GetController(), CommandManager.GetInstance().GetMainRoleController());
+        Assert.Contains("qiehuan(Clone)", run.Do("show FightContainer"));
+        run.Do("click " + Hud + "/content/CB/hero1");
+        Assert.Same(kael, Hero);
+    }
+
+    [Fact]
     public void StageListEndsAtTheFirstStageNotWon()
     {
         mRun = new GameRun().Start();
