@@ -232,6 +232,29 @@ public class FightTests : System.IDisposable
     }
 
     [Fact]
+    public void AHitBomberExplodesAfterItsFuseOnTheHeroNearItAndIsGone()
+    {
+        using (GameRun run = GameRun.NewPlayerWithTeam())
+        {
+            Fight.SetCarbon(0, 1, 2);
+            SwitchLevel.LoadLevel(ConfigManager.Instance.MissionConfigClass.GetSubMissionData(1, 2).map);
+            run.Wait(3f);
+            IFightModel hero = Fight.GetMainHero();
+            IFightModel bomber = Fight.GetEnemyModels().Find(enemy => enemy.heroId == 2000003);
+            int hp = hero.currentHp;
+            bomber.SetDamageAction(Vector3.forward, -1, 1, false, false);
+            // The fuse of 3 s burns 2.5 to 4.5 s.
+            run.Wait(2.4f);
+            Assert.Contains(bomber, Fight.GetEnemyModels());
+            bomber.SetPosition(hero.GetPosition() + Vector3.forward);
+            run.Wait(2.2f);
+            Assert.DoesNotContain(bomber, Fight.GetEnemyModels());
+            Assert.True(hero.currentHp <= hp - 800);
+            Assert.Contains("\n  effect(Clone) [ParticleSystem]", run.Do("show FightContainer"));
+        }
+    }
+
+    [Fact]
     public void LastWaveEndsInAWinThatAddsTheCoinsAndTheStars()
     {
         using (GameRun run = GameRun.NewPlayerWithTeam())
