@@ -68,10 +68,9 @@ public static class GamePlayer
             case "drag":
                 string path = rest.Substring(0, rest.Length - words[words.Length - 1].Length - words[words.Length - 2].Length - 2);
                 Vector2 delta = new Vector2(float.Parse(words[words.Length - 2], CultureInfo.InvariantCulture), float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture));
-                GameObject target = Find(path);
+                GameObject target = Touch(path, output);
                 if (target == null)
                 {
-                    output.WriteLine("not found: " + path);
                     break;
                 }
                 if (target != held)
@@ -116,14 +115,26 @@ public static class GamePlayer
 
     private static void Send(string path, TextWriter output, string message, object arg)
     {
-        GameObject target = Find(path);
+        GameObject target = Touch(path, output);
         if (target == null)
         {
-            output.WriteLine("not found: " + path);
             return;
         }
         target.SendMessage(message, arg);
         EngineLoop.Frame();
+    }
+
+    /// <summary>The object at the path if a touch reaches it: as NGUI's camera, not one whose BoxCollider is off.</summary>
+    private static GameObject Touch(string path, TextWriter output)
+    {
+        GameObject target = Find(path);
+        BoxCollider collider = target == null ? null : target.GetComponent<BoxCollider>();
+        if (target == null || (collider != null && !collider.enabled))
+        {
+            output.WriteLine((target == null ? "not found: " : "collider off: ") + path);
+            return null;
+        }
+        return target;
     }
 
     /// <summary>The active object at a path from the scene root ("UI Root/a/b").</summary>
