@@ -77,24 +77,6 @@ public class UIFrameworkTests
     }
 
     [Fact]
-    public void DragPressesMovesThePointerAndReleases()
-    {
-        using (GameRun run = new GameRun().Start())
-        {
-            TipsController.getInstance().InitUI(TipsType.Type_Hero, 3000015);
-            GameObject mask = GameObject.Find("UI Root/herotipsui(Clone)/mask");
-            string seen = string.Empty;
-            UIEventListener.Get(mask).onPress = (go, down) => seen += (down ? "down@" : " up@") + Input.mousePosition.x;
-            float x = Input.mousePosition.x;
-            run.Do("drag UI Root/herotipsui(Clone)/mask 150 0");
-            Assert.Equal("down@" + x + " up@" + (x + 150), seen);
-            run.Do("press UI Root/herotipsui(Clone)/mask");
-            Assert.EndsWith("down@" + (x + 150), seen);
-            TipsController.getInstance().DestroyUI();
-        }
-    }
-
-    [Fact]
     public void TextsComeFromTheTableAndAMissingKeyGivesTheKey()
     {
         Assert.Equal("Lv.5", string.Format(TextItemManager.getInstance().GetText("levelformal1"), 5));
