@@ -61,7 +61,7 @@ public class CSharpRoot : MonoBehaviour
     private string URL_ANDROID = "Android";
     private string URL_SERVER_XML = "/unforce/UnforceAndroidXML.xml";
     private string URL_SERVER_RES = string.Empty;
-    private string URL_SERVER_CONFIG = "http://data.example/cdn/DragonFighter/Config/Config.xml";
+    private string URL_SERVER_CONFIG = "https://data.example/cdn/DragonFighter/Config/Config.xml";
 
     #region LSharp Reflection Methods
     private IMethod method;
@@ -219,6 +219,7 @@ public class CSharpRoot : MonoBehaviour
             catch (Exception e)
             {
                 Debug.LogError("xml format error:" + e.ToString());
+                StartCoroutine(StartCheck());
             }
 
             www.Dispose();
@@ -253,6 +254,7 @@ public class CSharpRoot : MonoBehaviour
                 catch (Exception e)
                 {
                     Debug.LogError("unforce xml format error:" + e.ToString());
+                    StartCoroutine(StartCheck());
                 }
 
                 wwwXML.Dispose();

@@ -9,7 +9,7 @@ public class StartTests
     {
         using (GameRun run = new GameRun().Start())
         {
-            Assert.Equal("http://data.example/cdn/DragonFighter", GameConfig.GetAssetUrl());
+            Assert.Equal("https://data.example/cdn/DragonFighter", GameConfig.GetAssetUrl());
             Assert.Equal(2, GameConfig.GetChargeType());
             Assert.Equal("local", GameConfig.GetChannelId());
             Assert.Contains("LSharpInterface.Init", run.Log);
@@ -25,6 +25,43 @@ public class StartTests
             Assert.Contains("Config www net error", run.Log);
             Assert.Contains("LSharpInterface.Init", run.Log);
         }
+    }
+
+    [Fact]
+    public void MalformedConfigOrUnforceListStillReachesInit()
+    {
+        string cdn = Path.Combine("stubs", "cdn", "data.example", "cdn", "DragonFighter");
+        string config = File.ReadAllText(Path.Combine(FindUp(cdn), "Config", "Config.xml"));
+        string[][] cases =
+        {
+            new[] { config.Replace("<ChargeType id=\"2\"", "<ChargeType id=\"two\""), "<root />", "xml format error" },
+            new[] { config, "<root>", "unforce xml format error" },
+        };
+        foreach (string[] files in cases)
+        {
+            string root = Directory.CreateTempSubdirectory().FullName;
+            string game = Path.Combine(root, "data.example", "cdn", "DragonFighter");
+            Directory.CreateDirectory(Path.Combine(game, "Config"));
+            Directory.CreateDirectory(Path.Combine(game, "unforce"));
+            File.WriteAllText(Path.Combine(game, "Config", "Config.xml"), files[0]);
+            File.WriteAllText(Path.Combine(game, "unforce", "UnforceAndroidXML.xml"), files[1]);
+            using (GameRun run = new GameRun(root).Start())
+            {
+                Assert.Contains(files[2], run.Log);
+                Assert.Contains("LSharpInterface.Init", run.Log);
+            }
+        }
+    }
+
+    /// <summary>The folder at PATH below the first parent of the working folder that has it.</summary>
+    private static string FindUp(string path)
+    {
+        DirectoryInfo dir = new DirectoryInfo(Directory.GetCurrentDirectory());
+        while (!Directory.Exists(Path.Combine(dir.FullName, path)))
+        {
+            dir = dir.Parent;
+        }
+        return Path.Combine(dir.FullName, path);
     }
 
     [Fact]
