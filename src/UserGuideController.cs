@@ -142,13 +142,16 @@ public class UserGuideController : IController
 
 	public void SetSpecialIndex(int step ,int index)
 	{
-		// Ignored unless it targets the current step, so a stale request cannot jump to another
-		// step.
-		if (step != mStep) {
+		// Ignored unless it targets the current step or the next one, so a stale request cannot
+		// jump to another step.
+		if (step != mStep && step != mStep + 1) {
 			return ;
 		}
+		mStep = step;
 		mIndex = index;
-		StartUserGuide ();
+		if (!CheckOver ()) {
+			StartUserGuide ();
+		}
 	}
 
 	public int GetStep()
@@ -1135,8 +1138,6 @@ public class UserGuideCheckStep : IMonoBase
 			int step = UserGuideController.getInstance ().GetStep ();
 			int index = UserGuideController.getInstance ().GetCurIndex ();
 			// Moves to the next index, or to index 1 of the next step when none is configured.
-			// SetSpecialIndex works only when the step matches, so a step rollover goes through
-			// only if mStep already equals that next step.
 			UserGuideStepData data = ConfigManager.Instance.UserGuideClasee.GetIndexData (step ,index +1);
 			if (data == null) {
 				UserGuideController.getInstance ().SetSpecialIndex (step + 1,1);
