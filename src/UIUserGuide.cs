@@ -167,7 +167,7 @@ public class UIUserGuide : UIBase
 				this.mTextIndex = 0;
 				this.mTextLabel.text = this.mTextArr[this.mTextIndex];
 			}
-			this.mScrollView = this.FindParentScrollViewView(this.mClickUI);
+			this.mScrollView = this.FindParentScrollViewView(this.mOldParent.gameObject);
 			if (this.mScrollView != null)
 			{
 				// The scroll view is disabled so it cannot drag the lifted control away while the
@@ -282,9 +282,20 @@ public class UIUserGuide : UIBase
 		}
 		UserGuideController.getInstance().TakeNextStep(this.mData.clickDelay);
 	}
+	/// <summary>
+	/// The scroll view that holds obj or one of its parents; ShowUserGuide passes the target's old
+	/// parent, as the target itself has already moved under the guide.
+	/// </summary>
 	private UIScrollView FindParentScrollViewView(GameObject obj)
 	{
-		return obj.GetComponentInChildren<UIScrollView>();
+		for (Transform parent = obj.transform; parent != null; parent = parent.parent)
+		{
+			if (parent.GetComponent<UIScrollView>() != null)
+			{
+				return parent.GetComponent<UIScrollView>();
+			}
+		}
+		return null;
 	}
 	/// <summary>
 	/// Layer changes are applied with the object deactivated, then it is reactivated only if it was
