@@ -561,6 +561,13 @@ public class UIMainCity:UIBase
     void GetHeroClick(int pos)
     {
         int temp=pos;
+        // Before the role-load event has set the roles and the pivot there is nothing to turn, and
+        // the lock is released so that later taps still work.
+        if (mRoles == null || mTarget == null)
+        {
+            isChange = false;
+            return;
+        }
         mHeroHint.SetActive(false);
         // The same slot means no rotation. The lock is released here right away because Resume
         // will not run.
