@@ -103,6 +103,16 @@ public class GuideTests
         run.Do("click " + Story + "/Next");
         run.Wait(1.5f);
         Assert.Contains("Label [UILabel] text=\"Drag here to move.\"", run.Do("show " + Guide));
+        // The attack step's text has two pages: the next button turns to the second, the back
+        // button back to the first.
+        run.Do("click " + Guide + "/content/LB/InputManager");
+        run.Wait(6f);
+        run.Do("click " + Story + "/Next");
+        run.Wait(2f);
+        run.Do("click " + Guide + "/content/CC/content/NextBtn");
+        Assert.Contains("Label [UILabel] text=\"Keep tapping for combos.\"", run.Do("show " + Guide));
+        run.Do("click " + Guide + "/content/CC/content/PreBtn");
+        Assert.Contains("Label [UILabel] text=\"Tap to attack.\"", run.Do("show " + Guide));
         IHelp.SetFightOver(true);
         SwitchLevel.LoadLevel("Main");
         FreshGuide();
