@@ -41,6 +41,8 @@ public class ShopTests
             Assert.Contains("table [UILabel] text=\"Top up 128 more to reach\"", page);
             Assert.Contains("info [UILabel] text=\"Fight gold +200%\\nDaily VIP rewards\\nNo baby revive offer\"", page);
             Assert.Contains("num [UILabel] text=\"8000\"", run.Do("show " + Vip + "scrollview/uigrid/4/info/d/1"));
+            // Tier 4's day 7, the partner class after items of quality 3, has the class's frame.
+            Assert.Contains("kuang [UISprite] sprite=kuang5", run.Do("show " + Vip + "scrollview/uigrid/4/info/d/7"));
 
             run.Do("click " + Vip + "btn/Rbtn");
             run.Do("click " + Vip + "btn/Rbtn");
@@ -172,6 +174,8 @@ public class ShopTests
             Assert.NotNull(At(Sign + "content/CC/content/scrollview/uigrid/1/content/1/off"));
             Assert.Null(At(Sign + "content/CC/content/scrollview/uigrid/1/content/2/off"));
             Assert.Null(At(Sign + "content/CC/content/scrollview/uigrid/2/content/0/off"));
+            // Day 7's last slot, the partner class after a quality 4 item, has the class's frame.
+            Assert.Contains("kuang [UISprite] sprite=kuang5", run.Do("show " + Sign + "content/CC/content/scrollview/uigrid/7/content/4/on"));
 
             run.Do("click " + Sign + "mask");
             Assert.False(SigninController.getInstance().GetUIInited);
