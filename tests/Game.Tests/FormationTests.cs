@@ -67,6 +67,17 @@ public class FormationTests
             // The leading hero cannot leave the team.
             run.Do("click " + Card + "/btn2");
             Assert.Equal(1L, Saved("isFormation", 3000015));
+
+            // A save with no partner class in use: its empty slot opens the classes owned.
+            Role.SetOcc(0);
+            UIManager.CloseUI("force/ui/teamformationui/teamformationui");
+            TeamFormationController.getInstance().InitUI();
+            run.Wait(0.1f);
+            run.Do("click " + Page + "/LC/leftcontent/heros/5");
+            run.Wait(1.2f);
+            run.Do("click " + Lists + "/parnterlist/0/btn");
+            Assert.Equal(4000001, Role.GetOcc());
+            Assert.DoesNotContain("add [UISprite]", run.Do("show " + Page + "/LC/leftcontent/heros/5"));
         }
     }
 
@@ -112,11 +123,22 @@ public class FormationTests
             Assert.Equal(Role.GetMainHeroNpc().id, Role.GetWeapons()[0].equipheroid);
             Assert.Equal((long)Role.GetMainHeroNpc().id, (long)DBVersionManager.Command("SELECT equipheroid FROM item").ExecuteScalar());
             Assert.Contains("text=\"220\"", run.Do("show " + Info + "/prop/attack/num"));
+
+            // Each list's end marker sits at its own last card: Lyra's two swords, two armours.
+            ServiceManager.AddItem(4101, 2);
+            ServiceManager.AddItem(4201, 2);
+            run.Do("click " + Page + "/LC/leftcontent/heros/2");
+            run.Do("click " + Card + "/weapon");
+            run.Wait(1.2f);
+            Assert.Contains("btm pos=(320.0, 0.0, 0.0)", run.Do("show " + Lists + "/weaponlist/btm"));
+            run.Do("click " + Card + "/equitment");
+            run.Wait(1.2f);
+            Assert.Contains("btm pos=(320.0, 0.0, 0.0)", run.Do("show " + Lists + "/equipmentlist/btm"));
         }
     }
 
     [Fact]
-    public void GemIsInlaidAndRemovedOnTheEquipmentInfoPage()
+    public void GemIsInlaidAndRemovedAndMaxLevelUpStopsAtTheCapOnTheEquipmentInfoPage()
     {
         using (GameRun run = Player())
         {
@@ -142,6 +164,15 @@ public class FormationTests
             run.Do("click " + inlay + "/gems/0/0");
             Assert.StartsWith("not found", run.Do("show " + inlay + "/gems/0"));
             Assert.Equal(0L, (long)DBVersionManager.Command("SELECT equipitemid FROM item WHERE id = $id", "$id", ruby.id).ExecuteScalar());
+
+            // The upgrade tab's max level-up stops at the cap.
+            ServiceManager.AddGold(399);
+            run.Do("click UI Root/equipmentinfoui(Clone)/content/LB/content/tab/1/off");
+            run.Do("click UI Root/equipmentinfoui(Clone)/content/CC/content/upgrade/btn2");
+            run.Do("click UI Root/maxupgradeui(Clone)/content/CC/btnok");
+            run.Wait(0.5f);
+            Assert.Equal(19, sword.addlevel);
+            Assert.Contains("text=\"Lv.20/20\"", run.Do("show UI Root/equipmentinfoui(Clone)/content/CC/content/upgrade/level/num"));
         }
     }
 
