@@ -34,6 +34,7 @@ public class UIVip : UITop
 	private bool isLeft;
 	private bool isRight;
 	private bool isShowPanelfalse;
+	private int mHintTaps;
 	/// <summary>
 	/// Listeners for the VIP page are registered in Init and removed in Destroy.
 	/// </summary>
@@ -226,11 +227,17 @@ public class UIVip : UITop
 	}
 	/// <summary>
 	/// Runs from a timer, so it returns early once the page's transform is gone.
+	/// It also returns for the timer of each reveal that a tap on the hint closed first.
 	/// </summary>
 	private void closeHintTime()
 	{
 		if (this.transform == null)
 		{
+			return;
+		}
+		if (this.mHintTaps > 0)
+		{
+			this.mHintTaps--;
 			return;
 		}
 		this.CloseHint(null);
@@ -241,6 +248,10 @@ public class UIVip : UITop
 	/// </summary>
 	private void CloseHint(GameObject go)
 	{
+		if (go != null)
+		{
+			this.mHintTaps++;
+		}
 		this.mEffect.SetActive(false);
 		this.mEffect2.SetActive(false);
 		if (this.mListid.Count > 0)
