@@ -1056,13 +1056,19 @@ public class FightManager
 	
 	/// <summary>
 	/// Reloads the same stage, with mBabyId set so that PreLoadRes and InitBabyModel add a revive
-	/// companion. It always reads MissionConfigClass, whatever mChapterType is.
+	/// companion. As in PreLoadRes, type 0 reads MissionConfigClass and any other type
+	/// SMissionConfigClass.
 	/// </summary>
 	void OkBabyNum ()
 	{
 		IHelp.SetFightOver (true);
 		mBabyId = ConfigManager.Instance.GameConfigClass.GetBabyId ();
-		SubMissionData subMission = ConfigManager.Instance.MissionConfigClass.GetSubMissionData (mChapter, mSection);
+		SubMissionData subMission;
+		if (mChapterType == 0) {
+			subMission = ConfigManager.Instance.MissionConfigClass.GetSubMissionData (mChapter, mSection);
+		} else {
+			subMission = ConfigManager.Instance.SMissionConfigClass.GetSubMissionData (mChapter, mSection);
+		}
 		SwitchLevel.LoadLevel (subMission.map); // fuhuo
 	}
 
@@ -1136,8 +1142,13 @@ public class FightManager
 			MsgBoxController.getInstance ().DestroyUI ();
 			SceneBGSoundManager.Instance.Pause ();
 			FightSoundManager.Instance.PlaySound ("force/sound/win");
-			// Always reads MissionConfigClass, whatever mChapterType is.
-			SubMissionData subMission = ConfigManager.Instance.MissionConfigClass.GetSubMissionData (mChapter, mSection);
+			// Type 0 reads MissionConfigClass and any other type SMissionConfigClass, as in PreLoadRes.
+			SubMissionData subMission;
+			if (mChapterType == 0) {
+				subMission = ConfigManager.Instance.MissionConfigClass.GetSubMissionData (mChapter, mSection);
+			} else {
+				subMission = ConfigManager.Instance.SMissionConfigClass.GetSubMissionData (mChapter, mSection);
+			}
 			int drop_gold = subMission.drop_gold;
 			int star = FightHeroController.getInstance ().GetFightStar ();
 			int usetime = FightHeroController.getInstance ().GetUseTime ();

@@ -274,4 +274,22 @@ public class FightTests : System.IDisposable
             }
         }
     }
+
+    [Fact]
+    public void AWinOnAHardStageAddsTheGoldOfItsOwnTable()
+    {
+        using (GameRun run = GameRun.NewPlayerWithTeam())
+        {
+            int coin = Role.GetCoin();
+            // Chapter type 1: the hard stages of the special tables.
+            Fight.SetCarbon(1, 1, 1);
+            SwitchLevel.LoadLevel(ConfigManager.Instance.SMissionConfigClass.GetSubMissionData(1, 1).map);
+            ClearWave(run);
+            ClearWave(run);
+            // The boss's death runs in slow motion.
+            run.Wait(6f);
+            Assert.True(IHelp.GetFightOver());
+            Assert.Equal(coin + 300, Role.GetCoin());
+        }
+    }
 }
