@@ -563,8 +563,9 @@ public class RoleController : MonoBehaviour {
             }
 
             // Only the first press plays at once, with a 0.4 unit lunge over 0.2 seconds. Later
-            // presses just queue attack 2, 3 and 4, which the frame events play in order.
-            if (!mCommands.Contains(Command.CMD_Attack1))
+            // presses just queue attack 2, 3 and 4, which the frame events play in order; a step
+            // leaves the queue when the next one starts, so each check also looks at later steps.
+            if (!mCommands.Contains(Command.CMD_Attack1) && !mCommands.Contains(Command.CMD_Attack2) && !mCommands.Contains(Command.CMD_Attack3))
             {
                 mCommands.Add(Command.CMD_Attack1);
                 mAnim.Play("attack1");
@@ -583,7 +584,7 @@ public class RoleController : MonoBehaviour {
                 Vector3 _endPos = transform.position + 0.4f * transform.forward;
                 iTween.MoveTo(gameObject, iTween.Hash("time", 0.2, "position", _endPos, "oncompletetarget", gameObject, "easeType", iTween.EaseType.easeInSine));
             }
-            else if (!mCommands.Contains(Command.CMD_Attack2))
+            else if (!mCommands.Contains(Command.CMD_Attack2) && !mCommands.Contains(Command.CMD_Attack3))
             {
                 mCommands.Add(Command.CMD_Attack2);
             }

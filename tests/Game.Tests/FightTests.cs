@@ -121,6 +121,21 @@ public class FightTests : System.IDisposable
             }
             Assert.Equal(new[] { Command.CMD_Attack1, Command.CMD_Attack2, Command.CMD_Attack3, Command.CMD_None }, states);
             Assert.Equal(3, hps.Count);
+
+            // Tapped once as each step begins: the tap while attack 2 plays queues attack 3
+            // instead of starting the combo over.
+            states.Clear();
+            CommandManager.GetInstance().SendCommand(Command.CMD_Attack);
+            for (int i = 0; i < 90 && (states.Count == 0 || states[states.Count - 1] != Command.CMD_None); i++)
+            {
+                if (states.Count == 0 || states[states.Count - 1] != hero.GetState())
+                {
+                    states.Add(hero.GetState());
+                    CommandManager.GetInstance().SendCommand(Command.CMD_Attack);
+                }
+                run.Wait(Frame);
+            }
+            Assert.Equal(new[] { Command.CMD_Attack1, Command.CMD_Attack2, Command.CMD_Attack3, Command.CMD_None }, states);
         }
     }
 
