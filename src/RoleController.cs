@@ -99,8 +99,8 @@ public class RoleController : MonoBehaviour {
         mMat.SetFloat("_Factor", 1f);
         mHightLighting = true;
 
-        // On an inactive object the coroutine cannot start, so mHightLighting stays true and
-        // _Factor stays at 1 until the object is reactivated and flashed again.
+        // On an inactive object the coroutine cannot start; OnEnable starts it when the object is
+        // active again.
         if (!this.gameObject.activeSelf)
             return;
         StartCoroutine(DelayResumeHightLight());
@@ -110,6 +110,13 @@ public class RoleController : MonoBehaviour {
         yield return new WaitForSeconds(mHightLightTime);
         mHightLighting = false;
         mMat.SetFloat("_Factor", 0.4f);
+    }
+
+    // Deactivating the object stops the coroutine, so a flash still on resumes here.
+    void OnEnable() {
+        if (mHightLighting) {
+            StartCoroutine(DelayResumeHightLight());
+        }
     }
     #endregion
     

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static GameRun;
@@ -244,6 +245,34 @@ public class FightTests : System.IDisposable
             next.SetDamageAction(Vector3.forward, -10, 1, false, false);
             Assert.Equal(hp, next.currentHp);
         }
+    }
+
+    [Fact]
+    public void AHeroSwitchedOutDuringHerHitFlashIsNotLeftLit()
+    {
+        using (GameRun run = GameRun.NewPlayerWithTeam())
+        {
+            StartStage(run);
+            run.Wait(1f);
+            IFightModel first = Fight.GetMainHero();
+            IFightModel next = Fight.GetOtherFightModels()[0];
+            Material look = first.GetModel().GetComponentInChildren<SkinnedMeshRenderer>().material;
+            first.SetDamageAction(Vector3.forward, -10, 1, false, false);
+            Assert.Equal(1f, Factor(look));
+            // Switched out while she flashes, as the HUD's hero buttons do, and back later.
+            Fight.ChangeMainRole(first.id, next.id);
+            run.Wait(0.5f);
+            Fight.ChangeMainRole(next.id, first.id);
+            run.Wait(0.2f);
+            Assert.Equal(0.4f, Factor(look));
+        }
+    }
+
+    /// <summary>The highlight level that the role's material holds.</summary>
+    private static float Factor(Material material)
+    {
+        FieldInfo floats = typeof(Material).GetField("mFloats", BindingFlags.NonPublic | BindingFlags.Instance);
+        return ((Dictionary<string, float>)floats.GetValue(material))["_Factor"];
     }
 
     [Fact]
