@@ -205,8 +205,14 @@ public class BabyAIAgent : EnemyAIAgent
         base.FollowRoleAction();
         if(!CanFollowLeader())
         {
-            // With no leader, or while attacking, the agent stays in follow mode and does nothing
-            // this frame.
+            // With no leader the agent still turns on an enemy within seek range; otherwise, and
+            // while attacking, it stays in follow mode and does nothing this frame.
+            if(_leader == null && CanSeekEnemy())
+            {
+                getposition = false;
+                SetNextSeekMode(Point_AI_SM.FIND_ENEMY);
+                ChangeToSeekMode();
+            }
             return;
         }
         this._change = false;

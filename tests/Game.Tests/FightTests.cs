@@ -228,7 +228,7 @@ public class FightTests : System.IDisposable
 
             first.SetDamageAction(Vector3.forward, -100000, 3, false, true);
             Assert.True(first.IsDie());
-            run.Wait(2f);
+            run.Wait(1f);
             // The HUD's SelectHeroDie answers a dead hero with ChangeMainRole(-1, next).
             Fight.ChangeMainRole(-1, next.id);
             Assert.Same(next, Fight.GetMainHero());
@@ -273,6 +273,34 @@ public class FightTests : System.IDisposable
     {
         FieldInfo floats = typeof(Material).GetField("mFloats", BindingFlags.NonPublic | BindingFlags.Instance);
         return ((Dictionary<string, float>)floats.GetValue(material))["_Factor"];
+    }
+
+    [Fact]
+    public void CompanionWhoseLeaderFallsStillGoesForAnEnemyThatComesNear()
+    {
+        using (GameRun run = GameRun.NewPlayerWithTeam())
+        {
+            StartStage(run);
+            run.Wait(1.5f);
+            IFightModel baby = Fight.GetBaby();
+            foreach (IFightModel enemy in Fight.GetEnemyModels())
+            {
+                enemy.GetModel().GetComponent<EnemyAIAgent>().enabled = false;
+                enemy.GetModel().GetComponent<NavMeshAgent>().enabled = false;
+                enemy.SetPosition(baby.GetPosition() + new Vector3(-30f, 0f, 0f));
+            }
+            // The companion's combo on them ends first.
+            run.Wait(1.5f);
+            // Handing the controls over puts the companion back to following; its new leader
+            // falls at once, and an enemy comes near while she dies.
+            IFightModel next = Fight.GetOtherFightModels()[0];
+            Fight.ChangeMainRole(Fight.GetMainHero().id, next.id);
+            next.SetDamageAction(Vector3.forward, -100000, 3, false, true);
+            IFightModel near = Fight.GetEnemyModels()[0];
+            near.SetPosition(baby.GetPosition() + new Vector3(6f, 0f, 0f));
+            run.Wait(0.4f);
+            Assert.True(Vector3.Distance(baby.GetPosition(), near.GetPosition()) < 5f);
+        }
     }
 
     [Fact]
