@@ -141,7 +141,7 @@ public class EnemyWaveManager
 
         if(mCheckWave)
         {
-            mCheckWaveIndex += Time.deltaTime * Time.timeScale;
+            mCheckWaveIndex += Time.deltaTime;
             if(mCheckWaveIndex > mCheckTime)
             {
                 mCheckWave = false;

@@ -54,7 +54,7 @@ public class UIFightSkill : UIBase
         }
         mBG.localPosition += new Vector3(-1f, 0f, 0f);
 
-        mIndex += Time.fixedDeltaTime;
+        mIndex += Time.deltaTime;
         if (mIndex >= mTime)
         {
             UIManager.CloseUI("force/ui/fightherosui/fightskillui");
