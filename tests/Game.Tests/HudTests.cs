@@ -144,6 +144,10 @@ public class HudTests : IDisposable
         Assert.Equal(Command.CMD_Skill, Hero.GetController().GetState());
         run.Do("click " + Skills + "/skill3/Btn/Btn3");
         Assert.Equal(0, Role.GetItemNum(4003));
+        // The ultimate locks the others in turn, for a second again.
+        run.Wait(0.5f);
+        run.Do("click " + Skills + "/skill1/Btn/Btn1");
+        Assert.Equal(1, Role.GetItemNum(4006));
         run.Wait(1.1f);
         run.Do("click " + Skills + "/skill1/Btn/Btn1");
         Assert.Equal(0, Role.GetItemNum(4006));
