@@ -1056,19 +1056,13 @@ public class FightManager
 	
 	/// <summary>
 	/// Reloads the same stage, with mBabyId set so that PreLoadRes and InitBabyModel add a revive
-	/// companion. As in PreLoadRes, type 0 reads MissionConfigClass and any other type
-	/// SMissionConfigClass.
+	/// companion. The map is the stage's own, from the row PreLoadRes read by chapter type.
 	/// </summary>
 	void OkBabyNum ()
 	{
 		IHelp.SetFightOver (true);
 		mBabyId = ConfigManager.Instance.GameConfigClass.GetBabyId ();
-		SubMissionData subMission;
-		if (mChapterType == 0) {
-			subMission = ConfigManager.Instance.MissionConfigClass.GetSubMissionData (mChapter, mSection);
-		} else {
-			subMission = ConfigManager.Instance.SMissionConfigClass.GetSubMissionData (mChapter, mSection);
-		}
+		SubMissionData subMission = mSubMissionData;
 		SwitchLevel.LoadLevel (subMission.map); // fuhuo
 	}
 
@@ -1142,13 +1136,8 @@ public class FightManager
 			MsgBoxController.getInstance ().DestroyUI ();
 			SceneBGSoundManager.Instance.Pause ();
 			FightSoundManager.Instance.PlaySound ("force/sound/win");
-			// Type 0 reads MissionConfigClass and any other type SMissionConfigClass, as in PreLoadRes.
-			SubMissionData subMission;
-			if (mChapterType == 0) {
-				subMission = ConfigManager.Instance.MissionConfigClass.GetSubMissionData (mChapter, mSection);
-			} else {
-				subMission = ConfigManager.Instance.SMissionConfigClass.GetSubMissionData (mChapter, mSection);
-			}
+			// The stage's own row, read by PreLoadRes from the table of its chapter type.
+			SubMissionData subMission = mSubMissionData;
 			int drop_gold = subMission.drop_gold;
 			int star = FightHeroController.getInstance ().GetFightStar ();
 			int usetime = FightHeroController.getInstance ().GetUseTime ();
